@@ -1,0 +1,11 @@
+using System.Collections.Generic;
+using OblaLio.Api.V19.Unsupported;
+
+namespace OblaLio.Api.V19.Scripting.Selection
+{
+    public interface ITypedSelection<TItem, TList> : ITypedSelection, IEnumerator<TItem> where TItem : ISelectionItemBase where TList : ITypedSelection<TItem, TList>
+    {
+        TItem Head { get; }
+        TList Tail { get; }
+    }
+}

@@ -1,0 +1,43 @@
+using OblaLio.Api.V261;
+using OblaLio.Geometry;
+using Point = System.Windows.Point;
+using Color = System.Windows.Media.Color;
+
+namespace OblaLio.Api.V261.Analysis
+{
+  /// <summary>
+  /// Implements both the generic and the non-generic interface, so add-ins without T can still read
+  /// each value as object.
+  /// </summary>
+  public abstract class RegionMeshInfoBase<T> : Base, IRegionMeshInfo<T>, IRegionMeshInfo
+  {
+    /// <summary>
+    /// Internal, so derived types are kept within this assembly.
+    /// </summary>
+    internal RegionMeshInfoBase(T subject)
+      : base(subject)
+    {
+    }
+
+    public T Id => Id;
+
+    /// <summary>
+    /// Inherited from IRegionMeshInfo.
+    /// </summary>
+    object IRegionMeshInfo.Id => Id;
+
+    public T NodeCount => NodeCount;
+
+    /// <summary>
+    /// Inherited from IRegionMeshInfo.
+    /// </summary>
+    object IRegionMeshInfo.NodeCount => NodeCount;
+
+    public T NumNodes() => NumNodes();
+
+    /// <summary>
+    /// Inherited from IRegionMeshInfo.
+    /// </summary>
+    object IRegionMeshInfo.NumNodes() => NumNodes();
+  }
+}

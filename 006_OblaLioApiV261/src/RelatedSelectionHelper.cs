@@ -1,0 +1,38 @@
+using System.Linq;
+using System.Threading.Tasks;
+
+namespace OblaLio.Api.V261
+{
+    internal static class RelatedSelectionHelper
+    {
+        public static SelectionResult ToExternal(this SelectionResultInternal resultInternal)
+        {
+            bool flag =  resultInternal == null;
+            SelectionResult result_;
+            if (flag)
+            {
+                result_ = null;
+            }
+            else
+            {
+                result_ = SelectionResult.Create(resultInternal.Label, DocObjectGeneral.Wrap(resultInternal.Items));
+            }
+            return result_;
+        }
+
+        public static SelectionResultInternal ToInternal(this SelectionResult result)
+        {
+            bool flag = result == null;
+            SelectionResultInternal result_;
+            if (flag)
+            {
+                result_ = null;
+            }
+            else
+            {
+                result_ = new SelectionResultInternal(result.Label, DocObjectGeneral.Unwrap("items", result.Items).ToArray<IEvaluation>());
+            }
+            return result_;
+        }
+    }
+}

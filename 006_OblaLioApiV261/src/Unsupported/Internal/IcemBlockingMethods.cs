@@ -1,0 +1,41 @@
+using System.Linq;
+using Melmedex.Common.Interop.IcemGateway;
+using OblaLio.BlockModeler;
+
+namespace OblaLio.Api.V261.Unsupported.Internal
+{
+    /// <summary>
+    /// Contains methods related to the Melmedex Icem Blocking  API
+    /// </summary>
+    public class IcemBlockingMethods
+    {
+        #region Member Variables
+
+        private static IcemBlockingMethodsStatic factory;
+
+        static IcemBlockingMethodsStatic Static
+        {
+            get { return factory ?? (factory = SingleCall.Create<IcemBlockingMethodsStatic>()); }
+        }
+        #endregion
+
+        public static IIcemHexaBlocking GetIcemHexaBlocking(IDocObject obj)
+        {
+            return Static.GetIcemHexaBlocking(obj);
+        }
+    }
+    class IcemBlockingMethodsStatic : RemoteStatic
+    {
+        public IIcemHexaBlocking GetIcemHexaBlocking(IDocObject obj)
+        {
+            IBlocking root = DocObjectGeneral.Unwrap("obj", obj).GetChildren<IBlocking>().FirstOrDefault();
+            if (root == null)
+                return null;
+
+            IHexaBlocking block = root.GetHexaBlocking();
+
+            block.GetPreMeshInfo();
+            return block.GetIcemHexaBlocking();
+        }
+    }
+}

@@ -1,0 +1,67 @@
+namespace OblaLio.Api.V4 {
+    using System;
+    using System.Collections.Generic;
+    using System.Diagnostics;
+    using OblaLio.Api.V4.Internal;
+    using Windows = System.Windows.Forms;
+
+    /// <summary>
+    /// Fans one host event out to many add-in handlers, and stays subscribed to the host only while
+    /// at least one handler is registered.
+    /// </summary>
+    internal abstract class EventForwarder<TSubject, TEventArgs>
+        where TSubject : class
+        where TEventArgs : EventArgs {
+        TSubject subject;
+
+        public TSubject Subject {
+            get { return this.subject; }
+            set { this.subject = value; }
+        }
+
+        readonly List<EventHandlerShim<TEventArgs>> shims = new List<EventHandlerShim<TEventArgs>>();
+
+        /// <summary>
+        /// Hooks the host event before the first shim is stored, so the forwarder never holds shims
+        /// without a live subscription.
+        /// </summary>
+        public void AddShim(EventHandlerShim<TEventArgs> shim) {
+            if (shims.Count == 0)
+                AddHandler();
+            shims.Add(shim);
+        }
+
+        /// <summary>
+        /// A shim that was never added is ignored, so the host handler is not removed twice.
+        /// </summary>
+        public void RemoveShim(EventHandlerShim<TEventArgs> shim) {
+            if (!shims.Remove(shim)) return;
+
+            if (shims.Count == 0)
+                RemoveHandler();
+        }
+
+        protected abstract void AddHandler();
+        protected abstract void RemoveHandler();
+
+        public bool IsEmpty {
+            get { return shims.Count == 0; }
+        }
+
+        protected void ForwardEvent(object sender, TEventArgs args) {
+            // Iterates a snapshot so a handler that adds or removes shims during dispatch cannot
+            // break the loop.
+            foreach (EventHandlerShim<TEventArgs> shim in shims.ToArray()) {
+                try {
+                    shim.ForwardEvent(sender, args);
+                }
+                catch (Exception ex) {
+                    // A failing handler is only traced, so the remaining handlers still receive
+                    // the event.
+                    System.Diagnostics.Trace.WriteLine(ex.Message);
+                    System.Diagnostics.Trace.WriteLine(ex.StackTrace);
+                }
+            }
+        }
+    }
+}
