@@ -78,7 +78,7 @@ namespace OblaLio.Api.V4
         {
             get
             {
-                return Api.V4.Moniker<IComponent>.GetMoniker(Subject);
+                return OblaLio.Api.V4.Moniker<IComponent>.GetMoniker(Subject);
             }
         }
 

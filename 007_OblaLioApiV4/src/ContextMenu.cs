@@ -1,12 +1,6 @@
 using System;
 using System.Windows.Forms;
-using OblaLio.Api.V4.Commands;
 using OblaLio.Geometry;
-using OblaLio.SharedResources;
-using OblaLio.UI.Graphics;
-using OblaLio.UI.Interaction;
-using OblaLio.UI.UICommands;
-using V3Requesters = OblaLio.UI.Requirements.V3Requesters;
 
 namespace OblaLio.Api.V4
 {

@@ -12,7 +12,7 @@ namespace OblaLio.Api.V4
     /// <topicKey>gr;cs</topicKey>
     /// <topicName>Coordinate System</topicName>
     /// <group>415</group>
-    public class CoordinateSystem : DocObject, ICoordinateSystem, IWrapper_IHasLayer
+    public class CoordinateSystem : DocObject, ICoordinateSystem, IHasLayer, IWrapper_IHasLayer
     {
         internal CoordinateSystem(global::OblaLio.ICoordinateSystem subject)
             : base(subject) { }

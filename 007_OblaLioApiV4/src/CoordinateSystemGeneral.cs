@@ -10,7 +10,7 @@ namespace OblaLio.Api.V4
     /// General wrapper for a coordinate system, typed against the ICoordinateSystem interface. Its
     /// axes are returned through CoordinateAxisGeneral.
     /// </summary>
-    internal class CoordinateSystemGeneral : DocObjectGeneral, ICoordinateSystem
+    internal class CoordinateSystemGeneral : DocObjectGeneral, ICoordinateSystem, IWrapper_IHasLayer
     {
         internal CoordinateSystemGeneral(OblaLio.ICoordinateSystem subject)
             : base(subject)
@@ -140,7 +140,7 @@ namespace OblaLio.Api.V4
         /// Visibility is resolved against the master, so an occurrence is read through its master
         /// coordinate system.
         /// </summary>
-        OblaLio.IHasLayer IHasVisibility.Master
+        IHasLayer IHasVisibility.Master
         {
             get { return this.Master; }
         }

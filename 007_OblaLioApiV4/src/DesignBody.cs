@@ -131,7 +131,7 @@ namespace OblaLio.Api.V4
 		/// Argument checks run on the calling thread before any model access; the model write runs
 		/// inside Result with write access.
 		/// </summary>
-		class DesignBodySingleCall : RemoteObject
+		internal class DesignBodySingleCall : RemoteObject
 		{
 			public DesignBody Create(Part parent, string name, Body modelerBody)
 			{

@@ -8,7 +8,7 @@ namespace OblaLio.Api.V4
   /// <summary>Represents a design of an edge in the Document.</summary>
   /// <preliminary/>
   /// <include file='RefContent.xml' path='reference/class[@name="DesignEdge"]/*' />
-  public class DesignEdge : DocObject, IDesignEdge
+  public class DesignEdge : DocObject, IDesignEdge, IWrapper_IBounded
   {
     /// <summary>
     /// Instances come from the Creator below through the wrapper registry rather than from callers.
@@ -264,7 +264,7 @@ namespace OblaLio.Api.V4
       get { return ExportIdentifierHelper.GetIdentifier(Subject); }
     }
 
-    [OblaLio.WrapperCreator(typeof(OblaLio.NominalEdge))]
+    [Extension(typeof(OblaLio.NominalEdge))]
     internal class Creator : WrapperCreator<IEvaluation, IDocObject>
     {
       public override IDocObject CreateWrapper(IEvaluation subject)

@@ -8,7 +8,7 @@ namespace OblaLio.Api.V4
   /// <summary>Represents a design of a face in the Document.</summary>
   /// <preliminary/>
   /// <include file='RefContent.xml' path='reference/class[@name="DesignFace"]/*' />
-  public class DesignFace : DocObject, IDesignFace
+  public class DesignFace : DocObject, IDesignFace, IWrapper_IBounded
   {
     internal DesignFace(INominalFace subject)
       : base(subject)
@@ -286,7 +286,7 @@ namespace OblaLio.Api.V4
       get { return ExportIdentifierHelper.GetIdentifier(Subject); }
     }
 
-    [OblaLio.WrapperCreator(typeof(OblaLio.NominalFace))]
+    [Extension(typeof(OblaLio.NominalFace))]
     internal class Creator : WrapperCreator<IEvaluation, IDocObject>
     {
       public override IDocObject CreateWrapper(IEvaluation subject)

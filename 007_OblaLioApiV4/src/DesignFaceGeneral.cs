@@ -7,7 +7,7 @@ namespace OblaLio.Api.V4
 
   /// <summary>Represents a design of a face in the Document.</summary>
   /// <preliminary/>
-  internal class DesignFaceGeneral : DocObjectGeneral, IDesignFace
+  internal class DesignFaceGeneral : DocObjectGeneral, IDesignFace, IWrapper_IBounded
   {
     internal DesignFaceGeneral(INominalFace subject)
       : base(subject)
@@ -247,7 +247,7 @@ namespace OblaLio.Api.V4
     /// This creator is keyed on the INominalFace interface, while DesignFace's creator is keyed on
     /// the concrete NominalFace type.
     /// </summary>
-    [OblaLio.WrapperCreator(typeof(INominalFace))]
+    [Extension(typeof(INominalFace))]
     internal class Creator : WrapperCreator<IEvaluation, IDocObject>
     {
       public override IDocObject CreateWrapper(IEvaluation subject)

@@ -12,7 +12,7 @@ namespace OblaLio.Api.V4
     /// Execute or Result with a declared access mode and thread rule, so callers never touch the
     /// subject outside that guard.
     /// </summary>
-    public class DocObject : RemoteObject, IDocObjectWrapper
+    public class DocObject : RemoteObject, IDocObjectWrapper, IAppearanceContext
     {
         private readonly OblaLio.IEvaluation subject;
 

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using OblaLio.Api.V4.Collections;
 using OblaLio.Api.V4.Extensions;
 using OblaLio.Collections;
 using OblaLio.Geometry;
@@ -455,7 +454,7 @@ namespace OblaLio.Api.V4
                 DocManager.DocumentAdded -= HandleEvent;
             }
 
-            private void HandleEvent(object sender, SubjectEventArgs<IDocument> e)
+            private void HandleEvent(object sender, OblaLio.SubjectEventArgs<IDocument> e)
             {
                 // The raised Document is rebuilt from the raw subject on every event, and the
                 // sender is the Document type because the event is static.
@@ -475,7 +474,7 @@ namespace OblaLio.Api.V4
                 DocManager.DocumentRemoved -= HandleEvent;
             }
 
-            private void HandleEvent(object sender, SubjectEventArgs<IDocument> e)
+            private void HandleEvent(object sender, OblaLio.SubjectEventArgs<IDocument> e)
             {
                 // By the time this runs the document is closing, yet the wrapper is still built
                 // from the raw subject so subscribers can compare it with Documents they hold.
@@ -507,7 +506,7 @@ namespace OblaLio.Api.V4
                 OblaLio.Document.DocumentCompleted -= HandleEvent;
             }
 
-            private void HandleEvent(object sender, SubjectEventArgs<IDocument> e)
+            private void HandleEvent(object sender, OblaLio.SubjectEventArgs<IDocument> e)
             {
                 ExecuteReleasingMainThread(() => ForwardEvent(typeof(Document), new SubjectEventArgs<Document>(Document.Wrap(e.Subject))));
             }
@@ -584,7 +583,7 @@ namespace OblaLio.Api.V4
                 DocManager.DocumentRemoved -= HandleEvent;
             }
 
-            private void HandleEvent(object sender, SubjectEventArgs<IDocument> e)
+            private void HandleEvent(object sender, OblaLio.SubjectEventArgs<IDocument> e)
             {
                 // One DocManager subscription per document; only the removal of this forwarder's
                 // own subject is forwarded as Closed.
@@ -920,9 +919,9 @@ namespace OblaLio.Api.V4
                                   LazyList<DrawingSheet> sheets = new LazyList<DrawingSheet>();
                                   // Sheets of all drawings are put together into one flat list in
                                   // the order the drawings and sheets are listed.
-                                  foreach (IDrawing drawing in ((IEvaluation)Design.GetDesign(Context)).GetChildren<IDrawing>())
+                                  foreach (OblaLio.Drawing.IDrawing drawing in ((IEvaluation)Design.GetDesign(Context)).GetChildren<OblaLio.Drawing.IDrawing>())
                                   {
-                                      foreach (IDrawingSheet sheet in drawing.Sheets)
+                                      foreach (OblaLio.Drawing.IDrawingSheet sheet in drawing.Sheets)
                                       {
                                           sheets.Add(DrawingSheet.Wrap(sheet));
                                       }
@@ -961,7 +960,7 @@ namespace OblaLio.Api.V4
             return Result(Access.Read, UseThread.Any, () =>
             {
                 IPresentation presentation = Presentation.GetPresentation(Context);
-                foreach (ILayer layer in presentation.Layers)
+                foreach (OblaLio.ILayer layer in presentation.Layers)
                 {
                     // The first layer whose name matches is returned.
                     if (layer.Name == name)

@@ -11,7 +11,7 @@ namespace OblaLio.Api.V4
     /// Script-facing wrapper for a drawing sheet. It also acts as its own annotation master and
     /// design curve master.
     /// </summary>
-    public class DrawingSheet : DocObject, IDrawingSheet
+    public class DrawingSheet : DocObject, IDrawingSheet, IAnnotationSiteMaster
     {
         internal DrawingSheet(OblaLio.Drawing.IDrawingSheet subject) : base(subject)
         { }

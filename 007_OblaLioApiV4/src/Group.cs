@@ -1,24 +1,17 @@
 using System;
 using System.Collections.Generic;
+using OblaLio.Collections;
 using System.Runtime.CompilerServices;
-using Command = OblaLio.Api.V4.Commands.Command;
-using CompanionId = OblaLio.Api.V4.Modeler.CompanionId;
-using Element = OblaLio.Api.V4.Geometry.Element;
 using IComponent = OblaLio.Api.V4.IComponent;
 using IDocObject = OblaLio.Api.V4.IDocObject;
 using INamedSelection = OblaLio.INamedSelection;
 using IStoredSelection = OblaLio.IStoredSelection;
-using ISelectionItem = OblaLio.Api.V4.Selection.ISelectionItem;
-using ISelectionSet = OblaLio.Api.V4.Selection.ISelectionSet;
 using ITransformInstance = OblaLio.ITransformInstance;
 using ITransformOcc = OblaLio.ITransformOcc;
 using NamedSelection = OblaLio.NamedSelection;
-using Occurrence = OblaLio.Api.V4.Occurrence;
-using Presentation = OblaLio.Api.V4.Overlay.Presentation;
 using Matrix = OblaLio.Api.V4.Geometry.Matrix;
 using Object = System.Object;
 using Point = OblaLio.Api.V4.Geometry.Point;
-using Settings = OblaLio.Api.V4.OptionSet.Settings;
 using OblaLio.Geometry;
 
 namespace OblaLio.Api.V4
@@ -136,12 +129,12 @@ namespace OblaLio.Api.V4
             }
         }
 
-        new public IGroup GetOccurrence(IList<Occurrence.Instance> instancePath)
+        new public IGroup GetOccurrence(IList<Instance> instancePath)
         {
             return (IGroup)base.GetOccurrence(instancePath);
         }
 
-        new public IGroup GetOccurrence(Occurrence.Instance instance)
+        new public IGroup GetOccurrence(Instance instance)
         {
             return (IGroup)base.GetOccurrence(instance);
         }

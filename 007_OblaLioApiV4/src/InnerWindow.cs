@@ -230,7 +230,7 @@ namespace OblaLio.Api.V4
             {
                 return Result<Document>(Access.Read, UseThread.Any, delegate
                 {
-                    return Api.V4.Document.Wrap(this.Subject.Object.Context.Document);
+                    return OblaLio.Api.V4.Document.Wrap(this.Subject.Object.Context.Document);
                 });
             }
         }
@@ -296,7 +296,7 @@ namespace OblaLio.Api.V4
             {
                 return Result<Box>(Access.Read, UseThread.Main, delegate
                 {
-                    return Api.V4.Geometry.Box.Wrap(this.Subject.ActiveView.SceneBox);
+                    return OblaLio.Api.V4.Geometry.Box.Wrap(this.Subject.ActiveView.SceneBox);
                 });
             }
         }
@@ -442,7 +442,7 @@ namespace OblaLio.Api.V4
                         return null;
                     if (selectionPoint.ApproximatePoint.HasValue)
                     {
-                        return Api.V4.Geometry.Point.Wrap(selectionPoint.ApproximatePoint.Value);
+                        return OblaLio.Api.V4.Geometry.Point.Wrap(selectionPoint.ApproximatePoint.Value);
                     }
                     return null;
                 });
@@ -466,7 +466,7 @@ namespace OblaLio.Api.V4
                 Execute(Access.Write, UseThread.Main, delegate
                 {
                     IInteractionWindow subject = this.Subject;
-                    ILayer layer = Layer.Unwrap("value", value);
+                    OblaLio.ILayer layer = Layer.Unwrap("value", value);
                     // A layer from another document is rejected rather than set on this window.
                     if (subject.Object.Context != layer.Context)
                         throw new System.ArgumentException("The layer belongs to the wrong document.");

@@ -89,7 +89,7 @@ namespace OblaLio.Api.V4
         {
             get
             {
-                return Api.V4.Moniker<IInstance>.GetMoniker(Subject);
+                return OblaLio.Api.V4.Moniker<IInstance>.GetMoniker(Subject);
             }
         }
 

@@ -1,17 +1,10 @@
-using Command = OblaLio.Api.V4.Commands.Command;
-using CompanionId = OblaLio.Api.V4.Modeler.CompanionId;
-using Element = OblaLio.Api.V4.Geometry.Element;
 using IDocObject = OblaLio.Api.V4.IDocObject;
-using ISelectionItem = OblaLio.Api.V4.Selection.ISelectionItem;
-using ISelectionSet = OblaLio.Api.V4.Selection.ISelectionSet;
 using ITransformInstance = OblaLio.ITransformInstance;
 using ITransformOcc = OblaLio.ITransformOcc;
 using Matrix = OblaLio.Api.V4.Geometry.Matrix;
 using Occurrence = OblaLio.Occurrence;
 using Object = System.Object;
 using Point = OblaLio.Api.V4.Geometry.Point;
-using Presentation = OblaLio.Api.V4.Overlay.Presentation;
-using Settings = OblaLio.Api.V4.OptionSet.Settings;
 using OblaLio.Geometry;
 using System;
 

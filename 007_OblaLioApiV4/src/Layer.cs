@@ -1,13 +1,8 @@
 using System;
 using System.Collections.Generic;
-using UIVisibilityHelper = OblaLio.UserInterface.VisibilityHelper;
+using OblaLio.Collections;
 using System.Drawing;
-using OblaLio.Naming;
-using OblaLio.Api.V4.Colors;
-using OblaLio.Api.V4.Options;
-using OblaLio.Api.V4.UI;
 using UIAppearanceHelper = OblaLio.UserInterface.AppearanceHelper;
-using OblaLio.UI;
 
 namespace OblaLio.Api.V4
 {
@@ -121,12 +116,12 @@ namespace OblaLio.Api.V4
             }
         }
 
-        new public ILayer GetOccurrence(IList<Occurrence.Instance> instancePath)
+        new public ILayer GetOccurrence(IList<Instance> instancePath)
         {
             return (ILayer)base.GetOccurrence(instancePath);
         }
 
-        new public ILayer GetOccurrence(Occurrence.Instance instance)
+        new public ILayer GetOccurrence(Instance instance)
         {
             return (ILayer)base.GetOccurrence(instance);
         }

@@ -1,9 +1,6 @@
 using System;
 using System.Drawing;
 using OblaLio.Geometry;
-using Command = OblaLio.Api.V4.Commands.Command;
-using Rectangle = OblaLio.Api.V4.Geometry.Rectangle;
-using OblaLio.Naming;
 
 namespace OblaLio.Api.V4
 {

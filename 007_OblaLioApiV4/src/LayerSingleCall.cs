@@ -1,20 +1,11 @@
 using System;
 using OblaLio.Geometry;
-using Command = OblaLio.Api.V4.Commands.Command;
 using ApplicationException = System.ApplicationException;
 using Object = System.Object;
-using OblaLio.UI;
-using OblaLio.UI.Forms;
 using NotSupportedException = System.NotSupportedException;
 using System.Drawing;
-using OblaLio.Naming;
-using OblaLio.Settings.Model;
-using OblaLio.UI.Options;
-using OblaLio.Api.V4.Colors;
-using OblaLio.Api.V4.Options;
 using OblaLio.Api.V4.Modeler;
 using Body = OblaLio.Api.V4.Modeler.Body;
-using OblaLio.UI.Interaction;
 using Direction = OblaLio.Api.V4.Geometry.Direction;
 using Vector = OblaLio.Api.V4.Geometry.Vector;
 

@@ -1,9 +1,7 @@
 using System;
 using System.Drawing;
 using OblaLio.Geometry;
-using Command = OblaLio.Api.V4.Commands.Command;
 using Application = OblaLio.Api.V4.Application;
-using Rectangle = OblaLio.Geometry.Rectangle;
 using OblaLio.TranslatorUtilities;
 using Api = OblaLio.Api;
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using OblaLio.Collections;
 using System.Drawing;
 using OblaLio.Annotations;
 using OblaLio.Api.V4.Geometry;

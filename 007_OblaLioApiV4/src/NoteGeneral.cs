@@ -28,7 +28,7 @@ namespace OblaLio.Api.V4
         internal static new INote Wrap(AnnotationsApi.INote subject)
         {
             // The cast holds only while the Creator below is registered for INote.
-            return (INote)DocObjectGeneral.Wrap((OblaLio.Api.V4.IEvaluation)subject);
+            return (INote)DocObjectGeneral.Wrap((OblaLio.IEvaluation)subject);
         }
 
         internal static ICollection<INote> Wrap(ICollection<AnnotationsApi.INote> subjects)
@@ -210,9 +210,9 @@ namespace OblaLio.Api.V4
         /// note subject yields NoteGeneral.
         /// </summary>
         [ExtensionAttribute(typeof(AnnotationsApi.INote))]
-        internal class Creator : WrapperCreator<OblaLio.Api.V4.IEvaluation, IDocObject>
+        internal class Creator : WrapperCreator<OblaLio.IEvaluation, IDocObject>
         {
-            public override IDocObject CreateWrapper(OblaLio.Api.V4.IEvaluation subject)
+            public override IDocObject CreateWrapper(OblaLio.IEvaluation subject)
             {
                 return new NoteGeneral((AnnotationsApi.INote)subject);
             }

@@ -51,7 +51,7 @@ namespace OblaLio.Api.V4
         /// <summary>
         /// Unwrap reads this member to get the subject without checking it.
         /// </summary>
-        IEvaluation IRawWrapper<IEvaluation>.RawSubject
+        IEvaluation IRawWrapper_IEvaluation.RawSubject
         {
             get { return RawSubject; }
         }
@@ -65,7 +65,7 @@ namespace OblaLio.Api.V4
             get { return Unwrap("this", this); }
         }
 
-        IEvaluation IWrapper<IEvaluation>.Subject
+        IEvaluation IWrapper_IEvaluation.Subject
         {
             get { return Subject; }
         }
@@ -91,7 +91,7 @@ namespace OblaLio.Api.V4
 
         /// <summary>
         /// Null maps to null; a deleted subject throws an argument error that names argName. The
-        /// wrapper must implement IRawWrapper&lt;IEvaluation&gt;, or the cast throws.
+        /// wrapper must implement IRawWrapper_IEvaluation, or the cast throws.
         /// </summary>
         internal static IEvaluation Unwrap(string argName, IDocObject wrapper)
         {
@@ -99,7 +99,7 @@ namespace OblaLio.Api.V4
             {
                 return null;
             }
-            IEvaluation subject = ((IRawWrapper<IEvaluation>) wrapper).RawSubject;
+            IEvaluation subject = ((IRawWrapper_IEvaluation) wrapper).RawSubject;
             if (subject.IsDeleted)
             {
                 throw Argument.ObjectIsNotDeletedViolation(argName);
@@ -121,7 +121,7 @@ namespace OblaLio.Api.V4
 
         public Document Document
         {
-            get { return Result(Access.Read, UseThread.Any, () => Api.V4.Document.Wrap(RawSubject.Context.Document)); }
+            get { return Result(Access.Read, UseThread.Any, () => OblaLio.Api.V4.Document.Wrap(RawSubject.Context.Document)); }
         }
 
         public DocObject Root
@@ -166,7 +166,7 @@ namespace OblaLio.Api.V4
                               {
                                   IEvaluation subject = Subject;
                                   IList<IEvaluation> children = subject.GetChildren<IEvaluation>();
-                                  IInstance instance = subject as IInstance;
+                                  OblaLio.IInstance instance = subject as OblaLio.IInstance;
                                   if (instance != null)
                                   {
                                       // An instance with no children reports just its source
@@ -220,7 +220,7 @@ namespace OblaLio.Api.V4
             {
                 return Result(Access.Read,
                               UseThread.Any,
-                              () => Api.V4.DocObject.Wrap(Occurrence.GetMaster(RawSubject)));
+                              () => OblaLio.Api.V4.DocObject.Wrap(Occurrence.GetMaster(RawSubject)));
             }
         }
 
@@ -248,9 +248,9 @@ namespace OblaLio.Api.V4
                               UseThread.Any,
                               () =>
                               {
-                                  IList<IInstance> path = Occurrence.GetPathToMaster(Subject);
-                                  return Api.V4.Instance.Wrap(OblaLio.Collections.ListHelper.DownCast
-                                      <IInstance, IComponent>(path));
+                                  IList<OblaLio.IInstance> path = Occurrence.GetPathToMaster(Subject);
+                                  return OblaLio.Api.V4.Instance.Wrap(OblaLio.Collections.ListHelper.DownCast
+                                      <OblaLio.IInstance, OblaLio.IComponent>(path));
                               });
             }
         }
@@ -261,7 +261,7 @@ namespace OblaLio.Api.V4
             {
                 return Result(Access.Read,
                               UseThread.Any,
-                              () => Api.V4.Instance.Wrap(Occurrence.GetRootInstance(Subject)));
+                              () => OblaLio.Api.V4.Instance.Wrap(Occurrence.GetRootInstance(Subject)));
             }
         }
 

@@ -3,7 +3,6 @@ namespace OblaLio.Api.V4
     using System;
     using System.Threading;
     using System.Windows.Forms;
-    using OblaLio.Document;
 
     /// <summary>
     /// Base for API objects; routes each call through licence checks, write tracking and thread
@@ -23,6 +22,11 @@ namespace OblaLio.Api.V4
             Main,
             Any
         }
+
+        /// <summary>
+        /// A parameterless function giving a value; the twin of <see cref="Task"/> for Result.
+        /// </summary>
+        internal delegate T GetValue<T>();
 
         /// <summary>
         /// Only queried by IsLocked; Execute tracks write ownership through taskWithWriterLock
@@ -209,6 +213,14 @@ namespace OblaLio.Api.V4
             T result = default(T);
             Execute(access, useThread, delegate { result = getResult(); });
             return result;
+        }
+
+        /// <summary>
+        /// Runs on any thread.
+        /// </summary>
+        internal static T Result<T>(Access access, GetValue<T> getResult)
+        {
+            return Result(access, UseThread.Any, getResult);
         }
 
         #endregion Result methods

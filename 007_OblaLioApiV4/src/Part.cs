@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using Converter = System.Converter<OblaLio.IPart, OblaLio.Api.V4.Part>;
 using InverseConverter = System.Converter<OblaLio.Api.V4.Part, OblaLio.IPart>;
 using System.Diagnostics.CodeAnalysis;
-using OblaLio.Attributes;
-using OblaLio.Api.V4.Annotations;
 using OblaLio.Api.V4.Geometry;
 using OblaLio.Collections;
 

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using OblaLio.Collections;
 using OblaLio.Api.V4.Geometry;
 
 namespace OblaLio.Api.V4

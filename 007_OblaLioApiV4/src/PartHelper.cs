@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using OblaLio;
 using OblaLio.Api.V4;
-using OblaLio.Api.V4.Annotations;
-using OblaLio.Attributes;
 using OblaLio.Api.V4.Geometry;
 using OblaLio.Geometry;
 using Path = System.IO.Path;

@@ -1,3 +1,4 @@
+global using System.Runtime.CompilerServices;
 using System;
 using System.Diagnostics;
 
@@ -150,5 +151,18 @@ namespace System.Runtime.CompilerServices
     [AttributeUsage(AttributeTargets.Assembly | AttributeTargets.Class | AttributeTargets.Method)]
     public sealed class ExtensionAttribute : Attribute
     {
+        public ExtensionAttribute()
+        {
+        }
+
+        /// <summary>
+        /// Names the raw type that a Creator class wraps.
+        /// </summary>
+        public ExtensionAttribute(Type type)
+        {
+            Type = type;
+        }
+
+        public Type Type { get; private set; }
     }
 }

@@ -85,7 +85,7 @@ namespace OblaLio.Api.V4.Geometry
         /// <summary>
         /// Registers this wrapper for ICircle subjects.
         /// </summary>
-        [Creates(typeof(ICircle))]
+        [Extension(typeof(ICircle))]
         internal new class Creator : WrapperCreator<object, Base>
         {
             public override Base CreateWrapper(object subject)

@@ -114,7 +114,7 @@ namespace OblaLio.Api.V4.Geometry
         /// <summary>
         /// Registers this wrapper for ICone subjects.
         /// </summary>
-        [Creates(typeof(ICone))]
+        [Extension(typeof(ICone))]
         internal new class Creator : WrapperCreator<object, Base>
         {
             public override Base CreateWrapper(object subject)

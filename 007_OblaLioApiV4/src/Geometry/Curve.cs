@@ -129,7 +129,7 @@ namespace OblaLio.Api.V4.Geometry
         /// <summary>
         /// Registers this wrapper for ICurve subjects so Geometry.Wrap can build it.
         /// </summary>
-        [Creates(typeof(ICurve))]
+        [Extension(typeof(ICurve))]
         internal new class Creator : WrapperCreator<object, Base>
         {
             public override Base CreateWrapper(object subject)

@@ -102,7 +102,7 @@ namespace OblaLio.Api.V4.Geometry
         /// <summary>
         /// Registers this wrapper for ICylinder subjects.
         /// </summary>
-        [Creates(typeof(ICylinder))]
+        [Extension(typeof(ICylinder))]
         internal new class Creator : WrapperCreator<object, Base>
         {
             public override Base CreateWrapper(object subject)

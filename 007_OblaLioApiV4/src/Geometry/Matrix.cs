@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Generic;
+using OblaLio.Collections;
 using OblaLio.Geometry;
 using ApplicationException = System.ApplicationException;
 using Object = System.Object;
-using OblaLio.Api.V4.Colors;
 
 namespace OblaLio.Api.V4.Geometry
 {

@@ -2,7 +2,6 @@ using System;
 using OblaLio.Geometry;
 using ApplicationException = System.ApplicationException;
 using Object = System.Object;
-using OblaLio.Api.V4.Colors;
 
 namespace OblaLio.Api.V4.Geometry
 {

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using OblaLio.Collections;
-using OblaLio.ComponentModel;
 using OblaLio.Geometry;
-using RemoteObject=OblaLio.Api.V4.Services.RemoteObject;
 
 namespace OblaLio.Api.V4.Geometry
 {

@@ -17,7 +17,7 @@ namespace OblaLio.Api.V4.Geometry
             if (parameterization.ParameterizationType == ParameterizationType.Unruled)
                 range = null;
             else
-                range = Geometry.Interval.Wrap(parameterization.Range);
+                range = Interval.Wrap(parameterization.Range);
         }
 
         /// <summary>

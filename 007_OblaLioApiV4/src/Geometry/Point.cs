@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using OblaLio.Api.V4.Attributes;
 using OblaLio.Geometry;
 using OblaLio.Collections;
 
@@ -131,7 +130,7 @@ namespace OblaLio.Api.V4.Geometry
         {
             // Subtracting the origin turns position into displacement, so (1, 2, 3) gives the
             // vector (1, 2, 3).
-            get { return Geometry.Vector.Wrap(Subject - Point3D.Origin); }
+            get { return Vector.Wrap(Subject - Point3D.Origin); }
         }
 
         /// <summary>
@@ -144,7 +143,7 @@ namespace OblaLio.Api.V4.Geometry
         {
             // Operand order matters: the result runs from pointB to pointA. For example, (3, 0, 0)
             // - (1, 0, 0) gives (2, 0, 0).
-            return Geometry.Vector.Wrap(Unwrap("pointA", pointA) - Unwrap("pointB", pointB));
+            return Vector.Wrap(Unwrap("pointA", pointA) - Unwrap("pointB", pointB));
         }
 
         /// <summary>
@@ -156,7 +155,7 @@ namespace OblaLio.Api.V4.Geometry
         public static Point operator +(Point point, Vector vec)
         {
             // Translates the point. For example, (1, 2, 3) + (0, 0, 1) gives (1, 2, 4).
-            return Wrap(Unwrap("point", point) + Geometry.Vector.Unwrap("vec", vec));
+            return Wrap(Unwrap("point", point) + Vector.Unwrap("vec", vec));
         }
 
         /// <summary>
@@ -168,7 +167,7 @@ namespace OblaLio.Api.V4.Geometry
         public static Point operator -(Point point, Vector vec)
         {
             // (1, 2, 3) - (0, 0, 1) gives (1, 2, 2).
-            return Wrap(Unwrap("point", point) - Geometry.Vector.Unwrap("vec", vec));
+            return Wrap(Unwrap("point", point) - Vector.Unwrap("vec", vec));
         }
 
         /// <summary>

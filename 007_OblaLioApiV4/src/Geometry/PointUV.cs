@@ -1,6 +1,5 @@
 using System;
 using OblaLio.Collections;
-using OblaLio.ComponentModel;
 using OblaLio.Geometry;
 
 namespace OblaLio.Api.V4.Geometry

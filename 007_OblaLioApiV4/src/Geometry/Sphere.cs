@@ -1,11 +1,7 @@
 using System;
 using System.Collections.Generic;
-using OblaLio.Api.V4.Services;
 using OblaLio.Collections;
-using OblaLio.ComponentModel;
 using OblaLio.Geometry;
-using OblaLio.Utility;
-using RemoteObject = OblaLio.Api.V4.Services.RemoteObject;
 
 namespace OblaLio.Api.V4.Geometry
 {
@@ -193,6 +189,6 @@ namespace OblaLio.Api.V4.Geometry
 		/// <summary>
 		/// Gets the coordinate frame defining the sphere's center and axes.
 		/// </summary>
-		public Frame Frame => OblaLio.Api.V4.Geometry.Frame.Wrap(((IHasFrame)Subject).Frame);
+		public Frame Frame => OblaLio.Api.V4.Geometry.Frame.Wrap(((OblaLio.Geometry.IHasFrame)Subject).Frame);
 	}
 }

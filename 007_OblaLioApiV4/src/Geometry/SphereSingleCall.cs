@@ -1,10 +1,8 @@
 using OblaLio.Modeler;
 using OblaLio.Api.V4.Geometry;
-using OblaLio.ComponentModel;
 using OblaLio.Collections;
 using OblaLio.Geometry;
-using OblaLio.Utility;
-using RemoteObject = OblaLio.Api.V4.Services.RemoteObject;
+using RemoteObject = OblaLio.Api.V4.RemoteObject;
 
 namespace OblaLio.Api.V4.Geometry
 {

@@ -1,7 +1,5 @@
 using OblaLio.Collections;
-using OblaLio.ComponentModel;
 using OblaLio.Geometry;
-using RemoteObject=OblaLio.Api.V4.Services.RemoteObject;
 
 namespace OblaLio.Api.V4.Geometry
 {

@@ -143,7 +143,7 @@ namespace OblaLio.Api.V4.Geometry
         /// <summary>
         /// Registers this wrapper for ISurface subjects.
         /// </summary>
-        [Creates(typeof(ISurface))]
+        [Extension(typeof(ISurface))]
         internal new class Creator : WrapperCreator<object, Base>
         {
             public override Base CreateWrapper(object subject)

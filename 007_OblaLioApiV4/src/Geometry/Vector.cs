@@ -151,7 +151,7 @@ namespace OblaLio.Api.V4.Geometry
         {
             get
             {
-                return Geometry.Direction.Wrap(Subject.Direction);
+                return Direction.Wrap(Subject.Direction);
             }
         }
 
@@ -175,7 +175,7 @@ namespace OblaLio.Api.V4.Geometry
         {
             // SurfaceEvaluation uses this to remove the normal component: v - v.Project(n) leaves
             // the tangential part.
-            return Wrap(Subject.GetComponent(Geometry.Direction.Unwrap("dir", dir)));
+            return Wrap(Subject.GetComponent(Direction.Unwrap("dir", dir)));
         }
 
         /// <summary>

@@ -49,7 +49,7 @@ namespace OblaLio.Api.V4.Internal
           WellKnownObjectMode.SingleCall);
 
       RemotingConfiguration.RegisterWellKnownServiceType(
-          typeof(DesignBodySingleCall), "V4.DesignBodySingleCall",
+          typeof(DesignBody.DesignBodySingleCall), "V4.DesignBodySingleCall",
           WellKnownObjectMode.SingleCall);
 
       RemotingConfiguration.RegisterWellKnownServiceType(
@@ -171,7 +171,7 @@ namespace OblaLio.Api.V4.Internal
           typeof(MaterialSingleCall), rootUrl + "V4.MaterialSingleCall");
 
       RemotingConfiguration.RegisterWellKnownClientType(
-          typeof(DesignBodySingleCall), rootUrl + "V4.DesignBodySingleCall");
+          typeof(DesignBody.DesignBodySingleCall), rootUrl + "V4.DesignBodySingleCall");
 
       RemotingConfiguration.RegisterWellKnownClientType(
           typeof(DesignCurveSingleCall), rootUrl + "V4.DesignCurveSingleCall");

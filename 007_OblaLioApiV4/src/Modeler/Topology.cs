@@ -1,20 +1,12 @@
 using System;
 using System.Collections.Generic;
-using Command = OblaLio.Api.V4.Commands.Command;
-using Element = OblaLio.Api.V4.Geometry.Element;
+using OblaLio.Collections;
 using IComponent = OblaLio.Api.V4.IComponent;
 using IDocObject = OblaLio.Api.V4.IDocObject;
-using ISelectionItem = OblaLio.Api.V4.Selection.ISelectionItem;
-using ISelectionSet = OblaLio.Api.V4.Selection.ISelectionSet;
-using Occurrence = OblaLio.Api.V4.Occurrence;
-using Overlay = OblaLio.Api.V4.Overlay;
-using OblaLio.Api.V4.Colors;
 using Matrix = OblaLio.Api.V4.Geometry.Matrix;
 using Modeler = OblaLio.Api.V4.Modeler;
 using Object = System.Object;
 using Point = OblaLio.Api.V4.Geometry.Point;
-using Settings = OblaLio.Api.V4.OptionSet.Settings;
-using IApiTopology = OblaLio.Api.V4.Modeler.ITopology;
 using OblaLio.Api.V4.Geometry;
 
 namespace OblaLio.Api.V4.Modeler

@@ -1,4 +1,4 @@
-namespace OblaLio.Api.V4.Geometry.Internal
+namespace OblaLio.Api.V4.Geometry
 {
   static class BoundedHelper
   {

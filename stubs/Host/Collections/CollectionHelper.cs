@@ -1,0 +1,94 @@
+// Stand-in for the CAD application (host): plain collection helpers that the API calls.
+using System;
+using System.Collections.Generic;
+
+namespace OblaLio.Collections
+{
+    public static class CollectionHelper
+    {
+        public static ICollection<TOutput> ConvertAll<TInput, TOutput>(ICollection<TInput> collection, Converter<TInput, TOutput> converter)
+        {
+            if (collection == null) return null;
+            if (converter == null) throw new ArgumentNullException("converter");
+            var result = new List<TOutput>(collection.Count);
+            foreach (TInput item in collection) result.Add(converter(item));
+            return result;
+        }
+
+        public static ICollection<T> Copy<T>(IEnumerable<T> collection)
+        {
+            if (collection == null) return null;
+            return new List<T>(collection);
+        }
+
+        public static ICollection<T> Create<T>(params T[] items)
+        {
+            if (items == null) throw new ArgumentNullException("items");
+            return new List<T>(items);
+        }
+
+        public static ICollection<T> Create<T>(IEnumerable<T> items)
+        {
+            if (items == null) throw new ArgumentNullException("items");
+            return new List<T>(items);
+        }
+
+        public static ICollection<TOutput> Filter<TInput, TOutput>(IEnumerable<TInput> collection)
+        {
+            if (collection == null) throw new ArgumentNullException("collection");
+            var result = new List<TOutput>();
+            foreach (TInput item in collection)
+            {
+                if (item is TOutput) result.Add((TOutput)(object)item);
+            }
+            return result;
+        }
+
+        public static T GetFirstMember<T>(IEnumerable<T> collection)
+        {
+            if (collection == null) throw new ArgumentNullException("collection");
+            foreach (T item in collection) return item;
+            throw new ArgumentException("The collection is empty.", "collection");
+        }
+
+        public static T GetSingleMember<T>(IEnumerable<T> collection)
+        {
+            T member;
+            if (!TryGetSingleMember(collection, out member))
+                throw new ArgumentException("The collection does not hold exactly one member.", "collection");
+            return member;
+        }
+
+        public static bool TryGetSingleMember<T>(IEnumerable<T> collection, out T member)
+        {
+            if (collection == null) throw new ArgumentNullException("collection");
+            member = default(T);
+            int count = 0;
+            foreach (T item in collection)
+            {
+                if (++count > 1)
+                {
+                    member = default(T);
+                    return false;
+                }
+                member = item;
+            }
+            return count == 1;
+        }
+
+        public static T[] ToArray<T>(IEnumerable<T> collection)
+        {
+            if (collection == null) throw new ArgumentNullException("collection");
+            return new List<T>(collection).ToArray();
+        }
+
+        public static TOutput[] ToArray<TInput, TOutput>(IEnumerable<TInput> collection, Converter<TInput, TOutput> converter)
+        {
+            if (collection == null) throw new ArgumentNullException("collection");
+            if (converter == null) throw new ArgumentNullException("converter");
+            var result = new List<TOutput>();
+            foreach (TInput item in collection) result.Add(converter(item));
+            return result.ToArray();
+        }
+    }
+}

@@ -1,0 +1,16 @@
+// Stand-in for the CAD application (host): shared empty, read-only collections that the API returns.
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+
+namespace OblaLio.Collections
+{
+    public static class EmptyCollection<T>
+    {
+        public static readonly ICollection<T> Default = new ReadOnlyCollection<T>(new T[0]);
+    }
+
+    public static class EmptyList<T>
+    {
+        public static readonly IList<T> Default = new ReadOnlyCollection<T>(new T[0]);
+    }
+}

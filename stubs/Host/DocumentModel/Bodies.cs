@@ -1,0 +1,277 @@
+// Stand-in for the CAD application (host): design bodies of a part, with a design face for each face and a design edge for each edge of their modeler body.
+using System.Collections.Generic;
+using System.Drawing;
+using OblaLio.Geometry;
+using OblaLio.Modeler;
+
+namespace OblaLio
+{
+    public enum FillStyle
+    {
+        Shaded,
+        Transparent,
+        Metal
+    }
+
+    public interface IDesignForm
+    {
+        INominalFace GetDesignFace(IFace face);
+        INominalEdge GetDesignEdge(IEdge edge);
+    }
+
+    public interface IBodyForm : IDesignForm
+    {
+        ISolidBody Body { get; }
+    }
+
+    public interface INominalBody : IHasLayer, IBounded
+    {
+        ICollection<INominalFace> Faces { get; }
+        ICollection<INominalEdge> Edges { get; }
+        IDesignForm Form { get; }
+        FillStyle FillStyle { get; set; }
+    }
+
+    public interface IDesignFace : IEvaluation
+    {
+        IFace ModelerFace { get; }
+    }
+
+    public interface INominalFace : IDesignFace, IBounded
+    {
+        ICollection<INominalEdge> Edges { get; }
+        ICollection<INominalFace> AdjacentFaces { get; }
+    }
+
+    public interface IDesignEdge : IEvaluation
+    {
+        IEdge ModelerEdge { get; }
+        ICollection<IEdgePoint> GetEndPoints();
+    }
+
+    public interface INominalEdge : IDesignEdge, IBounded
+    {
+        ICollection<INominalFace> Faces { get; }
+    }
+
+    // An end of a design edge; its parent is the edge.
+    public interface IEdgePoint : IEvaluation
+    {
+        Point3D Point { get; }
+    }
+
+    // A design body: a modeler body placed in a part, with its layer, colour, visibility,
+    // material and fill style.
+    public class NominalBody : LayeredEvaluation, INominalBody, IHasMaterial, ITransformable, IScalable
+    {
+        readonly BodyForm form;
+        FillStyle fillStyle;
+        IMaterial overrideMaterial;
+
+        NominalBody(IPart parent, ISolidBody body, string name, ILayer layer)
+            : base(parent, layer)
+        {
+            Name = name;
+            form = new BodyForm(this, body);
+        }
+
+        // A layer of null puts the body on the document's default layer.
+        public static INominalBody CreateComplete(IPart parent, ISolidBody body, string name, ILayer layer)
+        {
+            return new NominalBody(parent, body, name, layer);
+        }
+
+        public ICollection<INominalFace> Faces
+        {
+            get { return GetChildren<INominalFace>(); }
+        }
+
+        public ICollection<INominalEdge> Edges
+        {
+            get { return GetChildren<INominalEdge>(); }
+        }
+
+        public IDesignForm Form
+        {
+            get { return form; }
+        }
+
+        public FillStyle FillStyle
+        {
+            get { return fillStyle; }
+            set
+            {
+                fillStyle = value;
+                Changed();
+            }
+        }
+
+        public IMaterial OverrideMaterial
+        {
+            get { return overrideMaterial; }
+            set
+            {
+                overrideMaterial = value;
+                Changed();
+            }
+        }
+
+        public Box GetBoundingBox(Matrix trans)
+        {
+            return ((IBounded)form.Body).GetBoundingBox(trans);
+        }
+
+        public void Transform(Matrix trans)
+        {
+            ((ITransformable)form.Body).Transform(trans);
+            Changed();
+        }
+
+        public void Scale(NonUniformScale scale)
+        {
+            ((IScalable)form.Body).Scale(scale);
+            Changed();
+        }
+
+        // Maps the faces and edges of the modeler body to the design faces and edges made for
+        // them when the body was placed.
+        class BodyForm : IBodyForm
+        {
+            readonly ISolidBody body;
+            readonly Dictionary<IFace, NominalFace> faces = new Dictionary<IFace, NominalFace>();
+            readonly Dictionary<IEdge, NominalEdge> edges = new Dictionary<IEdge, NominalEdge>();
+
+            public BodyForm(NominalBody owner, ISolidBody body)
+            {
+                this.body = body;
+                foreach (IFace face in body.Faces)
+                    faces.Add(face, new NominalFace(owner, face));
+                foreach (IEdge edge in body.Edges)
+                    edges.Add(edge, new NominalEdge(owner, edge));
+            }
+
+            public ISolidBody Body
+            {
+                get { return body; }
+            }
+
+            public INominalFace GetDesignFace(IFace face)
+            {
+                NominalFace designFace;
+                return face != null && faces.TryGetValue(face, out designFace) ? designFace : null;
+            }
+
+            public INominalEdge GetDesignEdge(IEdge edge)
+            {
+                NominalEdge designEdge;
+                return edge != null && edges.TryGetValue(edge, out designEdge) ? designEdge : null;
+            }
+        }
+    }
+
+    public class NominalFace : Evaluation, INominalFace
+    {
+        readonly NominalBody body;
+        readonly IFace face;
+
+        internal NominalFace(NominalBody body, IFace face)
+            : base(body)
+        {
+            this.body = body;
+            this.face = face;
+        }
+
+        public IFace ModelerFace
+        {
+            get { return face; }
+        }
+
+        public ICollection<INominalEdge> Edges
+        {
+            get
+            {
+                var result = new List<INominalEdge>();
+                foreach (IEdge edge in face.Edges)
+                    result.Add(body.Form.GetDesignEdge(edge));
+                return result;
+            }
+        }
+
+        public ICollection<INominalFace> AdjacentFaces
+        {
+            get
+            {
+                var result = new List<INominalFace>();
+                foreach (IFace other in face.AdjacentFaces)
+                    result.Add(body.Form.GetDesignFace(other));
+                return result;
+            }
+        }
+
+        public Box GetBoundingBox(Matrix trans)
+        {
+            return ((IBounded)face).GetBoundingBox(trans);
+        }
+    }
+
+    public class NominalEdge : Evaluation, INominalEdge
+    {
+        readonly NominalBody body;
+        readonly IEdge edge;
+        readonly EdgePoint start;
+        readonly EdgePoint end;
+
+        internal NominalEdge(NominalBody body, IEdge edge)
+            : base(body)
+        {
+            this.body = body;
+            this.edge = edge;
+            start = new EdgePoint(this, true);
+            end = new EdgePoint(this, false);
+        }
+
+        public IEdge ModelerEdge
+        {
+            get { return edge; }
+        }
+
+        public ICollection<INominalFace> Faces
+        {
+            get
+            {
+                var result = new List<INominalFace>();
+                foreach (IFace face in edge.Faces)
+                    result.Add(body.Form.GetDesignFace(face));
+                return result;
+            }
+        }
+
+        public ICollection<IEdgePoint> GetEndPoints()
+        {
+            return new List<IEdgePoint> { start, end };
+        }
+
+        public Box GetBoundingBox(Matrix trans)
+        {
+            return ((IBounded)edge).GetBoundingBox(trans);
+        }
+    }
+
+    public class EdgePoint : Evaluation, IEdgePoint
+    {
+        readonly NominalEdge edge;
+        readonly bool isStart;
+
+        internal EdgePoint(NominalEdge edge, bool isStart)
+            : base(edge, true)
+        {
+            this.edge = edge;
+            this.isStart = isStart;
+        }
+
+        public Point3D Point
+        {
+            get { return isStart ? edge.ModelerEdge.StartPoint : edge.ModelerEdge.EndPoint; }
+        }
+    }
+}

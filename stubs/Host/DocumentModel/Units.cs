@@ -1,0 +1,169 @@
+// Stand-in for the CAD application (host): plain units of a document (lengths in metres, angles in radians inside; factors give the display units).
+using System;
+
+namespace OblaLio
+{
+    public interface IUnits
+    {
+        bool IsMetric { get; }
+        double LengthFactor { get; }
+        double AngleFactor { get; }
+        LengthProperties LengthProperties { get; }
+    }
+
+    public class LengthProperties
+    {
+        public LengthProperties(string symbol, double minorTickInterval, int minorsInMajor)
+        {
+            Symbol = symbol;
+            MinorTickInterval = minorTickInterval;
+            MinorsInMajor = minorsInMajor;
+        }
+
+        public string Symbol { get; private set; }
+
+        // The grid: the minor tick interval (metres) and the number of minor ticks in a major one.
+        public double MinorTickInterval { get; set; }
+
+        public int MinorsInMajor { get; set; }
+    }
+
+    public class Units : IUnits
+    {
+        readonly bool isMetric;
+        readonly double lengthFactor;
+        readonly double angleFactor;
+        readonly LengthProperties lengthProperties;
+
+        public Units(bool isMetric, double lengthFactor, double angleFactor, LengthProperties lengthProperties)
+        {
+            this.isMetric = isMetric;
+            this.lengthFactor = lengthFactor;
+            this.angleFactor = angleFactor;
+            this.lengthProperties = lengthProperties;
+        }
+
+        // Millimetres and degrees, with a 1 mm grid of 10 minors to a major.
+        public static Units CreateMetric()
+        {
+            return new Units(true, 1000.0, 180.0 / Math.PI, new LengthProperties("mm", 0.001, 10));
+        }
+
+        // Inches and degrees, with a 1/8 in grid of 8 minors to a major.
+        public static Units CreateImperial()
+        {
+            return new Units(false, 1.0 / 0.0254, 180.0 / Math.PI, new LengthProperties("in", 0.0254 / 8.0, 8));
+        }
+
+        public bool IsMetric
+        {
+            get { return isMetric; }
+        }
+
+        public double LengthFactor
+        {
+            get { return lengthFactor; }
+        }
+
+        public double AngleFactor
+        {
+            get { return angleFactor; }
+        }
+
+        public LengthProperties LengthProperties
+        {
+            get { return lengthProperties; }
+        }
+
+        public Units CreateLocalCopy()
+        {
+            return new Units(isMetric, lengthFactor, angleFactor,
+                new LengthProperties(lengthProperties.Symbol, lengthProperties.MinorTickInterval, lengthProperties.MinorsInMajor));
+        }
+    }
+
+    public interface IDocumentUnits
+    {
+        Units Units { get; set; }
+        Units AlternateUnits { get; set; }
+    }
+
+    // A new document works in metric units, with imperial ones as the alternate.
+    public class DocumentUnits : IDocumentUnits
+    {
+        public DocumentUnits()
+        {
+            Units = Units.CreateMetric();
+            AlternateUnits = Units.CreateImperial();
+        }
+
+        public Units Units { get; set; }
+
+        public Units AlternateUnits { get; set; }
+    }
+
+    public static class DocumentUnitHelper
+    {
+        public static IDocumentUnits GetDocumentUnits(IEvalContext context)
+        {
+            return ((Document)context.Document).Units;
+        }
+
+        // The units an object is shown in: those of the drawing sheet it lies on when that sheet
+        // overrides the document's units, otherwise the document's.
+        public static Units GetUnits(IEvaluation subject)
+        {
+            Drawing.DrawingSheet sheet = FindOverridingSheet(subject);
+            return sheet != null ? sheet.Units.Units : GetDocumentUnits(subject.Context).Units;
+        }
+
+        public static Units GetAlternateUnits(IEvaluation subject)
+        {
+            Drawing.DrawingSheet sheet = FindOverridingSheet(subject);
+            return sheet != null ? sheet.Units.AlternateUnits : GetDocumentUnits(subject.Context).AlternateUnits;
+        }
+
+        // Whether a drawing sheet has units of its own; null for objects that cannot have any.
+        public static bool? HasIndependentOverrideUnits(IEvaluation subject)
+        {
+            var sheet = Occurrence.GetMaster(subject) as Drawing.DrawingSheet;
+            if (sheet == null)
+                return null;
+            return sheet.OverridesDocumentUnits;
+        }
+
+        // Applies units: a drawing sheet takes them as its own when it overrides the document's
+        // units, anything else sets the document's units. A null alternate keeps the current one.
+        public static void SetUnits(IEvaluation subject, Units units, Units alternateUnits, bool overridesDocumentUnits)
+        {
+            var sheet = Occurrence.GetMaster(subject) as Drawing.DrawingSheet;
+            IDocumentUnits target;
+            if (sheet != null)
+            {
+                sheet.OverridesDocumentUnits = overridesDocumentUnits;
+                if (!overridesDocumentUnits)
+                    return;
+                target = sheet.Units;
+            }
+            else
+            {
+                target = GetDocumentUnits(subject.Context);
+            }
+            target.Units = units;
+            if (alternateUnits != null)
+                target.AlternateUnits = alternateUnits;
+            ((Evaluation)Occurrence.GetMaster(subject)).Changed();
+        }
+
+        static Drawing.DrawingSheet FindOverridingSheet(IEvaluation subject)
+        {
+            for (IEvaluation current = Occurrence.GetMaster(subject); current != null; current = current.Parent)
+            {
+                var sheet = current as Drawing.DrawingSheet;
+                if (sheet != null)
+                    return sheet.OverridesDocumentUnits ? sheet : null;
+            }
+            return null;
+        }
+    }
+}
