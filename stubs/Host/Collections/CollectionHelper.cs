@@ -15,6 +15,14 @@ namespace OblaLio.Collections
             return result;
         }
 
+        public static ICollection<TOutput> ConvertAll<TInput, TOutput>(ICollection<TInput> collection)
+        {
+            if (collection == null) return null;
+            var result = new List<TOutput>(collection.Count);
+            foreach (TInput item in collection) result.Add((TOutput)(object)item);
+            return result;
+        }
+
         public static ICollection<T> Copy<T>(IEnumerable<T> collection)
         {
             if (collection == null) return null;

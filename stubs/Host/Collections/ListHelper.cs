@@ -15,6 +15,14 @@ namespace OblaLio.Collections
             return result;
         }
 
+        public static IList<TOutput> ConvertAll<TInput, TOutput>(IList<TInput> list)
+        {
+            if (list == null) return null;
+            var result = new List<TOutput>(list.Count);
+            foreach (TInput item in list) result.Add((TOutput)(object)item);
+            return result;
+        }
+
         public static IList<T> Create<T>(params T[] items)
         {
             if (items == null) throw new ArgumentNullException("items");
