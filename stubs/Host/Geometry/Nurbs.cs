@@ -66,7 +66,6 @@ namespace OblaLio.Geometry
             this.periodic = periodic;
         }
 
-        public int Degree { get { return degree; } }
         public double Start { get { return knots[degree]; } }
         public double End { get { return knots[count]; } }
 
