@@ -20,8 +20,8 @@ namespace OblaLio
         {
             top = Create(new Direction(1, 0, 0), new Direction(0, 1, 0));
             bottom = Create(new Direction(-1, 0, 0), new Direction(0, 1, 0));
-            front = Create(new Direction(1, 0, 0), new Direction(0, 0, 1));
-            back = Create(new Direction(-1, 0, 0), new Direction(0, 0, 1));
+            front = Create(new Direction(-1, 0, 0), new Direction(0, 0, 1));
+            back = Create(new Direction(1, 0, 0), new Direction(0, 0, 1));
             left = Create(new Direction(0, -1, 0), new Direction(0, 0, 1));
             right = Create(new Direction(0, 1, 0), new Direction(0, 0, 1));
             isometric = CreateLookingFrom(new Direction(1, -1, 1));
