@@ -663,11 +663,11 @@ namespace OblaLio.Api.V4
 
         private static void ClampTextRange(IText noteText, ref int index, ref int length)
         {
-            int start = Math.Max(index, 0);
-            // index + length can overflow when the length is large, such as the int.MaxValue
-            // passed by the whole-text overloads with an index above zero.
-            int end = Math.Min(index + length,
-                TextHelper.GetString(noteText).Length);
+            int textLength = TextHelper.GetString(noteText).Length;
+            int start = Math.Min(Math.Max(index, 0), textLength);
+            // Summed as long, so the int.MaxValue length of the whole-text overloads cannot
+            // overflow.
+            int end = (int)Math.Max(0, Math.Min((long)index + length, textLength));
             // When a negative length makes the end fall before the start, the two are swapped, so
             // a negative length selects backward from the index.
             if (end < start)
