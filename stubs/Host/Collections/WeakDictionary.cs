@@ -27,9 +27,7 @@ namespace OblaLio.Collections
         public void Add(TKey key, TValue value)
         {
             if (key == null) throw new ArgumentNullException("key");
-            TValue existing;
-            if (TryGetValue(key, out existing))
-                throw new ArgumentException("An entry with the same key already exists.", "key");
+            // A later wrapper for the same key takes the place of the earlier one.
             Store(key, value);
         }
 
