@@ -1,5 +1,7 @@
 namespace OblaLio.Api.V15
 {
+    using OblaLio.Api.V4;
+
     /// <summary>
     /// Static methods for accessing a drawing sheet
     /// </summary>

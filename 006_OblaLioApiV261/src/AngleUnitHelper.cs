@@ -1,6 +1,7 @@
 namespace OblaLio.Api.V261
 {
     using Numeric;
+    using OblaLio.Api.V4;
 
     internal static class AngleUnitHelper
     {

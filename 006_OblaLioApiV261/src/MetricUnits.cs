@@ -1,3 +1,4 @@
+using OblaLio.Api.V4;
 using OblaLio.Numeric;
 using System;
 

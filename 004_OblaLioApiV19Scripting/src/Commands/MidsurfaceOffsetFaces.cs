@@ -5,6 +5,8 @@ using OblaLio.Collections;
 
 namespace OblaLio.Api.V19.Scripting.Commands
 {
+    using OblaLio.Api.V4;
+
     public class MidsurfaceOffsetFaces
     {
 

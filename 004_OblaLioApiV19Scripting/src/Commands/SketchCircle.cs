@@ -3,19 +3,15 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using OblaLio.Api.V19.Geometry;
+using OblaLio.Api.V4.Geometry;
 using OblaLio.Api.V19.Scripting.Commands.CommandOptions;
 using OblaLio.Api.V19.Scripting.Commands.CommandResults;
 using OblaLio.Api.V19.Scripting.Helpers;
-using OblaLio.Api.V19.Scripting.PartCommands.CommandResults;
 using OblaLio.Api.V19.Scripting.Selection;
 using OblaLio.Commands;
-using OblaLio.DocumentImpl;
-using OblaLio.PartImpl;
 using OblaLio.Scripting;
 using OblaLio.UserInterface;
-using Curve = OblaLio.Sketch.Curve;
 using ModifiedCurveTable = OblaLio.Sketch.ModifiedCurveTable;
-using ModifiedCurveType = OblaLio.Sketch.ModifiedCurveType;
 
 namespace OblaLio.Api.V19.Scripting.Commands
 {
@@ -130,9 +126,9 @@ namespace OblaLio.Api.V19.Scripting.Commands
 		[OblaLio.Scripting.LocalizedParameter("point2", "ScriptPoint2")]
 		[OblaLio.Scripting.LocalizedParameter("point3", "ScriptPoint3")]
         public static OblaLio.Api.V19.Scripting.Commands.CommandResults.SketchCurveResult
-			Create3PointCircle(OblaLio.Api.V19.Geometry.Point point1,
-			                   OblaLio.Api.V19.Geometry.Point point2,
-			                   OblaLio.Api.V19.Geometry.Point point3)
+			Create3PointCircle(OblaLio.Api.V4.Geometry.Point point1,
+			                   OblaLio.Api.V4.Geometry.Point point2,
+			                   OblaLio.Api.V4.Geometry.Point point3)
 		{
 			IList<OblaLio.Geometry.Point3D> list =
 				new List<OblaLio.Geometry.Point3D>();
@@ -219,13 +215,13 @@ namespace OblaLio.Api.V19.Scripting.Commands
 		[OblaLio.Scripting.LocalizedParameter("sketchPlane", "ScriptSketchPlane")]
 		[OblaLio.Scripting.ValueParameter("radius", OblaLio.ScriptValueType.length, double.MinValue, double.MaxValue, true, "ScriptRadius")]
 		public static OblaLio.Api.V19.Scripting.Commands.CommandResults.SketchCurveResult Create(
-            OblaLio.Api.V19.Geometry.Point center, double radius, Plane sketchPlane = null)
+            OblaLio.Api.V4.Geometry.Point center, double radius, Plane sketchPlane = null)
         {
             if (OblaLio.Geometry.Accuracy.EqualDoubles(radius, 0))
 				return new OblaLio.Api.V19.Scripting.Commands.CommandResults.SketchCurveResult(false, null);
 
             if (sketchPlane == null)
-                sketchPlane = OblaLio.Api.V19.Geometry.Plane.Wrap(InteractionWindow.ActiveWindow.SectionPlane);
+                sketchPlane = OblaLio.Api.V4.Geometry.Plane.Wrap(InteractionWindow.ActiveWindow.SectionPlane);
 
             if (sketchPlane == null)
                 sketchPlane = ScriptSketchHelper.SketchPlaneFromPoints(new List<Point> { center }, false);
@@ -236,7 +232,7 @@ namespace OblaLio.Api.V19.Scripting.Commands
             var createCurveData = new ModifiedCurveTable();
 			createCurveData.Add(null,
                 OblaLio.Geometry.TrimmedCurve.Create(WrapperHelper.RemoveWrapper(
-	            OblaLio.Api.V19.Geometry.Circle.Create(Frame.Create(center, sketchPlane.Frame.DirZ), radius))));
+	            OblaLio.Api.V4.Geometry.Circle.Create(Frame.Create(center, sketchPlane.Frame.DirZ), radius))));
 			var sketchData = createCurveData;
 			var commandInitializer = new SketchCurveModificationCommandInitializer(
 				OblaLio.UserInterface.InteractionWindow.ActiveWindow.RootContext,
@@ -293,12 +289,12 @@ namespace OblaLio.Api.V19.Scripting.Commands
 		[OblaLio.Scripting.LocalizedParameter("sketchPlane", "ScriptSketchPlane")]
 		[OblaLio.Scripting.ValueParameter("radius", OblaLio.ScriptValueType.length, double.MinValue, double.MaxValue, true, "ScriptRadius")]
 		public static OblaLio.Api.V19.Scripting.Commands.CommandResults.SketchCurveResult Create(
-			OblaLio.Api.V19.Geometry.Point center, SketchCircleOptions options, double radius, Plane sketchPlane = null)
+			OblaLio.Api.V4.Geometry.Point center, SketchCircleOptions options, double radius, Plane sketchPlane = null)
 		{
 			if (OblaLio.Geometry.Accuracy.EqualDoubles(radius, 0))
 				return new OblaLio.Api.V19.Scripting.Commands.CommandResults.SketchCurveResult(false, null);
 			if (sketchPlane == null)
-				sketchPlane = OblaLio.Api.V19.Geometry.Plane.Wrap(
+				sketchPlane = OblaLio.Api.V4.Geometry.Plane.Wrap(
 					InteractionWindow.ActiveWindow.SectionPlane);
 			if (sketchPlane == null)
 				throw new ArgumentException("Must have an active sketch plane");
@@ -379,13 +375,13 @@ namespace OblaLio.Api.V19.Scripting.Commands
 		[OblaLio.Scripting.LocalizedParameter("circle", "ScriptCircle")]
 		[OblaLio.Scripting.LocalizedParameter("sketchPlane", "ScriptSketchPlane")]
 		public static OblaLio.Api.V19.Scripting.Commands.CommandResults.SketchCurveResult Create(
-			OblaLio.Api.V19.Geometry.Circle circle, Plane sketchPlane = null)
+			OblaLio.Api.V4.Geometry.Circle circle, Plane sketchPlane = null)
 		{
 			ViewHelper.SetViewMode(InteractionMode.Solid, sketchPlane ?? circle.Plane);
 			
 			var createCurveData = new ModifiedCurveTable();
 			createCurveData.Add(null, OblaLio.Geometry.TrimmedCurve.Create(
-				Api.V19.Geometry.Circle.Unwrap(nameof(circle), circle) ));
+				Api.V4.Geometry.Circle.Unwrap(nameof(circle), circle) ));
 
 			var sketchData = createCurveData;
 			var commandInitializer = new SketchCurveModificationCommandInitializer(

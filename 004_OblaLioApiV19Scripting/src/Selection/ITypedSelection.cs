@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using OblaLio.Api.V19.Unsupported;
 
 namespace OblaLio.Api.V19.Scripting.Selection
 {

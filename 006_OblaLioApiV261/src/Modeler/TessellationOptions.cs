@@ -2,6 +2,7 @@ namespace OblaLio.Api.V261.Modeler
 {
     using System;
     using Numeric;
+    using OblaLio.Api.V4;
 
     /// <summary>
     /// TessellationOptions represents how granular the tessellation should

@@ -93,6 +93,19 @@ namespace OblaLio.Api.V4.Geometry
             return Wrap(new OblaLio.Geometry.Frame(Point.Unwrap("origin", origin), Direction.Unwrap("dirX", dirX), Direction.Unwrap("dirY", dirY)));
         }
 
+        /// <summary>
+        /// Creates a frame from its origin and its Z axis; the X axis is any direction
+        /// perpendicular to <paramref name="dirZ"/>, and the Y axis completes a right-handed frame.
+        /// </summary>
+        public static Frame Create(Point origin, Direction dirZ)
+        {
+            Argument.DirectionIsNotZero("dirZ", dirZ);
+
+            OblaLio.Geometry.Direction z = Direction.Unwrap("dirZ", dirZ);
+            OblaLio.Geometry.Direction x = z.ArbitraryPerpendicular;
+            return Wrap(new OblaLio.Geometry.Frame(Point.Unwrap("origin", origin), x, OblaLio.Geometry.Direction.Cross(z, x)));
+        }
+
         public Point Origin { get { return Point.Wrap(Subject.Origin); } }
         public Direction DirX { get { return Direction.Wrap(Subject.DirX); } }
         public Direction DirY { get { return Direction.Wrap(Subject.DirY); } }

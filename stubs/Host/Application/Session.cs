@@ -20,6 +20,9 @@ namespace OblaLio.UserInterface
             get { return current; }
         }
 
+        // The script recorder and its settings (stubs/Host/Scripting).
+        public ScriptingContext ScriptingContext { get; } = new ScriptingContext();
+
         public event EventHandler Rolled;
         public event EventHandler<CommandCommittedEventArgs> CommandCompleted;
 

@@ -19,6 +19,11 @@ namespace OblaLio.UserInterface
         event EventHandler<SelectionEventArgs> SelectionChanged;
         event EventHandler PreselectionChanged;
         void UpdateScenes(UpdateSceneType type, bool immediate, bool force);
+
+        // Sketching: the section mode, the plane sketched in, and the datum it comes from.
+        SectionMode SectionMode { get; }
+        IPlane SectionPlane { get; }
+        IDatum ActiveDatumForSketching { get; }
     }
 
     public enum UpdateSceneType
@@ -361,7 +366,7 @@ namespace OblaLio.UserInterface
     }
 
     // A window showing one object of a document, such as its main part.
-    public class GraphicsWindow : IInteractionWindow
+    public class GraphicsWindow : IInteractionWindow, IHostWindow
     {
         static readonly List<GraphicsWindow> windows = new List<GraphicsWindow>();
         static int lastId;
@@ -454,6 +459,17 @@ namespace OblaLio.UserInterface
         {
             get { return activeView; }
         }
+
+        // Set by the sketch commands (stubs/Host/Scripting).
+        public SectionMode SectionMode { get; set; }
+
+        public IPlane SectionPlane { get; set; }
+
+        public IDatum ActiveDatumForSketching { get; set; }
+
+        public OblaLio.Sketch.IDCMSketchCurveContainer ActiveSketch { get; set; }
+
+        public bool Sketch3DMode { get; set; }
 
         public bool IsClosed
         {

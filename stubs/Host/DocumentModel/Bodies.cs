@@ -10,7 +10,11 @@ namespace OblaLio
     {
         Shaded,
         Transparent,
-        Metal
+        Metal,
+        Empty,
+        Opaque,
+        OpaqueMetal,
+        Default
     }
 
     public interface IDesignForm

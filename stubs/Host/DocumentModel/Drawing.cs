@@ -33,6 +33,14 @@ namespace OblaLio.Drawing
             return new Drawing(design);
         }
 
+        // The design's first drawing, made when it has none.
+        public static IDrawing DemandDrawing(IDesign design)
+        {
+            foreach (IDrawing drawing in ((IEvaluation)design).GetChildren<IDrawing>())
+                return drawing;
+            return Create(design);
+        }
+
         public ICollection<IDrawingSheet> Sheets
         {
             get { return GetChildren<IDrawingSheet>(); }
@@ -107,6 +115,15 @@ namespace OblaLio.Drawing
             this.width = width;
             this.height = height;
             Changed();
+        }
+    }
+
+    public static class DrawingSheetFactory
+    {
+        // A blank sheet of the given paper size.
+        public static IDrawingSheet CreateSimpleDrawingSheet(IDrawing drawing, double width, double height)
+        {
+            return DrawingSheet.Create(drawing, width, height);
         }
     }
 

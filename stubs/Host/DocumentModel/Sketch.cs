@@ -65,7 +65,7 @@ namespace OblaLio.Sketch
     }
 
     // A sketch on a plane, or with no plane the free sketch of a part.
-    public class Sketch : Evaluation, ISketchCurveContainer
+    public class Sketch : Evaluation, ISketchCurveContainer, IDCMSketchCurveContainer
     {
         readonly IPlane plane;
 

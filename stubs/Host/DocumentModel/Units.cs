@@ -55,6 +55,39 @@ namespace OblaLio
             return new Units(false, 1.0 / 0.0254, 180.0 / Math.PI, new LengthProperties("in", 0.0254 / 8.0, 8));
         }
 
+        // Units of the given kinds: metric lengths with a grid of one unit and 10 minors to a
+        // major, imperial ones with a grid of 1/8 unit and 8 minors.
+        public static Units Create(Numeric.LengthType length, Numeric.MassType mass, Numeric.AngularUnits angle)
+        {
+            double metres;
+            string symbol;
+            switch (length)
+            {
+                case Numeric.LengthType.Meters: metres = 1.0; symbol = "m"; break;
+                case Numeric.LengthType.Centimeters: metres = 0.01; symbol = "cm"; break;
+                case Numeric.LengthType.Millimeters: metres = 0.001; symbol = "mm"; break;
+                case Numeric.LengthType.Micrometers: metres = 1e-6; symbol = "µm"; break;
+                case Numeric.LengthType.Nanometers: metres = 1e-9; symbol = "nm"; break;
+                case Numeric.LengthType.Kilometers: metres = 1000.0; symbol = "km"; break;
+                case Numeric.LengthType.Inches: metres = 0.0254; symbol = "in"; break;
+                case Numeric.LengthType.Feet: case Numeric.LengthType.FeetAndInches: metres = 0.3048; symbol = "ft"; break;
+                case Numeric.LengthType.Miles: metres = 1609.344; symbol = "mi"; break;
+                case Numeric.LengthType.Mils: metres = 0.0000254; symbol = "mil"; break;
+                default: throw new ArgumentOutOfRangeException("length");
+            }
+            bool isMetric = length <= Numeric.LengthType.Kilometers;
+            double angleFactor = angle == Numeric.AngularUnits.Radians ? 1.0 : 180.0 / Math.PI;
+            LengthProperties grid = isMetric ? new LengthProperties(symbol, metres, 10) : new LengthProperties(symbol, metres / 8.0, 8);
+            return new Units(isMetric, 1.0 / metres, angleFactor, grid) { LengthType = length, MassType = mass, AngularUnits = angle };
+        }
+
+        // The kinds of unit, for units made from them; null for units made from factors.
+        public Numeric.LengthType? LengthType { get; private set; }
+
+        public Numeric.MassType? MassType { get; private set; }
+
+        public Numeric.AngularUnits? AngularUnits { get; private set; }
+
         public bool IsMetric
         {
             get { return isMetric; }
@@ -78,7 +111,8 @@ namespace OblaLio
         public Units CreateLocalCopy()
         {
             return new Units(isMetric, lengthFactor, angleFactor,
-                new LengthProperties(lengthProperties.Symbol, lengthProperties.MinorTickInterval, lengthProperties.MinorsInMajor));
+                new LengthProperties(lengthProperties.Symbol, lengthProperties.MinorTickInterval, lengthProperties.MinorsInMajor))
+                { LengthType = LengthType, MassType = MassType, AngularUnits = AngularUnits };
         }
     }
 

@@ -241,6 +241,15 @@ namespace OblaLio.Geometry
             this.radius = radius;
         }
 
+        // The circle about an axis direction; DirX is any direction perpendicular to it.
+        public Circle(Point3D origin, Direction axis, double radius)
+            : this(origin, axis.ArbitraryPerpendicular, Direction.Cross(axis, axis.ArbitraryPerpendicular), radius)
+        {
+        }
+
+        public Point3D Origin { get { return Frame.Origin; } }
+        public Direction DirX { get { return Frame.DirX; } }
+        public Direction DirY { get { return Frame.DirY; } }
         public double Radius { get { return radius; } }
 
         internal override Point3D PointAt(double t)

@@ -87,6 +87,9 @@ namespace OblaLio.Geometry
 
     public interface ICircle : ICurve, IHasFrame, IHasAxis
     {
+        Point3D Origin { get; }
+        Direction DirX { get; }
+        Direction DirY { get; }
         double Radius { get; }
         IPlane Plane { get; }
         new ICircle CreateTransformedCopy(Matrix trans);

@@ -29,9 +29,26 @@ namespace OblaLio.Geometry
         {
             this.surfaceDeviation = surfaceDeviation;
             this.angleDeviation = angleDeviation;
+            CurveDeviation = surfaceDeviation;
+        }
+
+        // Also the largest facet aspect ratio and edge length (0: no limit); the flag is kept as
+        // given.
+        public TessellationInfo(double surfaceDeviation, double angleDeviation, double maximumAspectRatio, double maximumEdgeLength, bool strict)
+            : this(surfaceDeviation, angleDeviation)
+        {
+            MaximumAspectRatio = maximumAspectRatio;
+            MaximumEdgeLength = maximumEdgeLength;
+            Strict = strict;
         }
 
         public double SurfaceDeviation { get { return surfaceDeviation; } }
         public double AngleDeviation { get { return angleDeviation; } }
+        public double MaximumAspectRatio { get; private set; }
+        public double MaximumEdgeLength { get; private set; }
+        public bool Strict { get; private set; }
+        public double CurveDeviation { get; set; }
+        public bool Watertight { get; set; }
+        public bool ReturnEmptyErrorFaces { get; set; }
     }
 }

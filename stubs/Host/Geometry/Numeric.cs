@@ -4,6 +4,38 @@ using System.Globalization;
 
 namespace OblaLio.Numeric
 {
+    // The units a length, a mass or an angle is shown in.
+    public enum LengthType
+    {
+        Meters,
+        Centimeters,
+        Millimeters,
+        Micrometers,
+        Nanometers,
+        Kilometers,
+        Inches,
+        Feet,
+        FeetAndInches,
+        Miles,
+        Mils
+    }
+
+    public enum MassType
+    {
+        Kilograms,
+        Grams,
+        Pounds,
+        Ounces
+    }
+
+    public enum AngularUnits
+    {
+        Degrees,
+        DegreesMinutes,
+        DegreesMinutesSeconds,
+        Radians
+    }
+
     public static class AngleExtensions
     {
         public static double ToDegrees(this double radians)
@@ -76,6 +108,11 @@ namespace OblaLio.Numeric
 
     public static class Angle
     {
+        public static double ToDegrees(double radians)
+        {
+            return radians * 180.0 / Math.PI;
+        }
+
         // The angle in the display units (degrees), followed by the degree sign.
         public static string Format(double systemAngle, IUnits units)
         {

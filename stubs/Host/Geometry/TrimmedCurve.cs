@@ -40,6 +40,21 @@ namespace OblaLio.Geometry
             return Make(moved, bounds);
         }
 
+        // The curve over its whole parameter range, or over the interval.
+        public static ITrimmedCurve Create(ICurve curve)
+        {
+            if (curve == null)
+                throw new ArgumentNullException("curve");
+            return Make(curve, curve.Parameterization.Range);
+        }
+
+        public static ITrimmedCurve Create(ICurve curve, Interval interval)
+        {
+            if (curve == null)
+                throw new ArgumentNullException("curve");
+            return Make(curve, interval);
+        }
+
         public static ITrimmedCurve Copy(ITrimmedCurve other)
         {
             if (other == null)

@@ -10,6 +10,7 @@ namespace OblaLio.Geometry
         public const double AngleAccuracy = 1e-6;
         public const double DoubleAccuracy = 1e-12;
 
+        public static bool EqualDoubles(double a, double b) { return Math.Abs(a - b) <= DoubleAccuracy; }
         public static bool EqualLengths(double lengthA, double lengthB) { return Math.Abs(lengthA - lengthB) <= LengthAccuracy; }
         public static bool EqualAreas(double areaA, double areaB) { return Math.Abs(areaA - areaB) <= LengthAccuracy * LengthAccuracy; }
         public static bool EqualVolumes(double volumeA, double volumeB) { return Math.Abs(volumeA - volumeB) <= LengthAccuracy * LengthAccuracy * LengthAccuracy; }
@@ -32,6 +33,12 @@ namespace OblaLio.Geometry
 
     public static class AngleHelper
     {
+        // Brings an angle into [min, min + 2pi).
+        public static double ClampMin(double value, double min)
+        {
+            return ClampMin(value, min, 2 * Math.PI, Accuracy.AngleAccuracy);
+        }
+
         // Brings value into [min, min + period); a value within tolerance of the upper end becomes min.
         public static double ClampMin(double value, double min, double period, double tolerance)
         {

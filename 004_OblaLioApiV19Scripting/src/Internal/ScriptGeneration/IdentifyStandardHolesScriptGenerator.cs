@@ -2,6 +2,7 @@ using System.Linq;
 using System.Text;
 using OblaLio.Api.Scripting;
 using OblaLio.Commands;
+using OblaLio.UserInterface;
 
 namespace OblaLio.Api.V19.Scripting.Internal.ScriptGeneration
 {

@@ -16,9 +16,9 @@ namespace OblaLio.Api.V19.Scripting.Internal.ScriptGeneration
             var info = "PowerSelectOptions(True)";
             if (initializer.FromSeed)
             {
-                return string.Format("PowerSelection.Bodies.ByVolume({0}, \n\t{1}, \n\tSearchCriteria.SizeComparison.{2})", ScriptingHelper.GenerateSelection(initializer.SeedItems), info, SearchCriteriaHelper.GetExternal(initializer.Comparison));
+                return string.Format("PowerSelection.Bodies.BySurfaceArea({0}, \n\t{1}, \n\tSearchCriteria.SizeComparison.{2})", ScriptingHelper.GenerateSelection(initializer.SeedItems), info, SearchCriteriaHelper.GetExternal(initializer.Comparison));
             }
-            return string.Format("PowerSelection.Bodies.ByVolume({0}, \n\t{1}, \n\tSearchCriteria.SizeComparison.{2})", ScriptingHelper.GenerateCodeForLength2(initializer.SurfaceArea), info, SearchCriteriaHelper.GetExternal(initializer.Comparison));
+            return string.Format("PowerSelection.Bodies.BySurfaceArea({0}, \n\t{1}, \n\tSearchCriteria.SizeComparison.{2})", ScriptingHelper.GenerateCodeForLength2(initializer.SurfaceArea), info, SearchCriteriaHelper.GetExternal(initializer.Comparison));
         }
     }
 }

@@ -1,0 +1,13 @@
+namespace OblaLio.Api.V19.Scripting.Commands
+{
+    /// <summary>
+    /// The mode in which a window shows its design.
+    /// </summary>
+    public enum InteractionMode
+    {
+        /// <summary>
+        /// The three-dimensional view of the solids.
+        /// </summary>
+        Solid
+    }
+}
