@@ -44,7 +44,13 @@ namespace OblaLio.Tests
 
         static object CallPrivate(Type type, string name, object argument)
         {
-            return type.GetMethod(name, BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new[] { argument });
+            foreach (MethodInfo method in type.GetMethods(BindingFlags.NonPublic | BindingFlags.Static))
+            {
+                Type parameter = method.GetParameters()[0].ParameterType;
+                if (method.Name == name && (argument == null || (Nullable.GetUnderlyingType(parameter) ?? parameter).IsInstanceOfType(argument)))
+                    return method.Invoke(null, new[] { argument });
+            }
+            throw new MissingMethodException(type.Name, name);
         }
 
         [Fact]

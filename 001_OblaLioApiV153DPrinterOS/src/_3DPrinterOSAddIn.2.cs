@@ -1,7 +1,8 @@
 using System.Drawing;
+using OblaLio.Api.V4;
 using OblaLio.Api.V15.Extensibility;
 using OblaLio.Api.V15._3DPrinterOS.Properties;
-using _3DPrinterOSPlugin;
+using OblaLio.PrintService;
 
 namespace OblaLio.Api.V15._3DPrinterOS
 {

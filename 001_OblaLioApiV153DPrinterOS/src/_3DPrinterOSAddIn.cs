@@ -1,13 +1,15 @@
 using System;
-using OblaLio.Api.V15;
-using OblaLio.Api.V15.Extensibility;
-using OblaLio.Api.V15.Geometry;
-using OblaLio.Api.V15.Modeler;
+using OblaLio.Api.V4;
+using OblaLio.Api.V4.Extensibility;
+using OblaLio.Api.V261;
+using OblaLio.Api.V261.Modeler;
 using OblaLio.Api.V15._3DPrinterOS.Properties;
 using System.IO;
 using System.Windows.Forms;
 using OblaLio.Api.V15.Unsupported;
-using _3DPrinterOSPlugin;
+using OblaLio.PrintService;
+using AddIn = OblaLio.Api.V4.Extensibility.AddInBase;
+using Application = OblaLio.Api.V4.Application;
 
 namespace OblaLio.Api.V15._3DPrinterOS
 {
@@ -55,7 +57,7 @@ namespace OblaLio.Api.V15._3DPrinterOS
 
             // A document that has never been saved has no path, so the part name is used as the
             // default file name instead.
-            if (fileName == "")
+            if (string.IsNullOrEmpty(fileName))
             {
                 fileName = Window.ActiveWindow.Document.MainPart.Name;
             }
@@ -67,17 +69,17 @@ namespace OblaLio.Api.V15._3DPrinterOS
             }
 
             //Sets the units to Meters. The STL file needs to be exported in meters. 
-            Window.ActiveWindow.Document.Units.MetricUnits = new MetricUnits(MetricLengthUnit.Meter, MetricMassUnit.Kilogram, AngleUnit.Degree);
+            Window.ActiveWindow.Document.Units.MetricUnits = new MetricUnits(MetricLengthUnit.Meters, MetricMassUnit.Kilograms, AngleUnit.Degrees);
             // The imperial system is also reset, so whichever system is active, the export runs in
             // a fixed length unit.
-            Window.ActiveWindow.Document.Units.ImperialUnits = new ImperialUnits(ImperialLengthUnit.Inch, ImperialMassUnit.PoundMass, AngleUnit.Degree);
+            Window.ActiveWindow.Document.Units.ImperialUnits = new ImperialUnits(ImperialLengthUnit.Inches, ImperialMassUnit.Pounds, AngleUnit.Degrees);
 
             // The stored tessellation angle is in radians and the surface deviation in metres;
             // they are shown in degrees and millimetres, e.g. 0.5 rad gives 28.64788976 and 0.0001
             // m gives 0.1.
             double angle = Math.Round(Application.UserOptions.Export.Stl.Tessellation.AngleDeviation * 180 / Math.PI, 8);
             double tolerance = Application.UserOptions.Export.Stl.Tessellation.SurfaceDeviation * 1000;
-            int pUnits = Window.ActiveWindow.Document.Units.ActiveUnitsSystem == UnitsSystemType.System1 ? 0 : 1;
+            int pUnits = Window.ActiveWindow.Document.Units.ActiveUnitsSystem == UnitsSystemType.Metric ? 0 : 1;
 
             // A false result ends the export with nothing written, so the unit and tessellation
             // settings changed above remain in place.
@@ -103,7 +105,7 @@ namespace OblaLio.Api.V15._3DPrinterOS
             o.Export.Stl.Tessellation = options;
             Application.UserOptions = o;
 
-            Window.ActiveWindow.Document.Units.ActiveUnitsSystem = Plugin.getExportUnits() == 0 ? UnitsSystemType.System1 : UnitsSystemType.System2;
+            Window.ActiveWindow.Document.Units.ActiveUnitsSystem = Plugin.getExportUnits() == 0 ? UnitsSystemType.Metric : UnitsSystemType.Imperial;
 
             Window.ActiveWindow.ExportPart(PartWindowExportFormat.StlBinary, fileName);
 

@@ -9,14 +9,23 @@ namespace OblaLio.Api.V15
     internal class EventHandlerArgs<TEventArgs> : EventArgs
         where TEventArgs : EventArgs
     {
+        /// <summary>
+        /// Arguments of an event raised by <paramref name="sender"/>.
+        /// </summary>
         public EventHandlerArgs(object sender, TEventArgs eventArgs)
         {
             Sender = sender;
             EventArgs = eventArgs;
         }
 
+        /// <summary>
+        /// Gets the object that raised the event.
+        /// </summary>
         public object Sender { get; private set; }
 
+        /// <summary>
+        /// Gets the event arguments.
+        /// </summary>
         public TEventArgs EventArgs { get; private set; }
     }
 
@@ -29,6 +38,9 @@ namespace OblaLio.Api.V15
     {
         private readonly Delegate handler;
 
+        /// <summary>
+        /// A shim for the given handler.
+        /// </summary>
         public HandlerShim(Delegate handler)
         {
             this.handler = handler;

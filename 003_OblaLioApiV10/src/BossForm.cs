@@ -1,20 +1,20 @@
 using System.Collections.Generic;
 using OblaLio.Api.V10;
 using OblaLio.Api.V10.Geometry;
-using OblaLio.Api.V10.Extensibility;
 using OblaLio.Geometry;
 using OblaLio.Collections;
-using OblaLio.Modellers;
 using OblaLio.Commands.SheetMetal;
 using OblaLio.SheetMetal;
 using OblaLio.UserInterface;
 using System;
-using Line = OblaLio.Api.V10.Geometry.Line;
+using Line = OblaLio.Api.V4.Geometry.Line;
 
 #pragma warning disable 1591
 
 namespace OblaLio.Api.V10
 {
+    using OblaLio.Api.V4;
+
     internal class BossFormGeneral : SheetMetalFormGeneral, IBossForm
     {
         internal BossFormGeneral(OblaLio.SheetMetal.ISheetMetalFormOcc subject) : base(subject)
@@ -63,7 +63,7 @@ namespace OblaLio.Api.V10
 
         public Moniker<IBossForm> Moniker
         {
-            get { return OblaLio.Api.V10.Moniker<IBossForm>.GetMoniker(Subject); }
+            get { return OblaLio.Api.V4.Moniker<IBossForm>.GetMoniker(Subject); }
         }
 
         public new IBossForm Original
@@ -161,12 +161,12 @@ namespace OblaLio.Api.V10
 
         public Moniker<BossForm> Moniker
         {
-            get { return OblaLio.Api.V10.Moniker<BossForm>.GetMoniker(Subject); }
+            get { return OblaLio.Api.V4.Moniker<BossForm>.GetMoniker(Subject); }
         }
 
         Moniker<IBossForm> IBossForm.Moniker
         {
-            get { return OblaLio.Api.V10.Moniker<IBossForm>.GetMoniker(Subject); }
+            get { return OblaLio.Api.V4.Moniker<IBossForm>.GetMoniker(Subject); }
         }
 
         BossForm IBossForm.Master
@@ -204,12 +204,12 @@ namespace OblaLio.Api.V10
             }
         }
 
-        public static BossForm Create(DesignFace substrate, OblaLio.Api.V10.Geometry.Frame frame, double height, double innerDiameter, double outerDiameter)
+        public static BossForm Create(DesignFace substrate, OblaLio.Api.V4.Geometry.Frame frame, double height, double innerDiameter, double outerDiameter)
         {
             return Static.Create(substrate, frame, height, innerDiameter, outerDiameter);
         }
 
-        public static IBossForm Create(IDesignFace substrate, OblaLio.Api.V10.Geometry.Frame frame, double height, double innerDiameter, double outerDiameter)
+        public static IBossForm Create(IDesignFace substrate, OblaLio.Api.V4.Geometry.Frame frame, double height, double innerDiameter, double outerDiameter)
         {
             return Static.Create(substrate, frame, height, innerDiameter, outerDiameter);
         }
@@ -259,7 +259,7 @@ namespace OblaLio.Api.V10
 
     internal class BossFormStatic : RemoteStatic
     {
-        public BossForm Create(DesignFace substrate, OblaLio.Api.V10.Geometry.Frame frame, double height, double innerDiameter, double outerDiameter)
+        public BossForm Create(DesignFace substrate, OblaLio.Api.V4.Geometry.Frame frame, double height, double innerDiameter, double outerDiameter)
         {
             Argument.ObjectIsNotNull("substrate", substrate);
             Argument.LengthIsPositive("height", height);
@@ -268,7 +268,7 @@ namespace OblaLio.Api.V10
             return RemoteObject.Result(RemoteObject.Access.Write, RemoteObject.UseThread.Main, () =>
             {
                 INominalFace substrateImpl = DesignFace.Unwrap("substrate", substrate);
-                IFrame frameImpl = OblaLio.Api.V10.Geometry.Frame.Unwrap("frame", frame);
+                IFrame frameImpl = OblaLio.Api.V4.Geometry.Frame.Unwrap("frame", frame);
 
                 CreateFormCommand.FormLocation formLocation = FormHelper.GetFormLocation(substrateImpl, frameImpl);
 
@@ -304,12 +304,12 @@ namespace OblaLio.Api.V10
                     {SheetMetalFormParameterType.InnerDiameter, new SheetMetalObjectLengthParameterValue(innerDiameter)}
                 };
 
-                return BossForm.Wrap(SheetMetalFormHelper.CreateTypedFormObject(SheetMetalFormType.Boss,
-                             SheetMetalFormShape.Circle, parameterValues, frameImpl, embossedFaces));
+                return BossForm.Wrap(SheetMetalFormHelper.CreateTypedFormObject(SheetMetalFormType.BossForm,
+                             SheetMetalFormShape.Circular, parameterValues, frameImpl, embossedFaces));
             });
         }
 
-        public IBossForm Create(IDesignFace substrate, OblaLio.Api.V10.Geometry.Frame frame, double height, double innerDiameter, double outerDiameter)
+        public IBossForm Create(IDesignFace substrate, OblaLio.Api.V4.Geometry.Frame frame, double height, double innerDiameter, double outerDiameter)
         {
             Argument.ObjectIsNotNull("substrate", substrate);
             Argument.LengthIsPositive("height", height);

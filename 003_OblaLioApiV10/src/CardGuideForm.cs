@@ -1,20 +1,20 @@
 using System.Collections.Generic;
 using OblaLio.Api.V10;
 using OblaLio.Api.V10.Geometry;
-using OblaLio.Api.V10.Extensibility;
 using OblaLio.Geometry;
 using OblaLio.Collections;
-using OblaLio.Modellers;
 using OblaLio.Commands.SheetMetal;
 using OblaLio.SheetMetal;
 using OblaLio.UserInterface;
 using System;
-using Line = OblaLio.Api.V10.Geometry.Line;
+using Line = OblaLio.Api.V4.Geometry.Line;
 
 #pragma warning disable 1591
 
 namespace OblaLio.Api.V10
 {
+    using OblaLio.Api.V4;
+
     public class CardGuideForm : SheetMetalForm, ICardGuideForm
     {
         static CardGuideFormStatic factory;
@@ -61,12 +61,12 @@ namespace OblaLio.Api.V10
 
         public Moniker<CardGuideForm> Moniker
         {
-            get { return OblaLio.Api.V10.Moniker<CardGuideForm>.GetMoniker(Subject); }
+            get { return OblaLio.Api.V4.Moniker<CardGuideForm>.GetMoniker(Subject); }
         }
 
         Moniker<ICardGuideForm> ICardGuideForm.Moniker
         {
-            get { return OblaLio.Api.V10.Moniker<ICardGuideForm>.GetMoniker(Subject); }
+            get { return OblaLio.Api.V4.Moniker<ICardGuideForm>.GetMoniker(Subject); }
         }
 
         CardGuideForm ICardGuideForm.Master
@@ -104,12 +104,12 @@ namespace OblaLio.Api.V10
             }
         }
 
-        public static CardGuideForm Create(DesignFace substrate, OblaLio.Api.V10.Geometry.Frame frame, double height, double length, double width, double spacing, double topRadius, double bottomRadius)
+        public static CardGuideForm Create(DesignFace substrate, OblaLio.Api.V4.Geometry.Frame frame, double height, double length, double width, double spacing, double topRadius, double bottomRadius)
         {
             return Static.Create(substrate, frame, height, length, width, spacing, topRadius, bottomRadius);
         }
 
-        public static ICardGuideForm Create(IDesignFace substrate, OblaLio.Api.V10.Geometry.Frame frame, double height, double length, double width, double spacing, double topRadius, double bottomRadius)
+        public static ICardGuideForm Create(IDesignFace substrate, OblaLio.Api.V4.Geometry.Frame frame, double height, double length, double width, double spacing, double topRadius, double bottomRadius)
         {
             return Static.Create(substrate, frame, height, length, width, spacing, topRadius, bottomRadius);
         }
@@ -192,7 +192,7 @@ namespace OblaLio.Api.V10
 
     internal class CardGuideFormStatic : RemoteStatic
     {
-        public CardGuideForm Create(DesignFace substrate, OblaLio.Api.V10.Geometry.Frame frame, double height, double length, double width, double spacing, double topRadius, double bottomRadius)
+        public CardGuideForm Create(DesignFace substrate, OblaLio.Api.V4.Geometry.Frame frame, double height, double length, double width, double spacing, double topRadius, double bottomRadius)
         {
             Argument.ObjectIsNotNull("substrate", substrate);
             Argument.LengthIsPositive("height", height);
@@ -204,7 +204,7 @@ namespace OblaLio.Api.V10
             return RemoteObject.Result(RemoteObject.Access.Write, RemoteObject.UseThread.Main, () =>
             {
                 INominalFace substrateImpl = DesignFace.Unwrap("substrate", substrate);
-                IFrame frameImpl = OblaLio.Api.V10.Geometry.Frame.Unwrap("frame", frame);
+                IFrame frameImpl = OblaLio.Api.V4.Geometry.Frame.Unwrap("frame", frame);
 
                 CreateFormCommand.FormLocation formLocation = FormHelper.GetFormLocation(substrateImpl, frameImpl);
 
@@ -256,12 +256,12 @@ namespace OblaLio.Api.V10
                     {SheetMetalFormParameterType.TopRadius, new SheetMetalObjectLengthParameterValue(topRadius)}
                 };
 
-                return CardGuideForm.Wrap(SheetMetalFormHelper.CreateTypedFormObject(SheetMetalFormType.CardGuide,
+                return CardGuideForm.Wrap(SheetMetalFormHelper.CreateTypedFormObject(SheetMetalFormType.CardGuideForm,
                              SheetMetalFormShape.Rectangle, parameterValues, frameImpl, embossedFaces));
             });
         }
 
-        public ICardGuideForm Create(IDesignFace substrate, OblaLio.Api.V10.Geometry.Frame frame, double height, double length, double width, double spacing, double topRadius, double bottomRadius)
+        public ICardGuideForm Create(IDesignFace substrate, OblaLio.Api.V4.Geometry.Frame frame, double height, double length, double width, double spacing, double topRadius, double bottomRadius)
         {
             Argument.ObjectIsNotNull("substrate", substrate);
             Argument.LengthIsPositive("height", height);

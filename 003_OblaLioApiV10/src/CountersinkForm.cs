@@ -1,11 +1,8 @@
 using System;
 using System.Collections.Generic;
 using OblaLio.Api.V10;
-using OblaLio.Api.V10.Extensibility;
-using OblaLio.Api.V10.Geometry;
-using OblaLio.ApiImplementation;
-using OblaLio.Attributes;
-using scdoc = OblaLio.DocumentModel;
+using OblaLio.Api.V4.Geometry;
+using scdoc = OblaLio;
 using sccoll = OblaLio.Collections;
 using scgeom = OblaLio.Geometry;
 using scsmt = OblaLio.SheetMetal;
@@ -14,6 +11,8 @@ using scinteraction = OblaLio.UserInterface;
 
 namespace OblaLio.Api.V10
 {
+  using OblaLio.Api.V4;
+
   public class CountersinkForm : SheetMetalForm, ICountersinkForm
   {
     internal CountersinkForm(scsmt::ISheetMetalForm subject)
@@ -156,7 +155,7 @@ namespace OblaLio.Api.V10
       return RemoteObject.Result<CountersinkForm>(RemoteObject.Access.Write, RemoteObject.UseThread.Main, new GetValue<CountersinkForm>((() =>
       {
         scdoc::INominalFace nominalSubstrate = DesignFace.Unwrap("substrate", substrate);
-        scgeom::IFrame geomFrame = OblaLio.Api.V10.Geometry.Frame.Unwrap("frame", frame);
+        scgeom::IFrame geomFrame = OblaLio.Api.V4.Geometry.Frame.Unwrap("frame", frame);
         IList<scgeom::ITrimmedCurve> location;
 
         {
@@ -173,7 +172,7 @@ namespace OblaLio.Api.V10
           }
           else if (affectedFaces.Count == 0) throw Error.OperationFailed;
           Dictionary<scsmt::SheetMetalFormParameterType, scsmt::ISheetMetalObjectParameterValue> dictionary = new Dictionary<scsmt::SheetMetalFormParameterType, scsmt::ISheetMetalObjectParameterValue>() { { scsmt::SheetMetalFormParameterType.InnerDiameter, new scsmt::SheetMetalObjectLengthParameterValue(innerDiameter)}, { scsmt::SheetMetalFormParameterType.OuterDiameter, new scsmt::SheetMetalObjectLengthParameterValue(outerDiameter)} };
-          return CountersinkForm.Wrap(scsmt::SheetMetalFormHelper.CreateTypedFormObject(scsmt::SheetMetalFormType.Countersink, scsmt::SheetMetalFormShape.Circular, dictionary, geomFrame, affectedFaces));
+          return CountersinkForm.Wrap(scsmt::SheetMetalFormHelper.CreateTypedFormObject(scsmt::SheetMetalFormType.CountersinkForm, scsmt::SheetMetalFormShape.Circular, dictionary, geomFrame, affectedFaces));
         }
       })));
     }

@@ -1,11 +1,8 @@
 using System;
 using System.Collections.Generic;
 using OblaLio.Api.V10;
-using OblaLio.Api.V10.Extensibility;
-using OblaLio.Api.V10.Geometry;
-using OblaLio.ApiImplementation;
-using OblaLio.Attributes;
-using scdoc = OblaLio.DocumentModel;
+using OblaLio.Api.V4.Geometry;
+using scdoc = OblaLio;
 using sccoll = OblaLio.Collections;
 using scsmt = OblaLio.SheetMetal;
 using scinteraction = OblaLio.UserInterface;
@@ -13,6 +10,8 @@ using scinteraction = OblaLio.UserInterface;
 
 namespace OblaLio.Api.V10
 {
+  using OblaLio.Api.V4;
+
   internal class CountersinkFormGeneral : SheetMetalFormGeneral, ICountersinkForm
   {
     internal CountersinkFormGeneral(scsmt::ISheetMetalFormOcc subject)

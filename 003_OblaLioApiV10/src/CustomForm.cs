@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 
-using OblaLio.Api.V10.Extensibility;
 using OblaLio.Api.V10.Geometry;
 using OblaLio.Commands.SheetMetal;
 using OblaLio.Geometry;
@@ -11,11 +10,13 @@ using OblaLio.UserInterface;
 using OblaLio.Collections;
 using OblaLio.SheetMetal;
 using CurvePurposeDictionary = System.Collections.Generic.Dictionary<OblaLio.Geometry.ITrimmedCurve, global::OblaLio.Commands.SheetMetal.EmbossSheetMetalCommand.TrimmedCurveType>;
-using ITrimmedCurve = OblaLio.Api.V10.Geometry.ITrimmedCurve;
-using Matrix = OblaLio.Api.V10.Geometry.Matrix;
+using ITrimmedCurve = OblaLio.Api.V4.Geometry.ITrimmedCurve;
+using Matrix = OblaLio.Api.V4.Geometry.Matrix;
 
 namespace OblaLio.Api.V10
 {
+    using OblaLio.Api.V4;
+
     internal class CustomFormGeneral : SheetMetalFormGeneral, ICustomForm
     {
         internal CustomFormGeneral(OblaLio.SheetMetal.ISheetMetalFormOcc subject) : base(subject) { }
@@ -278,16 +279,16 @@ namespace OblaLio.Api.V10
 
             return RemoteObject.Result(RemoteObject.Access.Write, RemoteObject.UseThread.Main, delegate()
             {
-                INominalFace nominalSubstrate = OblaLio.Api.V10.DesignFace.Unwrap("substrate", substrate);
+                INominalFace nominalSubstrate = OblaLio.Api.V4.DesignFace.Unwrap("substrate", substrate);
                 CurvePurposeDictionary curveDefinitions = new CurvePurposeDictionary(outline.Count + ((vents == null) ? 0 : vents.Count));
-                ICollection<OblaLio.Geometry.ITrimmedCurve> internalOutline = OblaLio.Api.V10.Geometry.TrimmedCurve.Unwrap("outline", outline);
+                ICollection<OblaLio.Geometry.ITrimmedCurve> internalOutline = OblaLio.Api.V4.Geometry.TrimmedCurve.Unwrap("outline", outline);
                 foreach (OblaLio.Geometry.ITrimmedCurve curve in internalOutline)
                 {
                     curveDefinitions[curve] = EmbossSheetMetalCommand.TrimmedCurveType.Outline;
                 }
                 if (vents != null)
                 {
-                    foreach (OblaLio.Geometry.ITrimmedCurve curve in OblaLio.Api.V10.Geometry.TrimmedCurve.Unwrap("vents", vents))
+                    foreach (OblaLio.Geometry.ITrimmedCurve curve in OblaLio.Api.V4.Geometry.TrimmedCurve.Unwrap("vents", vents))
                     {
                         curveDefinitions[curve] = EmbossSheetMetalCommand.TrimmedCurveType.Vent;
                     }

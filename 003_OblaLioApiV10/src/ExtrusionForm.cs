@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using SC = OblaLio.Api.V10;
-using OblaLio.Api.V10.Extensibility;
 using OblaLio.Api.V10.Geometry;
 using OblaLio.Commands.SheetMetal;
 using OblaLio.Geometry;
@@ -11,10 +10,12 @@ using OblaLio.UserInterface;
 using OblaLio.Collections;
 using OblaLio.SheetMetal;
 using CurvePurposeDictionary = System.Collections.Generic.Dictionary<OblaLio.Geometry.ITrimmedCurve, global::OblaLio.Commands.SheetMetal.EmbossSheetMetalCommand.TrimmedCurveType>;
-using ITrimmedCurve = OblaLio.Api.V10.Geometry.ITrimmedCurve;
+using ITrimmedCurve = OblaLio.Api.V4.Geometry.ITrimmedCurve;
 
 namespace OblaLio.Api.V10
 {
+    using OblaLio.Api.V4;
+
     internal class ExtrusionFormGeneral : SheetMetalFormGeneral, IExtrusionForm
     {
         internal ExtrusionFormGeneral(OblaLio.SheetMetal.ISheetMetalFormOcc subject) : base(subject) { }
@@ -294,8 +295,8 @@ namespace OblaLio.Api.V10
 
             return RemoteObject.Result(RemoteObject.Access.Write, RemoteObject.UseThread.Main, delegate()
             {
-                INominalFace nominalSubstrate = OblaLio.Api.V10.DesignFace.Unwrap("substrate", substrate);
-                ICollection<OblaLio.Geometry.ITrimmedCurve> internalOutline = OblaLio.Api.V10.Geometry.TrimmedCurve.Unwrap("outline", outline);
+                INominalFace nominalSubstrate = OblaLio.Api.V4.DesignFace.Unwrap("substrate", substrate);
+                ICollection<OblaLio.Geometry.ITrimmedCurve> internalOutline = OblaLio.Api.V4.Geometry.TrimmedCurve.Unwrap("outline", outline);
                 CurvePurposeDictionary curveDefinitions = new CurvePurposeDictionary(internalOutline.Count);
                 foreach (OblaLio.Geometry.ITrimmedCurve curve in internalOutline)
                 {
@@ -321,7 +322,7 @@ namespace OblaLio.Api.V10
                 {
                     { SheetMetalFormParameterType.Height, new SheetMetalObjectLengthParameterValue(height) },
                 };
-                return ExtrusionForm.Wrap(SheetMetalFormHelper.CreateTypedFormObject(SheetMetalFormType.Extrusion, parameters, frame, newFaces));
+                return ExtrusionForm.Wrap(SheetMetalFormHelper.CreateTypedFormObject(SheetMetalFormType.ExtrusionForm, parameters, frame, newFaces));
             });
         }
 

@@ -6,10 +6,12 @@ using OblaLio.Api.V10.Geometry;
 using OblaLio.Collections;
 using OblaLio.Geometry;
 using OblaLio.Modeler;
-using SurfaceEvaluation = OblaLio.Api.V10.Geometry.SurfaceEvaluation;
+using SurfaceEvaluation = OblaLio.Api.V4.Geometry.SurfaceEvaluation;
 
 namespace OblaLio.Api.V10
 {
+    using OblaLio.Api.V4;
+
     /// <summary>
     /// Describes a spot weld on the part. Contains a list of spot welds for each spot weld joint.
     /// </summary>
@@ -96,7 +98,7 @@ namespace OblaLio.Api.V10
                 weldPoint.SurfaceNormal);
 
             // map the weld point location from a nominal face to the SurfaceEvaluation
-            desFaceToSurfaceEval.Add(face, new OblaLio.Api.V10.Geometry.SurfaceEvaluation(face.Shape.Geometry, weldPointSurfaceEval));
+            desFaceToSurfaceEval.Add(face, new OblaLio.Api.V4.Geometry.SurfaceEvaluation(face.Shape.Geometry, weldPointSurfaceEval));
         }
     }
 
@@ -153,7 +155,7 @@ namespace OblaLio.Api.V10
         public Moniker<ISpotWeldJoint> Moniker
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return V10.Moniker<ISpotWeldJoint>.GetMoniker(Subject); }
+            get { return V4.Moniker<ISpotWeldJoint>.GetMoniker(Subject); }
         }
 
         #endregion
@@ -305,8 +307,8 @@ namespace OblaLio.Api.V10
         #endregion
 
         #region Spot Weld Wrapper Creator
-        [OblaLio.Api.V10.Extensibility.WrapperCreator.Handles(typeof(ISpotWeldOcc))]
-        internal class Creator : WrapperCreator<Modeler.IEvaluation, IDocObject>
+        [Extension(typeof(ISpotWeldOcc))]
+        internal class Creator : WrapperCreator<IEvaluation, IDocObject>
         {
             public override IDocObject CreateWrapper(IEvaluation subject)
             {

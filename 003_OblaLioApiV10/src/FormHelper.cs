@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using OblaLio.Api.V10.Extensibility;
 using OblaLio.Api.V10.Geometry;
 using OblaLio.Collections;
 using OblaLio.Geometry;
@@ -20,7 +19,7 @@ namespace OblaLio.Api.V10
             OblaLio.SheetMetal.ISheetMetalBehavior behavior = OblaLio.SheetMetal.SheetMetalBehavior.GetBehavior(eval);
             if (behavior == null)
                 return
-                    OblaLio.Api.V10.TryGetHelper.Failed(
+                    OblaLio.Api.V4.TryGetHelper.Failed(
                         out thickness);
             thickness = behavior.Thickness;
             return true;
@@ -36,7 +35,7 @@ namespace OblaLio.Api.V10
                 if (val != null)
                     return val.Value;
             }
-            throw OblaLio.Api.V10.Error.UnexpectedCase(String.Format("Could not get length parameter '{0}'.", type));
+            throw OblaLio.Api.V4.Error.UnexpectedCase(String.Format("Could not get length parameter '{0}'.", type));
         }
 
         public static double GetAngleParameter(OblaLio.SheetMetal.SheetMetalFormParameterType type, OblaLio.SheetMetal.ISheetMetalForm form)
@@ -49,7 +48,7 @@ namespace OblaLio.Api.V10
                 if (val != null)
                     return val.Value;
             }
-            throw OblaLio.Api.V10.Error.UnexpectedCase(String.Format("Could not get angle parameter '{0}'.", type));
+            throw OblaLio.Api.V4.Error.UnexpectedCase(String.Format("Could not get angle parameter '{0}'.", type));
         }
 
         public static string GetStringParameter(OblaLio.SheetMetal.SheetMetalFormParameterType type, OblaLio.SheetMetal.ISheetMetalForm form)
@@ -62,17 +61,17 @@ namespace OblaLio.Api.V10
                 if (val != null)
                     return val.Value;
             }
-            throw OblaLio.Api.V10.Error.UnexpectedCase(String.Format("Could not get string parameter '{0}'.", type));
+            throw OblaLio.Api.V4.Error.UnexpectedCase(String.Format("Could not get string parameter '{0}'.", type));
         }
 
-        public static OblaLio.Commands.SheetMetal.CreateFormCommand.FormLocation GetFormLocation(OblaLio.Modeler.INominalFace nomFace, OblaLio.Geometry.IFrame frame)
+        public static OblaLio.Commands.SheetMetal.CreateFormCommand.FormLocation GetFormLocation(OblaLio.INominalFace nomFace, OblaLio.Geometry.IFrame frame)
         {
             // Check that it's planar
             OblaLio.Geometry.IPlane plane = nomFace.ModelerFace.GetSurface<OblaLio.Geometry.IPlane>();
             if (plane == null)
-                throw OblaLio.Api.V10.Error.UnexpectedCase("The substrate face is not planar.");
+                throw OblaLio.Api.V4.Error.UnexpectedCase("The substrate face is not planar.");
             if (!GeometryComparisonHelper.CoincidentForms(plane.Frame, frame))
-                throw OblaLio.Api.V10.Error.UnexpectedCase("The frame is not coincident with the substrate face.");
+                throw OblaLio.Api.V4.Error.UnexpectedCase("The frame is not coincident with the substrate face.");
             return new OblaLio.Commands.SheetMetal.CreateFormCommand.FormLocation() { Face = nomFace, Frame = frame };
         }
 
@@ -80,7 +79,7 @@ namespace OblaLio.Api.V10
         {
             outline = OblaLio.Collections.EmptyCollection<OblaLio.Geometry.ITrimmedCurve>.Default;
             // We need to fetch this and get the outline from the base face
-            OblaLio.Modeler.INominalFace baseNomFace;
+            OblaLio.INominalFace baseNomFace;
             OblaLio.Commands.SheetMetal.CreateFormCommand.FormLocation formLoc; 
             switch (form.Type)
             {
@@ -103,7 +102,7 @@ namespace OblaLio.Api.V10
             }
         }
 
-        public static ICollection<OblaLio.Api.V10.Geometry.ITrimmedCurve> TransformTrimmedCurves(ICollection<OblaLio.Api.V10.Geometry.ITrimmedCurve> trimmedCurves, OblaLio.Api.V10.Geometry.Matrix trans)
+        public static ICollection<OblaLio.Api.V4.Geometry.ITrimmedCurve> TransformTrimmedCurves(ICollection<OblaLio.Api.V4.Geometry.ITrimmedCurve> trimmedCurves, OblaLio.Api.V4.Geometry.Matrix trans)
         {
             // Fix up returned curves to take into account the returned curve's local if it was transformed by the defining command. The defining commands don't return
             // transformed curves, so Wrap() doesn't have enough information to create the right coordinate system for the curve.
@@ -112,7 +111,7 @@ namespace OblaLio.Api.V10
                 if (!trans.IsIdentity)
                 {
                     // copy the array so we don't set the inner array contents
-                    var result = trimmedCurves.Select(trimmedCurve => new OblaLio.Api.V10.Geometry.CurveSegment(trimmedCurve, trans)).ToArray();
+                    var result = trimmedCurves.Select(trimmedCurve => new OblaLio.Api.V4.Geometry.CurveSegment(trimmedCurve, trans)).ToArray();
                     return result;
                 }
                 else

@@ -1,11 +1,8 @@
 using System;
 using System.Collections.Generic;
 using OblaLio.Api.V10;
-using OblaLio.Api.V10.Extensibility;
-using OblaLio.Api.V10.Geometry;
-using OblaLio.ApiImplementation;
-using OblaLio.Attributes;
-using scdoc = OblaLio.DocumentModel;
+using OblaLio.Api.V4.Geometry;
+using scdoc = OblaLio;
 using sccoll = OblaLio.Collections;
 using scgeom = OblaLio.Geometry;
 using scsmt = OblaLio.SheetMetal;
@@ -14,6 +11,8 @@ using scinteraction = OblaLio.UserInterface;
 
 namespace OblaLio.Api.V10
 {
+  using OblaLio.Api.V4;
+
   public class RaisedCountersinkForm : SheetMetalForm, IRaisedCountersinkForm
   {
     internal RaisedCountersinkForm(scsmt::ISheetMetalForm subject)
@@ -156,7 +155,7 @@ namespace OblaLio.Api.V10
       return RemoteObject.Result<RaisedCountersinkForm>(RemoteObject.Access.Write, RemoteObject.UseThread.Main, new GetValue<RaisedCountersinkForm>((() =>
       {
         scdoc::INominalFace nominalSubstrate = DesignFace.Unwrap("substrate", substrate);
-        scgeom::IFrame geomFrame = OblaLio.Api.V10.Geometry.Frame.Unwrap("frame", frame);
+        scgeom::IFrame geomFrame = OblaLio.Api.V4.Geometry.Frame.Unwrap("frame", frame);
         IList<scgeom::ITrimmedCurve> location;
 
         {
@@ -179,7 +178,7 @@ namespace OblaLio.Api.V10
             throw Error.OperationFailed;
           if (occurredNoms.Count == 0) throw Error.OperationFailed;
           Dictionary<scsmt::SheetMetalFormParameterType, scsmt::ISheetMetalObjectParameterValue> dictionary = new Dictionary<scsmt::SheetMetalFormParameterType, scsmt::ISheetMetalObjectParameterValue>() { { scsmt::SheetMetalFormParameterType.Height, new scsmt::SheetMetalObjectLengthParameterValue(height)}, { scsmt::SheetMetalFormParameterType.OuterDiameter, new scsmt::SheetMetalObjectLengthParameterValue(diameter)} };
-          return RaisedCountersinkForm.Wrap(scsmt::SheetMetalFormHelper.CreateTypedFormObject(scsmt::SheetMetalFormType.VolcanoCounterSink, scsmt::SheetMetalFormShape.Circular, dictionary, geomFrame, occurredNoms));
+          return RaisedCountersinkForm.Wrap(scsmt::SheetMetalFormHelper.CreateTypedFormObject(scsmt::SheetMetalFormType.RaisedCountersinkForm, scsmt::SheetMetalFormShape.Circular, dictionary, geomFrame, occurredNoms));
         }
       })));
     }

@@ -3,13 +3,14 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using System.Runtime.CompilerServices;
-using OblaLio.Api.V10.Extensibility;
 using OblaLio.Collections;
 using OblaLio.Geometry;
 using OblaLio.Modeler;
 
 namespace OblaLio.Api.V10
 {
+    using OblaLio.Api.V4;
+
     /// <summary>
     /// Represents a form in a sheet metal.
     /// </summary>
@@ -168,13 +169,13 @@ namespace OblaLio.Api.V10
         public Moniker<SheetMetalForm> Moniker
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return V10.Moniker<SheetMetalForm>.GetMoniker(Subject); }
+            get { return V4.Moniker<SheetMetalForm>.GetMoniker(Subject); }
         }
 
         Moniker<ISheetMetalForm> ISheetMetalForm.Moniker
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return V10.Moniker<ISheetMetalForm>.GetMoniker(Subject); }
+            get { return V4.Moniker<ISheetMetalForm>.GetMoniker(Subject); }
         }
         #endregion
 
@@ -252,7 +253,7 @@ namespace OblaLio.Api.V10
                     {
                         INominalFace nomFace = OblaLio.SheetMetal.SheetMetalFormHelper.GetSubstrateFace(Subject);
                         if (nomFace == null)
-                            throw OblaLio.Api.V10.Error.OperationFailed;
+                            throw OblaLio.Api.V4.Error.OperationFailed;
                         return DesignFace.Wrap(nomFace);
                     });
             }
@@ -284,7 +285,7 @@ namespace OblaLio.Api.V10
         /// at the origin of the surface frame.
         /// </para>
         /// </remarks>
-        public ICollection<OblaLio.Api.V10.Geometry.ITrimmedCurve> Outline
+        public ICollection<OblaLio.Api.V4.Geometry.ITrimmedCurve> Outline
         {
             get
             {
@@ -296,20 +297,20 @@ namespace OblaLio.Api.V10
                                                 if (
                                                     FormHelper.TryGetDefiningOutline(Subject, out definingOutline))
                                                     return
-                                                        OblaLio.Api.V10.Geometry.TrimmedCurve.Wrap(
+                                                        OblaLio.Api.V4.Geometry.TrimmedCurve.Wrap(
                                                             definingOutline);
                                                 definingOutline = OblaLio.SheetMetal.SheetMetalFormHelper.GetOutline(Subject,
                                                                                                                         null);
                                                 if (definingOutline == null)
-                                                    throw OblaLio.Api.V10.Error.OperationFailed;
+                                                    throw OblaLio.Api.V4.Error.OperationFailed;
 
                                                 return
-                                                    OblaLio.Api.V10.Geometry.TrimmedCurve.Wrap(definingOutline);
+                                                    OblaLio.Api.V4.Geometry.TrimmedCurve.Wrap(definingOutline);
                                             });
             }
         }
 
-        public OblaLio.Api.V10.Geometry.Frame Frame
+        public OblaLio.Api.V4.Geometry.Frame Frame
         {
             get
             {
@@ -319,7 +320,7 @@ namespace OblaLio.Api.V10
                         RemoteObject.UseThread.Any,
                         () =>
                             {
-                                return Geometry.Frame.Wrap(Subject.Frame);
+                                return V4.Geometry.Frame.Wrap(Subject.Frame);
                             });
             }
             set
@@ -328,7 +329,7 @@ namespace OblaLio.Api.V10
                                       () =>
                                           {
                                               var form = Subject;
-                                              OblaLio.Geometry.IFrame modFrame = Geometry.Frame.Unwrap("value", value);
+                                              OblaLio.Geometry.IFrame modFrame = V4.Geometry.Frame.Unwrap("value", value);
                                               // Make sure that the frame lies within the face of the material
                                               OblaLio.Geometry.IPlane face = OblaLio.SheetMetal.SheetMetalFormHelper.GetSubstrateFace(form).ModelerFace.GetGeometry<OblaLio.Geometry.IPlane>();
                                               if(!face.ContainsPoint(modFrame.Origin) || !modFrame.DirZ.IsParallelTo(face.DirZ))
@@ -338,34 +339,34 @@ namespace OblaLio.Api.V10
             }
         }
 
-        static readonly WrapperCreator<Modeler.IEvaluation, IDocObject> cupFormCreator = new CupForm.Creator();
+        static readonly WrapperCreator<IEvaluation, IDocObject> cupFormCreator = new CupForm.Creator();
         #region Sheet Metal Form Wrapper Creators
-        static readonly WrapperCreator<Modeler.IEvaluation, IDocObject> cutoutFormCreator = new CutoutForm.Creator();
+        static readonly WrapperCreator<IEvaluation, IDocObject> cutoutFormCreator = new CutoutForm.Creator();
 
-        static readonly WrapperCreator<Modeler.IEvaluation, IDocObject> extrusionFormCreator = new ExtrusionForm.Creator();
+        static readonly WrapperCreator<IEvaluation, IDocObject> extrusionFormCreator = new ExtrusionForm.Creator();
 
-        static readonly WrapperCreator<Modeler.IEvaluation, IDocObject> knockoutFormCreator = new KnockoutForm.Creator();
+        static readonly WrapperCreator<IEvaluation, IDocObject> knockoutFormCreator = new KnockoutForm.Creator();
 
-        static readonly WrapperCreator<Modeler.IEvaluation, IDocObject> countersinkFormCreator = new CountersinkForm.Creator();
+        static readonly WrapperCreator<IEvaluation, IDocObject> countersinkFormCreator = new CountersinkForm.Creator();
 
-        static readonly WrapperCreator<Modeler.IEvaluation, IDocObject> raisedCountersinkFormCreator = new RaisedCountersinkForm.Creator();
+        static readonly WrapperCreator<IEvaluation, IDocObject> raisedCountersinkFormCreator = new RaisedCountersinkForm.Creator();
 
-        static readonly WrapperCreator<Modeler.IEvaluation, IDocObject> threadPunchFormCreator = new ThreadPunchForm.Creator();
+        static readonly WrapperCreator<IEvaluation, IDocObject> threadPunchFormCreator = new ThreadPunchForm.Creator();
 
-        static readonly WrapperCreator<Modeler.IEvaluation, IDocObject> bridgeFormCreator = new BridgeForm.Creator();
+        static readonly WrapperCreator<IEvaluation, IDocObject> bridgeFormCreator = new BridgeForm.Creator();
 
-        static readonly WrapperCreator<Modeler.IEvaluation, IDocObject> cardGuideFormCreator = new CardGuideForm.Creator();
+        static readonly WrapperCreator<IEvaluation, IDocObject> cardGuideFormCreator = new CardGuideForm.Creator();
 
-        static readonly WrapperCreator<Modeler.IEvaluation, IDocObject> louverFormCreator = new LouverForm.Creator();
+        static readonly WrapperCreator<IEvaluation, IDocObject> louverFormCreator = new LouverForm.Creator();
 
-        static readonly WrapperCreator<Modeler.IEvaluation, IDocObject> bossFormCreator = new BossForm.Creator();
+        static readonly WrapperCreator<IEvaluation, IDocObject> bossFormCreator = new BossForm.Creator();
 
-        static readonly WrapperCreator<Modeler.IEvaluation, IDocObject> customFormCreator = new CustomForm.Creator();
+        static readonly WrapperCreator<IEvaluation, IDocObject> customFormCreator = new CustomForm.Creator();
 
-        [OblaLio.Api.V10.Extensibility.WrapperCreator.Handles(typeof(SheetMetal.ISheetMetalForm))]
-        internal class Creator : WrapperCreator<Modeler.IEvaluation, IDocObject>
+        [Extension(typeof(SheetMetal.ISheetMetalForm))]
+        internal class Creator : WrapperCreator<IEvaluation, IDocObject>
         {
-            public override IDocObject CreateWrapper(Modeler.IEvaluation subject)
+            public override IDocObject CreateWrapper(IEvaluation subject)
             {
                 OblaLio.SheetMetal.ISheetMetalForm sheetMetalForm = subject as OblaLio.SheetMetal.ISheetMetalForm;
                 if (sheetMetalForm != null)

@@ -1,6 +1,4 @@
 using System.IO;
-using Ansys.Common.Handle;
-using Ansys.Core1.Internal;
 using OblaLio.Api.V22;
 
 namespace OblaLio.Api.V22

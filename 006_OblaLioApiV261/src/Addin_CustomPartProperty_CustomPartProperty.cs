@@ -1,10 +1,10 @@
 using System;
 using System.Linq;
 using System.Runtime.Remoting.Lifetime;
-using OblaLio.Api.V261.Geometry;
 
 namespace OblaLio.Api.V261
 {
+    using OblaLio.Api.V4;
     public class CustomPartProperty : RemoteObject, IDeletable
     {
 

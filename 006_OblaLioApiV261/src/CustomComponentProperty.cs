@@ -2,6 +2,7 @@ namespace OblaLio.Api.V261
 {
     using System;
     using System.Linq;
+    using OblaLio.Api.V4;
 
     /// <summary>Representation of a custom component property.</summary>
     public class CustomComponentProperty : RemoteObject, IDeletable

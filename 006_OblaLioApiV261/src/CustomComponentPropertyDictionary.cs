@@ -5,6 +5,7 @@ namespace OblaLio.Api.V261
 {
     using OblaLio;
     using OblaLio.Collections;
+    using OblaLio.Api.V4;
 
     public class CustomComponentPropertyDictionary : RemoteObject, IDictionary<string, CustomComponentProperty>
     {

@@ -1,6 +1,7 @@
 namespace OblaLio.Api.V261
 {
     using System;
+    using OblaLio.Api.V4;
 
     /// <summary>Factory class to create CustomComponent properties.</summary>
     internal class CustomComponentPropertyStatic : RemoteStatic

@@ -3,11 +3,11 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.Remoting.Lifetime;
-using OblaLio.Api.V261.Geometry;
 using OblaLio.Collections;
 
 namespace OblaLio.Api.V261
 {
+    using OblaLio.Api.V4;
     public class CustomPartPropertyDictionary : RemoteObject, IDictionary<string, CustomPartProperty>, ICollection<KeyValuePair<string, CustomPartProperty>>, IEnumerable<KeyValuePair<string, CustomPartProperty>>, IEnumerable
     {
         internal CustomPartPropertyDictionary(OblaLio.IPart part)

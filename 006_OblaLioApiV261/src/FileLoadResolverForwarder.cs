@@ -13,7 +13,7 @@ namespace OblaLio.Api.V261
 		}
 		public FileLoadResolverForwarder(FileLoadResolver resolver)
 		{
-			OblaLio.Api.V261.Api.KeepAlive(resolver, true);
+			OblaLio.Api.V4.Api.KeepAlive(resolver, true);
 			this.resolver = resolver;
 		}
 		public string ResolvePath(string rootDocumentPath, string path)

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.IO.Compression;
-using OblaLio.Api.V261.Geometry;
 
 namespace OblaLio.Api.V261
 {

@@ -4,7 +4,12 @@ using System.Collections.Generic;
 
 namespace OblaLio.Api.V261
 {
-    using InterpreterContracts;
+    using OblaLio.Api.V4;
+    using IComponent = OblaLio.Api.V4.IComponent;
+    using ICoordinateSystem = OblaLio.Api.V4.ICoordinateSystem;
+    using IDesignEdge = OblaLio.Api.V4.IDesignEdge;
+    using IDesignFace = OblaLio.Api.V4.IDesignFace;
+    using IPart = OblaLio.Api.V4.IPart;
     using OblaLio;
     using UserInterface;
 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using OblaLio.Api.V4;
 
 namespace OblaLio.Api.V261
 {

@@ -210,5 +210,17 @@ namespace OblaLio.Api.V4 {
                 return SingleCall.Version;
             }
         }
+
+        /// <summary>
+        /// Gets or sets the user's options. The value is a copy: change it and assign it back.
+        /// </summary>
+        public static Options UserOptions {
+            get {
+                return SingleCall.UserOptions;
+            }
+            set {
+                SingleCall.UserOptions = value;
+            }
+        }
     }
 }

@@ -2,6 +2,7 @@ namespace OblaLio.Api.V4 {
     using System;
     using System.Diagnostics;
     using OblaLio.Api.V4.Internal;
+    using OblaLio.Api.V261.Modeler;
     using Windows = System.Windows.Forms;
 
     /// <summary>
@@ -166,6 +167,25 @@ namespace OblaLio.Api.V4 {
                           delegate {
                               return Subject.CheckLicense(name);
                           });
+        }
+
+        public Options UserOptions {
+            get {
+                return Result(Access.Read, UseThread.Any,
+                              (GetValue<Options>)delegate {
+                                  // The application keeps the angle in degrees; the API gives it
+                                  // in radians.
+                                  OblaLio.Geometry.TessellationInfo stl = UserSettings.Default.StlTessellation;
+                                  return new Options(new TessellationOptions(stl.SurfaceDeviation, stl.AngleDeviation * Math.PI / 180.0, stl.CurveDeviation,
+                                                                             stl.MaximumAspectRatio, stl.MaximumEdgeLength, stl.Watertight));
+                              });
+            }
+            set {
+                Argument.ObjectIsNotNull("value", value);
+                Execute(Access.PermittedWrite, UseThread.Main, (Task)delegate {
+                            UserSettings.Default.StlTessellation = value.Export.Stl.Tessellation.ToInternal();
+                });
+            }
         }
 
         public ApplicationVersion Version {

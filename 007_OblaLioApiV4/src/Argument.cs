@@ -154,6 +154,18 @@ namespace OblaLio.Api.V4 {
             return new System.ArgumentException("The length is not positive.", argName);
         }
 
+        [System.Diagnostics.DebuggerStepThrough]
+        public static void LengthIsNotNegative(string argName, double length) {
+            // Zero and lengths within the tolerance below it pass.
+            if (!OblaLio.Geometry.Accuracy.LengthIsNegative(length))
+                return;
+            throw LengthIsNotNegativeViolation(argName);
+        }
+
+        static System.Exception LengthIsNotNegativeViolation(string argName) {
+            return new System.ArgumentException("The length is negative.", argName);
+        }
+
         public static void EachLengthIsPositive(
             string argName,
             ICollection<double> collection) {

@@ -63,6 +63,7 @@ namespace OblaLio.Api.V4
             factory.AddCreator(new Geometry.Ellipse.Creator());
             factory.AddCreator(new Geometry.SplineCurve.Creator());
             factory.AddCreator(new Geometry.TrimmedCurve.Creator());
+            factory.AddCreator(new OblaLio.Api.V10.Modeler.Mesh.Creator());
         }
 
         internal static Base CreateWrapper(object subject)

@@ -39,6 +39,12 @@ namespace OblaLio.Api.V4
       factory.AddCreator(new Group.Creator());
       factory.AddCreator(new CoordinateSystem.Creator());
       factory.AddCreator(new CoordinateAxis.Creator());
+      // V10: sheet-metal forms and spot-weld joints, masters and occurrences; the form creators
+      // choose the wrapper of each kind of form.
+      factory.AddCreator(new OblaLio.Api.V10.SheetMetalForm.Creator());
+      factory.AddCreator(new OblaLio.Api.V10.SheetMetalFormGeneral.Creator());
+      factory.AddCreator(new OblaLio.Api.V10.SpotWeldJoint.Creator());
+      factory.AddCreator(new OblaLio.Api.V10.SpotWeldJointGeneral.Creator());
     }
     internal static IDocObject CreateWrapper(IEvaluation subject)
     {

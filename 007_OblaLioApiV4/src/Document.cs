@@ -406,6 +406,15 @@ namespace OblaLio.Api.V4
             get { return InnerWrapper.GridSettings; }
             set { InnerWrapper.GridSettings = value; }
         }
+
+        /// <summary>
+        /// Gets the units systems of the document.
+        /// </summary>
+        /// <value>The metric and imperial units of the document, and which of them is active.</value>
+        public DocumentUnitSettings Units
+        {
+            get { return InnerWrapper.Units; }
+        }
     }
 
     /// <summary>
@@ -994,6 +1003,14 @@ namespace OblaLio.Api.V4
         {
             // Builds a new view on every access without taking access or switching thread here.
             get { return new CoreProperties(Subject); }
+        }
+
+        /// <summary>
+        /// Gets the units systems of the document.
+        /// </summary>
+        public DocumentUnitSettings Units
+        {
+            get { return new DocumentUnitSettings(Subject); }
         }
 
         /// <summary>

@@ -9,5 +9,13 @@ namespace OblaLio.Api.V4
             // The message is used as given, without any added context.
             return new InvalidOperationException(message);
         }
+
+        /// <summary>
+        /// A new exception on each read, for an operation the application reported as not done.
+        /// </summary>
+        public static Exception OperationFailed
+        {
+            get { return new InvalidOperationException("The operation failed."); }
+        }
     }
 }

@@ -516,6 +516,35 @@ namespace OblaLio.Api.V4
             });
         }
 
+        public void ExportPart(PartWindowExportFormat format, string path)
+        {
+            Argument.PathIsValid("path", path);
+
+            Execute(Access.Write, UseThread.Main, delegate
+            {
+                if (!this.IsDesignWindow)
+                {
+                    throw new System.InvalidOperationException("The specified export format can only be used with a design window.");
+                }
+
+                path = System.IO.Path.ChangeExtension(path, GetFileExtension(format));
+                License.CheckLicenseToExport(path);
+                this.Subject.UpdateScenes(UpdateSceneType.All, true, false);
+                ApplicationManager.Application.Export(this.Subject.Document, path, (AcisVersionEnum?)null);
+            });
+        }
+
+        private static string GetFileExtension(PartWindowExportFormat format)
+        {
+            switch (format)
+            {
+                case PartWindowExportFormat.StlBinary:
+                    return ".stl";
+                default:
+                    throw Error.UnexpectedCase("Unknown part export format.");
+            }
+        }
+
         private static bool RequiresDesignWindow(WindowExportFormat format)
         {
             switch (format)

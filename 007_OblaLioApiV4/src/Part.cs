@@ -254,6 +254,24 @@ namespace OblaLio.Api.V4
         }
 
         /// <summary>
+        /// Gets whether this <see cref="Part"/> holds no design bodies and no components.
+        /// </summary>
+        /// <value><c>true</c> if the part has nothing to export; otherwise, <c>false</c>.</value>
+        public bool IsEmpty
+        {
+            get
+            {
+                return RemoteObject.Result(
+                    RemoteObject.Access.Read,
+                    RemoteObject.UseThread.Any,
+                    delegate()
+                    {
+                        return Subject.Bodies.Count == 0 && Subject.Components.Count == 0;
+                    });
+            }
+        }
+
+        /// <summary>
         /// Gets the design bodies which belong to this <see cref="IPart"/>.
         /// </summary>
         /// <value>The design bodies.</value>

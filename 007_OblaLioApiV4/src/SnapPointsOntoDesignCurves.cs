@@ -138,6 +138,25 @@ namespace OblaLio.Api.V4
         {
             get { return AppDomainHelper.IsMainDomain(AppDomain.CurrentDomain); }
         }
+
+        /// <summary>
+        /// Keeps a remote object alive while the application holds it, or lets it go again.
+        /// </summary>
+        /// <param name="obj">The object; one that is not remote needs nothing and is left as it is.</param>
+        /// <param name="keepAlive">Whether to keep the object alive.</param>
+        internal static void KeepAlive(object obj, bool keepAlive)
+        {
+            var remote = obj as MarshalByRefObject;
+            if (remote == null)
+                return;
+            var lease = System.Runtime.Remoting.RemotingServices.GetLifetimeService(remote) as System.Runtime.Remoting.Lifetime.ILease;
+            if (lease == null)
+                return;
+            if (keepAlive)
+                lease.Register(Sponsor.Instance);
+            else
+                lease.Unregister(Sponsor.Instance);
+        }
     }
 }
 

@@ -231,6 +231,14 @@ namespace OblaLio.Api.V4
 		{
 			InnerWrapper.Export(format,path);
 		}
+		/// <summary>
+		/// Exports the part shown in the window to a file of the given format; the extension of
+		/// the path is set to match the format.
+		/// </summary>
+		public void ExportPart(PartWindowExportFormat format, string path)
+		{
+			InnerWrapper.ExportPart(format, path);
+		}
 		public double LengthConversion
 		{
 			get	{ return InnerWrapper.LengthConversion; }

@@ -24,5 +24,30 @@ namespace OblaLio.Api.V4
             OblaLio.IHasVisualOverride visualOverride = (OblaLio.IHasVisualOverride)DocObject.Unwrap("context", (DocObject)context);
             AppearanceHelper.SetVisible((OblaLio.IHasVisibility)wrapper.Subject, visible, visualOverride);
         }
+
+        /// <summary>
+        /// The object's own visibility in the context, on the application's object itself.
+        /// </summary>
+        public static bool? GetVisible(OblaLio.IHasVisibility subject, IAppearanceContext context)
+        {
+            OblaLio.IHasVisualOverride visualOverride = (OblaLio.IHasVisualOverride)DocObject.Unwrap("context", (DocObject)context);
+            return AppearanceHelper.GetVisibleOverride(subject, visualOverride);
+        }
+
+        public static void SetVisible(OblaLio.IHasVisibility subject, IAppearanceContext context, bool? visible)
+        {
+            OblaLio.IHasVisualOverride visualOverride = (OblaLio.IHasVisualOverride)DocObject.Unwrap("context", (DocObject)context);
+            AppearanceHelper.SetVisible(subject, visible, visualOverride);
+        }
+
+        /// <summary>
+        /// Whether the object shows in the context, following its layer where neither the context
+        /// nor the object decides; undecided counts as visible, as for layers.
+        /// </summary>
+        public static bool IsVisible(OblaLio.IHasVisibility subject, IAppearanceContext context)
+        {
+            OblaLio.IHasVisualOverride visualOverride = (OblaLio.IHasVisualOverride)DocObject.Unwrap("context", (DocObject)context);
+            return AppearanceHelper.IsVisible(subject, visualOverride) ?? true;
+        }
     }
 }

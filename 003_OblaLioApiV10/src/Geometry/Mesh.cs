@@ -3,6 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using OblaLio.Api.V10.Geometry;
 using OblaLio.Api.V10.Modeler;
+using OblaLio.Api.V4;
+using OblaLio.Api.V4.Geometry;
+using OblaLio.Api.V4.Modeler;
 
 namespace OblaLio.Api.V10.Geometry
 {
@@ -102,6 +105,9 @@ namespace OblaLio.Api.V10.Geometry
 
 namespace OblaLio.Api.V10.Modeler
 {
+    using Geometry = OblaLio.Api.V4.Geometry;
+
+#if V10_TESSELLATION_OPTIONS // repeated copy: 006_OblaLioApiV261/src/Modeler/TessellationOptions.cs stands for it
     /// <summary>
     /// Specifies how to polygonize facet geometry.
     /// </summary>
@@ -203,6 +209,7 @@ namespace OblaLio.Api.V10.Modeler
             return new OblaLio.Geometry.TessellationInfo(options.SurfaceDeviation, OblaLio.Numeric.Angle.ToDegrees(options.AngleDeviation), options.MaximumAspectRatio, options.MaximumEdgeLength, false);
         }
     }
+#endif
 
     /// <summary>
     /// Stores the curve of an intersection, as well as the topology it represents.
@@ -256,6 +263,9 @@ namespace OblaLio.Api.V10.Modeler
 
 namespace OblaLio.Api.V10.Modeler
 {
+    using Geometry = OblaLio.Api.V4.Geometry;
+    using Host = OblaLio.Geometry;
+
     /// <summary>
     /// Represents a mesh.
     /// </summary>
@@ -269,6 +279,23 @@ namespace OblaLio.Api.V10.Modeler
         private ConnectedMesh Subject
         {
             get { return (ConnectedMesh)RawSubject; }
+        }
+
+        /// <summary>
+        /// Wraps a host mesh; a <c>null</c> subject gives a <c>null</c> wrapper.
+        /// </summary>
+        internal static Mesh Wrap(ConnectedMesh subject)
+        {
+            return (Mesh)Base.CreateWrapper(subject);
+        }
+
+        [Extension(typeof(ConnectedMesh))]
+        internal class Creator : WrapperCreator<object, Base>
+        {
+            public override Base CreateWrapper(object subject)
+            {
+                return new Mesh((ConnectedMesh)subject);
+            }
         }
 
         /// <summary>
@@ -432,7 +459,16 @@ namespace OblaLio.Api.V10.Modeler
         {
             get
             {
-                throw new NotImplementedException();
+                // The signed volumes of the tetrahedra from the origin to each face add up to the
+                // enclosed volume.
+                ConnectedMesh mesh = this.Subject;
+                ConnectedMesh.VerticesPositions v = mesh.GetVerticesPositions();
+                double volume = 0;
+                foreach (ConnectedMeshFace f in mesh.Faces)
+                {
+                    volume += Host.Vector.Dot(v[f.V0] - Host.Point3D.Origin, Host.Vector.Cross(v[f.V1] - Host.Point3D.Origin, v[f.V2] - Host.Point3D.Origin));
+                }
+                return Math.Abs(volume) / 6;
             }
         }
         
@@ -441,14 +477,34 @@ namespace OblaLio.Api.V10.Modeler
         {
             get
             {
-                throw new NotImplementedException();
+                ConnectedMesh mesh = this.Subject;
+                ConnectedMesh.VerticesPositions v = mesh.GetVerticesPositions();
+                double area = 0;
+                foreach (ConnectedMeshFace f in mesh.Faces)
+                {
+                    area += Host.Vector.Cross(v[f.V1] - v[f.V0], v[f.V2] - v[f.V0]).Magnitude / 2;
+                }
+                return area;
             }
         }
 
         /// <inheritdoc/>
+        /// <remarks>Only another mesh is supported.</remarks>
         public Collision GetCollision(ITrimmedSpace other)
         {
-            throw new NotImplementedException();
+            Argument.ObjectIsNotNull("other", other);
+            Mesh otherMesh = other as Mesh;
+            if (otherMesh == null)
+                throw new NotSupportedException("GetCollision is not supported for this combination of objects.");
+            Host.Point3D pointA, pointB;
+            if (Separate(this.Subject, otherMesh.Subject, out pointA, out pointB) <= Host.Accuracy.LengthAccuracy)
+                return Collision.Intersect;
+            // The boundaries are apart, so one region holds the other whole or not at all.
+            if (otherMesh.ContainsPoint(Point.Wrap(pointA)))
+                return Collision.AInsideB;
+            if (this.ContainsPoint(Point.Wrap(pointB)))
+                return Collision.BInsideA;
+            return Collision.None;
         }
         
         private static Space Geometry
@@ -462,9 +518,16 @@ namespace OblaLio.Api.V10.Modeler
         }
 
         /// <inheritdoc/>
+        /// <remarks>Only another mesh is supported.</remarks>
         public Separation GetClosestSeparation(ITrimmedGeometry other)
         {
-            throw new NotImplementedException();
+            Argument.ObjectIsNotNull("other", other);
+            Mesh otherMesh = other as Mesh;
+            if (otherMesh == null)
+                throw new NotSupportedException("GetClosestSeparation is not supported for this combination of objects.");
+            Host.Point3D pointA, pointB;
+            Separate(this.Subject, otherMesh.Subject, out pointA, out pointB);
+            return new Separation(Point.Wrap(pointA), Point.Wrap(pointB));
         }
 
         Geometry.Geometry IShape.Geometry
@@ -503,19 +566,256 @@ namespace OblaLio.Api.V10.Modeler
             Argument.DirectionsArePerpendicular("dirA", dirA, "dirB", dirB);
             Argument.DirectionsArePerpendicular("dirA", dirA, "dirC", dirC);
             Argument.DirectionsArePerpendicular("dirB", dirB, "dirC", dirC);
-            throw new NotImplementedException();
+            // The vertex farthest along dirA; vertices level along it are told apart along dirB,
+            // then dirC.
+            Host.Direction[] dirs = { Direction.Unwrap("dirA", dirA), Direction.Unwrap("dirB", dirB), Direction.Unwrap("dirC", dirC) };
+            ConnectedMesh.VerticesPositions v = this.Subject.GetVerticesPositions();
+            if (v.Count == 0)
+                throw Error.OperationFailed;
+            Host.Point3D best = v[0];
+            for (int i = 1; i < v.Count; i++)
+            {
+                foreach (Host.Direction dir in dirs)
+                {
+                    double along = Host.Vector.Dot(v[i] - best, dir);
+                    if (Math.Abs(along) > Host.Accuracy.LengthAccuracy)
+                    {
+                        if (along > 0)
+                            best = v[i];
+                        break;
+                    }
+                }
+            }
+            return Point.Wrap(best);
         }
 
         /// <inheritdoc/>
         public Point ProjectPoint(Point point)
         {
-            throw new NotImplementedException();
+            Host.Point3D p = Point.Unwrap("point", point);
+            ConnectedMesh mesh = this.Subject;
+            ConnectedMesh.VerticesPositions v = mesh.GetVerticesPositions();
+            if (mesh.Faces.Count == 0)
+                throw Error.OperationFailed;
+            Host.Point3D best = p;
+            double bestDistance = double.PositiveInfinity;
+            foreach (ConnectedMeshFace f in mesh.Faces)
+            {
+                Host.Point3D closest = ClosestPointOnTriangle(p, v[f.V0], v[f.V1], v[f.V2]);
+                double distance = (closest - p).Magnitude;
+                if (distance < bestDistance)
+                {
+                    best = closest;
+                    bestDistance = distance;
+                }
+            }
+            return Point.Wrap(best);
         }
 
         /// <inheritdoc/>
+        /// <remarks>A point on the mesh is contained; one off it is inside when the mesh winds once around it.</remarks>
         public bool ContainsPoint(Point point)
         {
-            throw new NotImplementedException();
+            Host.Point3D p = Point.Unwrap("point", point);
+            ConnectedMesh mesh = this.Subject;
+            if (mesh.Faces.Count == 0)
+                return false;
+            if ((Point.Unwrap("point", ProjectPoint(point)) - p).Magnitude <= Host.Accuracy.LengthAccuracy)
+                return true;
+            // The solid angles the faces subtend at the point add up to 4 pi times the winding number.
+            ConnectedMesh.VerticesPositions v = mesh.GetVerticesPositions();
+            double solidAngle = 0;
+            foreach (ConnectedMeshFace f in mesh.Faces)
+            {
+                Host.Vector a = v[f.V0] - p, b = v[f.V1] - p, c = v[f.V2] - p;
+                double la = a.Magnitude, lb = b.Magnitude, lc = c.Magnitude;
+                solidAngle += 2 * Math.Atan2(Host.Vector.Dot(a, Host.Vector.Cross(b, c)),
+                    la * lb * lc + Host.Vector.Dot(a, b) * lc + Host.Vector.Dot(a, c) * lb + Host.Vector.Dot(b, c) * la);
+            }
+            return Math.Abs(solidAngle) / (4 * Math.PI) > 0.5;
+        }
+
+        /// <summary>
+        /// The closest points of two meshes, face against face; returns their distance.
+        /// </summary>
+        private static double Separate(ConnectedMesh meshA, ConnectedMesh meshB, out Host.Point3D pointA, out Host.Point3D pointB)
+        {
+            ConnectedMesh.VerticesPositions va = meshA.GetVerticesPositions(), vb = meshB.GetVerticesPositions();
+            if (meshA.Faces.Count == 0 || meshB.Faces.Count == 0)
+                throw Error.OperationFailed;
+            double best = double.PositiveInfinity;
+            pointA = pointB = Host.Point3D.Origin;
+            foreach (ConnectedMeshFace fa in meshA.Faces)
+            {
+                Host.Point3D[] s = { va[fa.V0], va[fa.V1], va[fa.V2] };
+                foreach (ConnectedMeshFace fb in meshB.Faces)
+                {
+                    Host.Point3D[] t = { vb[fb.V0], vb[fb.V1], vb[fb.V2] };
+                    Host.Point3D ps, pt;
+                    double distance = SeparateTriangles(s, t, out ps, out pt);
+                    if (distance < best)
+                    {
+                        best = distance;
+                        pointA = ps;
+                        pointB = pt;
+                    }
+                }
+            }
+            return best;
+        }
+
+        /// <summary>
+        /// The closest points of two triangles: where an edge of one pierces the other they meet;
+        /// otherwise the closest pair is a vertex and its projection on the other triangle, or the
+        /// closest points of two edges.
+        /// </summary>
+        private static double SeparateTriangles(Host.Point3D[] s, Host.Point3D[] t, out Host.Point3D ps, out Host.Point3D pt)
+        {
+            for (int i = 0; i < 3; i++)
+            {
+                Host.Point3D hit;
+                if (SegmentPiercesTriangle(s[i], s[(i + 1) % 3], t[0], t[1], t[2], out hit) ||
+                    SegmentPiercesTriangle(t[i], t[(i + 1) % 3], s[0], s[1], s[2], out hit))
+                {
+                    ps = pt = hit;
+                    return 0;
+                }
+            }
+            double best = double.PositiveInfinity;
+            ps = pt = s[0];
+            for (int i = 0; i < 3; i++)
+            {
+                Host.Point3D onT = ClosestPointOnTriangle(s[i], t[0], t[1], t[2]);
+                Host.Point3D onS = ClosestPointOnTriangle(t[i], s[0], s[1], s[2]);
+                Keep(s[i], onT, ref best, ref ps, ref pt);
+                Keep(onS, t[i], ref best, ref ps, ref pt);
+                for (int j = 0; j < 3; j++)
+                {
+                    Host.Point3D c1, c2;
+                    ClosestPointsOfSegments(s[i], s[(i + 1) % 3], t[j], t[(j + 1) % 3], out c1, out c2);
+                    Keep(c1, c2, ref best, ref ps, ref pt);
+                }
+            }
+            return best;
+        }
+
+        private static void Keep(Host.Point3D a, Host.Point3D b, ref double best, ref Host.Point3D ps, ref Host.Point3D pt)
+        {
+            double distance = (b - a).Magnitude;
+            if (distance < best)
+            {
+                best = distance;
+                ps = a;
+                pt = b;
+            }
+        }
+
+        /// <summary>
+        /// Where the segment from p to q passes through the inside of triangle abc; a segment in
+        /// the triangle's plane does not pierce it.
+        /// </summary>
+        private static bool SegmentPiercesTriangle(Host.Point3D p, Host.Point3D q, Host.Point3D a, Host.Point3D b, Host.Point3D c, out Host.Point3D hit)
+        {
+            hit = p;
+            Host.Vector dir = q - p, e1 = b - a, e2 = c - a;
+            Host.Vector h = Host.Vector.Cross(dir, e2);
+            double det = Host.Vector.Dot(e1, h);
+            if (Math.Abs(det) <= Host.Accuracy.DoubleAccuracy * dir.Magnitude * e1.Magnitude * e2.Magnitude)
+                return false;
+            Host.Vector sa = p - a;
+            double u = Host.Vector.Dot(sa, h) / det;
+            if (u < 0 || u > 1)
+                return false;
+            Host.Vector qv = Host.Vector.Cross(sa, e1);
+            double w = Host.Vector.Dot(dir, qv) / det;
+            if (w < 0 || u + w > 1)
+                return false;
+            double along = Host.Vector.Dot(e2, qv) / det;
+            if (along < 0 || along > 1)
+                return false;
+            hit = p + dir * along;
+            return true;
+        }
+
+        /// <summary>
+        /// The closest point of triangle abc to p, found by the region of the triangle p projects into.
+        /// </summary>
+        private static Host.Point3D ClosestPointOnTriangle(Host.Point3D p, Host.Point3D a, Host.Point3D b, Host.Point3D c)
+        {
+            Host.Vector ab = b - a, ac = c - a, ap = p - a;
+            double d1 = Host.Vector.Dot(ab, ap), d2 = Host.Vector.Dot(ac, ap);
+            if (d1 <= 0 && d2 <= 0)
+                return a;
+            Host.Vector bp = p - b;
+            double d3 = Host.Vector.Dot(ab, bp), d4 = Host.Vector.Dot(ac, bp);
+            if (d3 >= 0 && d4 <= d3)
+                return b;
+            double vc = d1 * d4 - d3 * d2;
+            if (vc <= 0 && d1 >= 0 && d3 <= 0)
+                return a + ab * (d1 / (d1 - d3));
+            Host.Vector cp = p - c;
+            double d5 = Host.Vector.Dot(ab, cp), d6 = Host.Vector.Dot(ac, cp);
+            if (d6 >= 0 && d5 <= d6)
+                return c;
+            double vb = d5 * d2 - d1 * d6;
+            if (vb <= 0 && d2 >= 0 && d6 <= 0)
+                return a + ac * (d2 / (d2 - d6));
+            double va = d3 * d6 - d5 * d4;
+            if (va <= 0 && d4 - d3 >= 0 && d5 - d6 >= 0)
+                return b + (c - b) * ((d4 - d3) / ((d4 - d3) + (d5 - d6)));
+            double denom = va + vb + vc;
+            return a + ab * (vb / denom) + ac * (vc / denom);
+        }
+
+        /// <summary>
+        /// The closest points of the segments p1q1 and p2q2.
+        /// </summary>
+        private static void ClosestPointsOfSegments(Host.Point3D p1, Host.Point3D q1, Host.Point3D p2, Host.Point3D q2, out Host.Point3D c1, out Host.Point3D c2)
+        {
+            Host.Vector d1 = q1 - p1, d2 = q2 - p2, r = p1 - p2;
+            double a = Host.Vector.Dot(d1, d1), e = Host.Vector.Dot(d2, d2), f = Host.Vector.Dot(d2, r);
+            double s, t;
+            if (a == 0 && e == 0)
+            {
+                s = t = 0;
+            }
+            else if (a == 0)
+            {
+                s = 0;
+                t = Clamp(f / e);
+            }
+            else
+            {
+                double c = Host.Vector.Dot(d1, r);
+                if (e == 0)
+                {
+                    t = 0;
+                    s = Clamp(-c / a);
+                }
+                else
+                {
+                    double b = Host.Vector.Dot(d1, d2), denom = a * e - b * b;
+                    s = denom != 0 ? Clamp((b * f - c * e) / denom) : 0;
+                    t = (b * s + f) / e;
+                    if (t < 0)
+                    {
+                        t = 0;
+                        s = Clamp(-c / a);
+                    }
+                    else if (t > 1)
+                    {
+                        t = 1;
+                        s = Clamp((b - c) / a);
+                    }
+                }
+            }
+            c1 = p1 + d1 * s;
+            c2 = p2 + d2 * t;
+        }
+
+        private static double Clamp(double value)
+        {
+            return value < 0 ? 0 : value > 1 ? 1 : value;
         }
     }
 }
@@ -634,7 +934,7 @@ namespace OblaLio.Api.V10.Modeler
                 int face = this.Index;
                 ConnectedMeshFace f = mesh.Faces[face];
                 ConnectedMesh.EdgeList edges = mesh.Edges;
-                return (new[] { f.E0, f.E1, f.E2 }.SelectMany(e => edges[e].Faces).Where(x => x != face)).Select(f2 => new MeshFace(mesh, f2)).ToArray();
+                return (new[] { f.E0, f.E1, f.E2 }.SelectMany(e => edges[e].Faces).Where(x => x != face)).Distinct().Select(f2 => new MeshFace(mesh, f2)).ToArray();
             }
         }
     }
@@ -726,7 +1026,7 @@ namespace OblaLio.Api.V10.Modeler
 
         public override int GetHashCode()
         {
-            return this.InternalMesh.GetHashCode();
+            return this.InternalMesh.MeshInternal.GetHashCode();
         }
     }
 }
@@ -777,6 +1077,8 @@ namespace OblaLio.Api.V10.Modeler
 
 namespace OblaLio.Api.V10.Modeler
 {
+    using Geometry = OblaLio.Api.V4.Geometry;
+
     /// <summary>
     /// Stores tessellation for a body.
     /// </summary>

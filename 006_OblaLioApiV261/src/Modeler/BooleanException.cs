@@ -3,7 +3,8 @@ namespace OblaLio.Api.V261.Modeler
     using System;
     using System.Collections.Generic;
     using System.Runtime.Serialization;
-    using Geometry = OblaLio.Api.V261.Geometry;
+    using OblaLio.Api.V4.Modeler;
+    using Geometry = OblaLio.Api.V4.Geometry;
 
     /// <summary>
     /// Thrown when a boolean operation fails.

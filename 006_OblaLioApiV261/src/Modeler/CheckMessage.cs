@@ -2,6 +2,7 @@ namespace OblaLio.Api.V261.Modeler
 {
     using System;
     using System.Collections.Generic;
+    using OblaLio.Api.V4.Modeler;
 
     /// <summary>
     /// Represents a check message from a Check(...) operation.

@@ -1,6 +1,6 @@
 namespace OblaLio.Api.V261.Modeler
 {
-    using Geometry = OblaLio.Api.V261.Geometry;
+    using Geometry = OblaLio.Api.V4.Geometry;
 
     [System.Serializable]
     public class ProjectionOptions

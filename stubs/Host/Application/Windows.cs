@@ -24,6 +24,9 @@ namespace OblaLio.UserInterface
         SectionMode SectionMode { get; }
         IPlane SectionPlane { get; }
         IDatum ActiveDatumForSketching { get; }
+
+        // The window's context of the kind asked for, or null.
+        TContext GetActiveContext<TContext>() where TContext : class;
     }
 
     public enum UpdateSceneType
@@ -120,7 +123,7 @@ namespace OblaLio.UserInterface
 
     // The selection state of one window: what is selected, where it was picked, and what the
     // cursor is over.
-    public class InteractionContext : IHasPresentation
+    public class InteractionContext : IHasPresentation, IDesignContext
     {
         static event EventHandler AnySelectionChanged;
         static event EventHandler AnyPreselectionChanged;
@@ -453,6 +456,11 @@ namespace OblaLio.UserInterface
         public InteractionContext RootContext
         {
             get { return rootContext; }
+        }
+
+        public TContext GetActiveContext<TContext>() where TContext : class
+        {
+            return rootContext as TContext;
         }
 
         public GraphicsView ActiveView

@@ -84,6 +84,11 @@ namespace OblaLio.Collections
             return count == 1;
         }
 
+        public static ICollection<T> AsReadOnly<T>(IList<T> items)
+        {
+            return new System.Collections.ObjectModel.ReadOnlyCollection<T>(items);
+        }
+
         public static T[] ToArray<T>(IEnumerable<T> collection)
         {
             if (collection == null) throw new ArgumentNullException("collection");

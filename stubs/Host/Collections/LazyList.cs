@@ -3,16 +3,13 @@ using System.Collections.Generic;
 
 namespace OblaLio.Collections
 {
-    public class LazyList<T>
+    public struct LazyList<T>
     {
         private List<T> items;
 
-        public LazyList()
-        {
-        }
-
         public LazyList(IEnumerable<T> items)
         {
+            this.items = null;
             if (items != null) this.items = new List<T>(items);
         }
 

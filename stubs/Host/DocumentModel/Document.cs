@@ -11,6 +11,7 @@ namespace OblaLio
         bool IsComplete { get; }
         DocumentProperties Properties { get; }
         CustomDocumentProperties CustomProperties { get; }
+        DocumentImportData ImportData { get; }
     }
 
     public class Document : IDocument
@@ -47,6 +48,9 @@ namespace OblaLio
         {
             get { return customProperties; }
         }
+
+        // Where the document was imported from and when; empty for a document made here.
+        public DocumentImportData ImportData { get; } = new DocumentImportData();
 
         internal IEvalContext Context
         {

@@ -96,6 +96,8 @@ namespace OblaLio
             if (original is ISketchCurve) return new SketchCurveOccurrence(instance, original);
             if (original is ISketchCurveContainer) return new SketchOccurrence(instance, original);
             if (original is INote) return new NoteOccurrence(instance, original);
+            if (original is OblaLio.SheetMetal.ISheetMetalForm) return new SheetMetalFormOccurrence(instance, original);
+            if (original is ISpotWeld) return new SpotWeldOccurrence(instance, original);
             return new EvaluationOccurrence(instance, original);
         }
     }

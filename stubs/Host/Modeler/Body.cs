@@ -17,6 +17,7 @@ namespace OblaLio.Modeler
 
         public bool IsDeleted { get { return deleted || body.IsDeleted; } }
         public ISolidBody Body { get { return body; } }
+        public TopologyKey Key { get; } = TopologyKey.Next();
     }
 
     internal sealed class Body : ISolidBody
@@ -26,6 +27,7 @@ namespace OblaLio.Modeler
 
         public bool IsDeleted { get { return disposed; } }
         ISolidBody ITopology.Body { get { return this; } }
+        public TopologyKey Key { get; } = TopologyKey.Next();
 
         public ICollection<IShell> Shells { get { return new List<IShell>(shells); } }
         public ICollection<IFace> Faces { get { return new List<IFace>(FaceList); } }

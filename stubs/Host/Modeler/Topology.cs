@@ -9,6 +9,7 @@ namespace OblaLio.Modeler
     {
         bool IsDeleted { get; }
         ISolidBody Body { get; }
+        TopologyKey Key { get; }
     }
 
     public interface ISolidBody : ITopology, IBounded, ISpatial, ITransformable, IScalable, IDisposable
