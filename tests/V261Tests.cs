@@ -172,3 +172,47 @@ namespace OblaLio.Tests
         }
     }
 }
+
+namespace OblaLio.Tests
+{
+    /// <summary>
+    /// Custom part and component properties: creation ends at the gate after its checks; the
+    /// value is read from the host property and a new value is coerced to the property's kind.
+    /// </summary>
+    public class V261CustomPropertyTests
+    {
+        [Fact]
+        public void CustomPropertiesAreCheckedGatedAndCoerceTheirValues()
+        {
+            var m = new DesignModel();
+            OblaLio.Api.V4.Part part = OblaLio.Api.V4.Part.Wrap(m.Template);
+            DesignModel.Refused(() => CustomPartProperty.Create(part, "Mass", 2.0),
+                () => CustomComponentProperty.Create(OblaLio.Api.V4.Component.Wrap(m.Component), "Done", true));
+            Assert.Throws<ArgumentNullException>(() => CustomPartProperty.Create(null, "Mass", "2"));
+            Assert.Throws<ArgumentException>(() => CustomPartProperty.Create(part, " Mass", "2"));
+
+            OblaLio.CustomUserNumberAttribute.Create(m.Template, "Mass", 2.0);
+            OblaLio.CustomUserDateAttribute.Create(m.Component, "Due", new DateTime(2026, 1, 2));
+            var mass = new CustomPartProperty(m.Template, "Mass");
+            var due = new CustomComponentProperty(m.Component, "Due");
+            Assert.Equal(2.0, mass.Value);
+            mass.Value = "3.5";
+            Assert.Equal(3.5, mass.Value);
+            mass.Value = "heavy";
+            Assert.Equal(3.5, mass.Value);
+            due.Value = "2026-03-04";
+            Assert.Equal(new DateTime(2026, 3, 4), due.Value);
+            DesignModel.Refused(() => mass.Delete(), () => { var n = due.Name; }, () => { var c = new CustomPartPropertyDictionary(m.Template).Count; });
+        }
+
+        [Fact]
+        public void AValueOfADeletedPropertyIsRefused()
+        {
+            var m = new DesignModel();
+            OblaLio.CustomUserTextAttribute.Create(m.Template, "Note", "a").Delete();
+            var note = new CustomPartProperty(m.Template, "Note");
+            Assert.Throws<ArgumentException>(() => note.Value);
+            Assert.Throws<ArgumentNullException>(() => note.Value = null);
+        }
+    }
+}

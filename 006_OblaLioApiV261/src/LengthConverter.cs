@@ -2,6 +2,7 @@ using System;
 
 namespace OblaLio.Api.V261
 {
+  using OblaLio.Api.V4;
   public class LengthConverter : ValueConverter
   {
     readonly Window window;

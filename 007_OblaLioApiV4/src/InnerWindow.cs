@@ -649,6 +649,11 @@ namespace OblaLio.Api.V4
             get { return DocumentUnitHelper.GetUnits(this.Subject.Object); }
         }
 
+        public OblaLio.Api.V261.Units DisplayUnits
+        {
+            get { return new OblaLio.Api.V261.Units(this.Units); }
+        }
+
         public ICollection<Group> Groups
         {
             get

@@ -271,6 +271,13 @@ namespace OblaLio.Api.V4
 		{
 			return InnerWrapper.TryParseAngle(text, out systemAngle);
 		}
+		/// <summary>
+		/// Gets the units in which the window's document shows values; read again on each access.
+		/// </summary>
+		public OblaLio.Api.V261.Units Units
+		{
+			get	{ return InnerWrapper.DisplayUnits; }
+		}
 		public ICollection<Group> Groups
 		{
 			get	{ return InnerWrapper.Groups; }

@@ -9,6 +9,10 @@ namespace OblaLio
         double LengthFactor { get; }
         double AngleFactor { get; }
         LengthProperties LengthProperties { get; }
+        double MassFactor { get; }
+        string MassSymbol { get; }
+        Numeric.AngularUnits? AngularUnits { get; }
+        Units CreateLocalCopy();
     }
 
     public class LengthProperties
@@ -26,6 +30,23 @@ namespace OblaLio
         public double MinorTickInterval { get; set; }
 
         public int MinorsInMajor { get; set; }
+
+        // The symbol of the unit raised to a power, e.g. "mm²" for an area.
+        public string FormatSymbol(int power)
+        {
+            switch (power)
+            {
+                case 1: return Symbol;
+                case 2: return Symbol + "\u00b2";
+                case 3: return Symbol + "\u00b3";
+                default: return Symbol + "^" + power;
+            }
+        }
+
+        public LengthProperties CreateLocalCopy()
+        {
+            return new LengthProperties(Symbol, MinorTickInterval, MinorsInMajor);
+        }
     }
 
     public class Units : IUnits
@@ -106,6 +127,60 @@ namespace OblaLio
         public LengthProperties LengthProperties
         {
             get { return lengthProperties; }
+        }
+
+        // Masses in the mass kind given, or, for units made from factors, in kilograms when metric
+        // and pounds otherwise.
+        public double MassFactor
+        {
+            get
+            {
+                switch (MassType ?? (isMetric ? Numeric.MassType.Kilograms : Numeric.MassType.Pounds))
+                {
+                    case Numeric.MassType.Grams: return 1000.0;
+                    case Numeric.MassType.Pounds: return 1.0 / 0.45359237;
+                    case Numeric.MassType.Ounces: return 1.0 / 0.028349523125;
+                    default: return 1.0;
+                }
+            }
+        }
+
+        public string MassSymbol
+        {
+            get
+            {
+                switch (MassType ?? (isMetric ? Numeric.MassType.Kilograms : Numeric.MassType.Pounds))
+                {
+                    case Numeric.MassType.Grams: return "g";
+                    case Numeric.MassType.Pounds: return "lb";
+                    case Numeric.MassType.Ounces: return "oz";
+                    default: return "kg";
+                }
+            }
+        }
+
+        // The angle kind given, or, for units made from factors, the one their angle factor shows.
+        Numeric.AngularUnits? IUnits.AngularUnits
+        {
+            get { return AngularUnits ?? (angleFactor == 1.0 ? Numeric.AngularUnits.Radians : Numeric.AngularUnits.Degrees); }
+        }
+
+        // Units for areas and volumes: the length factor and symbol raised to the power.
+        public Units Squared
+        {
+            get { return Raised(2); }
+        }
+
+        public Units Cubed
+        {
+            get { return Raised(3); }
+        }
+
+        Units Raised(int power)
+        {
+            return new Units(isMetric, Math.Pow(lengthFactor, power), angleFactor,
+                new LengthProperties(lengthProperties.FormatSymbol(power), Math.Pow(lengthProperties.MinorTickInterval, power), lengthProperties.MinorsInMajor))
+                { LengthType = LengthType, MassType = MassType, AngularUnits = AngularUnits };
         }
 
         public Units CreateLocalCopy()

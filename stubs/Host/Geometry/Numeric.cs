@@ -54,6 +54,49 @@ namespace OblaLio.Numeric
             return (systemLength * units.LengthFactor).ToString("0.######", CultureInfo.InvariantCulture) + units.LengthProperties.Symbol;
         }
 
+        public enum FormatOptions
+        {
+            // Shows the size of the value, without its sign.
+            Default,
+            DefaultAllowNegative
+        }
+
+        // The length in the display units with the display switches the application offers. The
+        // stand-in shows decimals only (no fractions) in the units it is given (no alternate
+        // units): the given number of decimals, or up to six with trailing zeros dropped; the
+        // symbol when asked; a plus sign on positive values when asked.
+        public static string Format(double systemLength, IUnits units, FormatOptions options, bool useAlternateUnits, bool showSymbol, int? decimals, bool trimZeros, bool useFractions, bool forceSign)
+        {
+            if (units == null)
+                throw new ArgumentNullException("units");
+            double value = systemLength * units.LengthFactor;
+            if (options == FormatOptions.Default)
+                value = Math.Abs(value);
+            int places = decimals ?? 6;
+            string format = "0." + new string(trimZeros ? '#' : '0', places);
+            string text = value.ToString(places == 0 ? "0" : format, CultureInfo.InvariantCulture);
+            if (forceSign && value > 0)
+                text = "+" + text;
+            return showSymbol ? text + units.LengthProperties.Symbol : text;
+        }
+
+        // A length raised to a power (an area for 2, a volume for 3): a number, optionally
+        // followed by the display unit's symbol raised to that power.
+        public static bool ParsePowerofLength(string text, IUnits units, int power, out double systemValue)
+        {
+            systemValue = 0;
+            if (units == null || text == null)
+                return false;
+            double value;
+            string rest;
+            if (!TrySplit(text, out value, out rest))
+                return false;
+            if (rest != "" && rest != units.LengthProperties.FormatSymbol(power))
+                return false;
+            systemValue = value / Math.Pow(units.LengthFactor, power);
+            return true;
+        }
+
         // A number, optionally followed by a unit (m, cm, mm, in or ", ft or '); without a unit
         // the number is in the display units.
         public static bool Parse(string text, IUnits units, out double systemLength)
@@ -111,6 +154,11 @@ namespace OblaLio.Numeric
         public static double ToDegrees(double radians)
         {
             return radians * 180.0 / Math.PI;
+        }
+
+        public static string GetSymbol(AngularUnits units)
+        {
+            return units == AngularUnits.Radians ? "rad" : "°";
         }
 
         // The angle in the display units (degrees), followed by the degree sign.
