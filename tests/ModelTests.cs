@@ -193,11 +193,11 @@ namespace OblaLio.Tests
             {
                 (m.Template, typeof(Part), typeof(PartGeneral)),
                 (m.InnerComponent, typeof(Component), typeof(ComponentGeneral)),
-                (m.Body, typeof(DesignBody), typeof(DesignBodyGeneral)),
+                (m.Body, typeof(DesignBody), typeof(OblaLio.Api.V261.DesignBodyGeneral)),
                 (face, typeof(DesignFace), typeof(DesignFaceGeneral)),
                 (edge, typeof(DesignEdge), typeof(DesignEdgeGeneral)),
                 (m.Datum, typeof(DatumPlane), typeof(DatumPlaneGeneral)),
-                (m.Axes, typeof(CoordinateSystem), typeof(CoordinateSystemGeneral)),
+                (m.Axes, typeof(CoordinateSystem), typeof(OblaLio.Api.V261.CoordinateSystemGeneral)),
                 (axis, typeof(CoordinateAxis), typeof(CoordinateAxisGeneral)),
                 (m.Curve, typeof(DesignCurve), typeof(DesignCurveGeneral)),
             };

@@ -2,6 +2,7 @@ using System;
 
 namespace OblaLio.Api.V261
 {
+    using OblaLio.Api.V4;
     public abstract class BarcodeToolHandler : KeepAliveObject
     {
         public abstract BarcodeType Type

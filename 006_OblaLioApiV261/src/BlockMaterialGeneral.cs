@@ -4,13 +4,14 @@ using System.Collections.Generic;
 namespace OblaLio.Api.V261
 {
     using OblaLio;
+    using OblaLio.Api.V4;
 
     class BlockMaterialGeneral : DocObjectGeneral, IBlockMaterial
     {
         [ExtensionAttribute(typeof(IBlockMaterialOcc))]
-        internal class Creator : WrapperCreator<IEvaluation, OblaLio.Api.V261.IDocObject>
+        internal class Creator : WrapperCreator<IEvaluation, OblaLio.Api.V4.IDocObject>
         {
-            public override OblaLio.Api.V261.IDocObject CreateWrapper(IEvaluation subject)
+            public override OblaLio.Api.V4.IDocObject CreateWrapper(IEvaluation subject)
             {
                 return new BlockMaterialGeneral((IBlockMaterialOcc)subject);
             }

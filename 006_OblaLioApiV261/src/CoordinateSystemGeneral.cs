@@ -2,15 +2,14 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
-using OblaLio.Api.V261.Collections;
+using OblaLio.Modeler;
 using OblaLio.Api.V261.Geometry;
 using OblaLio.Api.V261.Modeler;
-using OblaLio.AppFramework.Elements;
 using OblaLio.Geometry;
-using OblaLio.Tool;
 
 namespace OblaLio.Api.V261
 {
+    using OblaLio.Api.V4;
     class CoordinateSystemGeneral : DocObjectGeneral, ICoordinateSystem
     {
         IHasLayer IHasVisibility.Master
@@ -33,6 +32,10 @@ namespace OblaLio.Api.V261
         {
             return RemoteObject.Result<bool>(RemoteObject.Access.Read, RemoteObject.UseThread.Any, () => VisibilityHelper.IsVisible(Subject, context));
         }
+
+        bool? IHasVisibility.IsVisible(IAppearanceContext context) => GetVisibility(context);
+
+        void IHasVisibility.SetVisible(IAppearanceContext context, bool? visible) => SetVisibility(context, visible);
 
         internal CoordinateSystemGeneral(ICoordinateSystemOcc subject)
             : base(subject)
@@ -197,17 +200,17 @@ namespace OblaLio.Api.V261
             }
         }
 
-        public void Transform(OblaLio.Api.V261.Geometry.Matrix trans)
+        public void Transform(OblaLio.Api.V4.Geometry.Matrix trans)
         {
             CheckReadOnly();
-            RemoteObject.Execute(RemoteObject.Access.Write, RemoteObject.UseThread.Any, () => ((OblaLio.Geometry.ITransformable)Subject).Transform(OblaLio.Api.V261.Geometry.Matrix.Unwrap("trans", trans)));
+            RemoteObject.Execute(RemoteObject.Access.Write, RemoteObject.UseThread.Any, () => ((OblaLio.Geometry.ITransformable)Subject).Transform(OblaLio.Api.V4.Geometry.Matrix.Unwrap("trans", trans)));
         }
 
-        public OblaLio.Api.V261.Geometry.Frame Frame
+        public OblaLio.Api.V4.Geometry.Frame Frame
         {
             get
             {
-                return RemoteObject.Result<OblaLio.Api.V261.Geometry.Frame>(RemoteObject.Access.Read, RemoteObject.UseThread.Any, () => OblaLio.Api.V261.Geometry.Frame.Wrap(((IFramedEvaluation)Subject).Frame));
+                return RemoteObject.Result<OblaLio.Api.V4.Geometry.Frame>(RemoteObject.Access.Read, RemoteObject.UseThread.Any, () => OblaLio.Api.V4.Geometry.Frame.Wrap(((IFramedEvaluation)Subject).Frame));
             }
         }
 
@@ -225,7 +228,7 @@ namespace OblaLio.Api.V261
             get => Shape;
         }
 
-        OblaLio.Api.V261.Geometry.IShape IHasShape.Shape
+        OblaLio.Api.V10.Geometry.IShape IHasShape.Shape
         {
             get => Shape;
         }

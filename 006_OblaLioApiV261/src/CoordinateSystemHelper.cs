@@ -1,8 +1,3 @@
-using OblaLio.AppFramework.Elements;
-using OblaLio.Api.V261.Geometry;
-using OblaLio.Api.V261.Modeler;
-using OblaLio.Geometry;
-
 namespace OblaLio.Api.V261
 {
     static class CoordinateSystemHelper

@@ -28,7 +28,7 @@ namespace OblaLio.Api.V261
 		}
 		public CustomBarcodeToolHandlerForwarder(BarcodeToolHandler handler)
 		{
-			OblaLio.Api.V261.Api.KeepAlive(handler, true);
+			OblaLio.Api.V4.Api.KeepAlive(handler, true);
 			this.handler = handler;
 		}
 		public bool TryGetSize(OblaLio.Annotations.BarcodeType type, out double? moduleWidth, out double? width, out double? height, out double? fontSize)

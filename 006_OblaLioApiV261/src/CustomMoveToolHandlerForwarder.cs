@@ -3,13 +3,14 @@ using OblaLio.Api.V261.Geometry;
 
 namespace OblaLio.Api.V261
 {
+	using OblaLio.Api.V4;
 	internal class CustomMoveToolHandlerForwarder : ICustomMoveToolHandler
 	{
 		private readonly MoveToolHandler handler;
 
 		public CustomMoveToolHandlerForwarder(MoveToolHandler handler)
 		{
-			OblaLio.Api.V261.Api.KeepAlive(handler, true);
+			OblaLio.Api.V4.Api.KeepAlive(handler, true);
 			this.handler = handler;
 		}
 

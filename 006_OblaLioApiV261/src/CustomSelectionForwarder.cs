@@ -4,13 +4,14 @@ using System.Linq;
 
 namespace OblaLio.Api.V261
 {
-	internal class CustomSelectionForwarder<TDocObject> : ICustomSelectionHandler where TDocObject : class, OblaLio.Api.V261.IDocObject
+	using OblaLio.Api.V4;
+	internal class CustomSelectionForwarder<TDocObject> : ICustomSelectionHandler where TDocObject : class, OblaLio.Api.V4.IDocObject
 	{
 		private readonly SelectionHandler<TDocObject> handler;
 
 		public CustomSelectionForwarder(SelectionHandler<TDocObject> handler)
 		{
-			OblaLio.Api.V261.Api.KeepAlive(handler, true);
+			OblaLio.Api.V4.Api.KeepAlive(handler, true);
 			this.handler = handler;
 		}
 

@@ -1,6 +1,7 @@
-using OblaLio.Api.V261.Extensibility;
+using OblaLio.Api.V4.Geometry;
 using OblaLio.Api.V261.Geometry;
-using OblaLio.Api.V261.Modeler;
+using OblaLio.Api.V10.Geometry;
+using TypeHelper = OblaLio.Geometry.TypeHelper;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -8,6 +9,7 @@ using System.Linq;
 
 namespace OblaLio.Api.V261
 {
+    using OblaLio.Api.V4;
     partial class DesignBodyGeneral : DocObjectGeneral, IDesignBody, IHasVisibility, IDocObject, IKeepAliveObject, IHasDocument, IDeletable, ITransformable, IScalable, OblaLio.Api.V261.Geometry.IHasTrimmedSpace, OblaLio.Api.V261.Geometry.IHasTrimmedGeometry, IHasShape, IHasMassProperties, IHasSuppressState
     {
         IHasLayer IHasVisibility.Master
@@ -34,7 +36,7 @@ namespace OblaLio.Api.V261
         }
 
         internal DesignBodyGeneral(OblaLio.Modeler.INominalBodyOcc subject)
-          : base((OblaLio.Modeler.IEvaluation)subject)
+          : base((OblaLio.IEvaluation)subject)
         {
         }
 
@@ -54,34 +56,34 @@ namespace OblaLio.Api.V261
             }
         }
 
-        internal static IDesignBody Wrap(OblaLio.Modeler.INominalBody subject)
+        internal static IDesignBody Wrap(OblaLio.INominalBody subject)
         {
-            return (IDesignBody)DocObjectGeneral.Wrap((OblaLio.Modeler.IEvaluation)subject);
+            return (IDesignBody)DocObjectGeneral.Wrap((OblaLio.IEvaluation)subject);
         }
 
-        internal static ICollection<IDesignBody> Wrap(ICollection<OblaLio.Modeler.INominalBody> subjects)
+        internal static ICollection<IDesignBody> Wrap(ICollection<OblaLio.INominalBody> subjects)
         {
-            return OblaLio.Collections.CollectionHelper.ToArray<OblaLio.Modeler.INominalBody, IDesignBody>(subjects, new Converter<OblaLio.Modeler.INominalBody, IDesignBody>(DesignBodyGeneral.Wrap));
+            return OblaLio.Collections.CollectionHelper.ToArray<OblaLio.INominalBody, IDesignBody>(subjects, new Converter<OblaLio.INominalBody, IDesignBody>(DesignBodyGeneral.Wrap));
         }
 
-        internal static IList<IDesignBody> Wrap(IList<OblaLio.Modeler.INominalBody> subjects)
+        internal static IList<IDesignBody> Wrap(IList<OblaLio.INominalBody> subjects)
         {
-            return OblaLio.Collections.CollectionHelper.ToArray<OblaLio.Modeler.INominalBody, IDesignBody>((ICollection<OblaLio.Modeler.INominalBody>)subjects, new Converter<OblaLio.Modeler.INominalBody, IDesignBody>(DesignBodyGeneral.Wrap));
+            return OblaLio.Collections.CollectionHelper.ToArray<OblaLio.INominalBody, IDesignBody>((ICollection<OblaLio.INominalBody>)subjects, new Converter<OblaLio.INominalBody, IDesignBody>(DesignBodyGeneral.Wrap));
         }
 
-        internal static OblaLio.Modeler.INominalBody Unwrap(string argName, IDesignBody wrapper)
+        internal static OblaLio.INominalBody Unwrap(string argName, IDesignBody wrapper)
         {
-            return (OblaLio.Modeler.INominalBody)DocObjectGeneral.Unwrap(argName, (IDocObject)wrapper);
+            return (OblaLio.INominalBody)DocObjectGeneral.Unwrap(argName, (IDocObject)wrapper);
         }
 
-        internal static ICollection<OblaLio.Modeler.INominalBody> Unwrap(string argName, ICollection<IDesignBody> wrappers)
+        internal static ICollection<OblaLio.INominalBody> Unwrap(string argName, ICollection<IDesignBody> wrappers)
         {
-            return OblaLio.Collections.CollectionHelper.ToArray<IDesignBody, OblaLio.Modeler.INominalBody>(wrappers, (Converter<IDesignBody, OblaLio.Modeler.INominalBody>)(wrapper => DesignBodyGeneral.Unwrap(argName, wrapper)));
+            return OblaLio.Collections.CollectionHelper.ToArray<IDesignBody, OblaLio.INominalBody>(wrappers, (Converter<IDesignBody, OblaLio.INominalBody>)(wrapper => DesignBodyGeneral.Unwrap(argName, wrapper)));
         }
 
-        internal static IList<OblaLio.Modeler.INominalBody> Unwrap(string argName, IList<IDesignBody> wrappers)
+        internal static IList<OblaLio.INominalBody> Unwrap(string argName, IList<IDesignBody> wrappers)
         {
-            return OblaLio.Collections.CollectionHelper.ToArray<IDesignBody, OblaLio.Modeler.INominalBody>((ICollection<IDesignBody>)wrappers, (Converter<IDesignBody, OblaLio.Modeler.INominalBody>)(wrapper => DesignBodyGeneral.Unwrap(argName, wrapper)));
+            return OblaLio.Collections.CollectionHelper.ToArray<IDesignBody, OblaLio.INominalBody>((ICollection<IDesignBody>)wrappers, (Converter<IDesignBody, OblaLio.INominalBody>)(wrapper => DesignBodyGeneral.Unwrap(argName, wrapper)));
         }
 
         public Moniker<IDesignBody> Moniker
@@ -100,11 +102,11 @@ namespace OblaLio.Api.V261
             }
         }
 
-        public OblaLio.Api.V261.DesignBody Master
+        public OblaLio.Api.V4.DesignBody Master
         {
             get
             {
-                return (OblaLio.Api.V261.DesignBody)base.Master;
+                return (OblaLio.Api.V4.DesignBody)base.Master;
             }
         }
 
@@ -145,7 +147,7 @@ namespace OblaLio.Api.V261
         {
             get
             {
-                return RemoteObject.Result<ICollection<IDesignFace>>(RemoteObject.Access.Read, RemoteObject.UseThread.Any, ((GetValue<ICollection<IDesignFace>>)(() => DesignFaceGeneral.Wrap(((OblaLio.Modeler.INominalBody)this.Subject).Faces))));
+                return RemoteObject.Result<ICollection<IDesignFace>>(RemoteObject.Access.Read, RemoteObject.UseThread.Any, ((GetValue<ICollection<IDesignFace>>)(() => DesignFaceGeneral.Wrap(((OblaLio.INominalBody)this.Subject).Faces))));
             }
         }
 
@@ -153,7 +155,7 @@ namespace OblaLio.Api.V261
         {
             get
             {
-                return RemoteObject.Result<ICollection<IDesignEdge>>(RemoteObject.Access.Read, RemoteObject.UseThread.Any, ((GetValue<ICollection<IDesignEdge>>)(() => DesignEdgeGeneral.Wrap(((OblaLio.Modeler.INominalBody)this.Subject).Edges))));
+                return RemoteObject.Result<ICollection<IDesignEdge>>(RemoteObject.Access.Read, RemoteObject.UseThread.Any, ((GetValue<ICollection<IDesignEdge>>)(() => DesignEdgeGeneral.Wrap(((OblaLio.INominalBody)this.Subject).Edges))));
             }
         }
 
@@ -211,7 +213,7 @@ namespace OblaLio.Api.V261
             Argument.LengthIsPositive("scaleX", scaleX);
             Argument.LengthIsPositive("scaleY", scaleY);
             Argument.LengthIsPositive("scaleZ", scaleZ);
-            RemoteObject.Execute(RemoteObject.Access.Write, RemoteObject.UseThread.Any, (Task)(() => ((OblaLio.Geometry.IScalable)this.Subject).Scale((OblaLio.Geometry.Scale)new OblaLio.Geometry.NonUniformScale(Frame.Unwrap("frame", frame), new OblaLio.Geometry.Vector(scaleX, scaleY, scaleZ)))));
+            RemoteObject.Execute(RemoteObject.Access.Write, RemoteObject.UseThread.Any, (Task)(() => ((OblaLio.Geometry.IScalable)this.Subject).Scale(new OblaLio.Geometry.NonUniformScale(Frame.Unwrap("frame", frame), new OblaLio.Geometry.Vector(scaleX, scaleY, scaleZ)))));
         }
 
         private DesignBodyGeneral.TrimmedSpace shape;
@@ -243,7 +245,7 @@ namespace OblaLio.Api.V261
         {
             get
             {
-                OblaLio.MassProperties? nullable = NominalMassProperties.TryCreate((OblaLio.Modeler.IEvaluation)this.Subject, true, new double?());
+                OblaLio.BodyMassProperties? nullable = NominalMassProperties.TryCreate((OblaLio.IEvaluation)this.Subject, true, new double?());
                 if (!nullable.HasValue)
                     return (MassProperties)null;
                 else
@@ -273,9 +275,9 @@ namespace OblaLio.Api.V261
 
         [global::System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Maintainability", "CA1812:AvoidUninstantiatedInternalClasses", Justification = "CreatorT is consumed by dynamic loading")]
         [Extension(typeof(OblaLio.Modeler.INominalBodyOcc))]
-        internal class Creator : WrapperCreator<OblaLio.Modeler.IEvaluation, IDocObject>
+        internal class Creator : WrapperCreator<OblaLio.IEvaluation, IDocObject>
         {
-            public override IDocObject CreateWrapper(OblaLio.Modeler.IEvaluation subject)
+            public override IDocObject CreateWrapper(OblaLio.IEvaluation subject)
             {
                 return (IDocObject)new DesignBodyGeneral((OblaLio.Modeler.INominalBodyOcc)subject);
             }
@@ -342,7 +344,7 @@ namespace OblaLio.Api.V261
                 }
             }
 
-            OblaLio.Api.V261.Geometry.Geometry IShape.Geometry
+            OblaLio.Api.V4.Geometry.Geometry IShape.Geometry
             {
                 get
                 {
@@ -409,8 +411,8 @@ namespace OblaLio.Api.V261
                     OblaLio.Modeler.INominalBodyOcc subject = this.Subject;
                     return new TransformedData<OblaLio.Modeler.ISolidBody>()
                     {
-                        Transform = TransformOcc.GetTransformFromMaster((OblaLio.Modeler.IEvaluation)subject),
-                        Data = ((OblaLio.Modeler.IBodyForm)subject.Master.Form).Body
+                        Transform = TransformOcc.GetTransformFromMaster((OblaLio.IEvaluation)subject),
+                        Data = ((OblaLio.IBodyForm)subject.Master.Form).Body
                     };
                 }
             }
@@ -422,8 +424,8 @@ namespace OblaLio.Api.V261
                     OblaLio.Modeler.INominalBodyOcc subject = this.wrapper.Subject;
                     return new TransformedData<OblaLio.Geometry.IBoundedSpatialWithExtremePointsAndSpan>()
                     {
-                        Transform = TransformOcc.GetTransformFromMaster((OblaLio.Modeler.IEvaluation)subject),
-                        Data = (OblaLio.Geometry.IBoundedSpatialWithExtremePointsAndSpan)((OblaLio.Modeler.IBodyForm)subject.Master.Form).Body
+                        Transform = TransformOcc.GetTransformFromMaster((OblaLio.IEvaluation)subject),
+                        Data = (OblaLio.Geometry.IBoundedSpatialWithExtremePointsAndSpan)((OblaLio.IBodyForm)subject.Master.Form).Body
                     };
                 }
             }

@@ -98,6 +98,15 @@ namespace OblaLio.Api.V261
     /// </summary>
     public interface IBlockMaterial : IDocObject
     {
+        /// <summary>
+        /// Gets the block volumes made of this material.
+        /// </summary>
+        System.Collections.Generic.ICollection<IBlockVolume> BlockVolumes { get; }
+
+        /// <summary>
+        /// Gets or sets the name of the material.
+        /// </summary>
+        string Name { get; set; }
     }
 
     /// <summary>

@@ -4,6 +4,7 @@ using OblaLio.Geometry;
 using LengthType = OblaLio.Numeric.LengthType;
 namespace OblaLio.Api.V261
 {
+    using OblaLio.Api.V4;
     public class FmdExportOptions : RemoteObject
     {
         static class DeviationSetting
@@ -41,11 +42,11 @@ namespace OblaLio.Api.V261
             {
                 if (OblaLio.Geometry.Accuracy.CompareAngle(value, OblaLio.Numeric.Angle.ToRadians(5.0 / 100.0)) < 0)
                 {
-                    throw new ArgumentException(string.Format("Deviation out of range. The minimum value is {0}", 3e-05));
+                    throw new ArgumentException(string.Format("Angle out of range. The minimum value is {0}", OblaLio.Numeric.Angle.ToRadians(5.0 / 100.0)));
                 }
-                if (OblaLio.Geometry.Accuracy.CompareLength(value, OblaLio.Numeric.Angle.ToRadians(30.0)) > 0)
+                if (OblaLio.Geometry.Accuracy.CompareAngle(value, OblaLio.Numeric.Angle.ToRadians(30.0)) > 0)
                 {
-                    throw new ArgumentException(string.Format("Deviation out of range. The maximum value is {0}", 0.002));
+                    throw new ArgumentException(string.Format("Angle out of range. The maximum value is {0}", OblaLio.Numeric.Angle.ToRadians(30.0)));
                 }
                 settings.FileSettings.Fmd.Angle = OblaLio.Numeric.Angle.ToDegrees(value);
             }
@@ -56,7 +57,7 @@ namespace OblaLio.Api.V261
 
             public static int GetValue(UserSettings settings)
             {
-                return Math.Min(settings.FileSettings.Fmd.AspectRatio, 0);
+                return settings.FileSettings.Fmd.AspectRatio;
             }
 
             public static void SetValue(UserSettings settings, int value)

@@ -3,6 +3,7 @@ using System.ComponentModel;
 
 namespace OblaLio.Api.V261
 {
+    using OblaLio.Api.V4;
     /// <summary>
     /// Represents settings used during the import of 3D files.
     /// </summary>
@@ -11,7 +12,7 @@ namespace OblaLio.Api.V261
     /// <seealso cref="StlImportOptions" />
     /// <seealso cref="ObjImportOptions" />
     /// <seealso cref="WorkbenchImportOptions" />
-    public class ImportOptions : OblaLio.Api.V261.RemoteObject, OblaLio.Api.V261.IOptions
+    public class ImportOptions : OblaLio.Api.V4.RemoteObject, OblaLio.Api.V261.IOptions
     {
         private static class CreateExternalAssemblySetting
         {

@@ -1,6 +1,5 @@
 using System.Windows.Forms;
-using OblaLio.Api.V261.Geometry;
-using OblaLio.ClassExtentions;
+using OblaLio.Api.V4.Geometry;
 using OblaLio.UserInterface;
 
 namespace OblaLio.Api.V261

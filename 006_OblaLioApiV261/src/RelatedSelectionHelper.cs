@@ -1,8 +1,8 @@
 using System.Linq;
-using System.Threading.Tasks;
 
 namespace OblaLio.Api.V261
 {
+    using OblaLio.Api.V4;
     internal static class RelatedSelectionHelper
     {
         public static SelectionResult ToExternal(this SelectionResultInternal resultInternal)

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using OblaLio.Collections;
 using OblaLio.Geometry;
 using OblaLio.Modeler;
-using Point = OblaLio.Api.V261.Geometry.Point;
+using Point = OblaLio.Api.V4.Geometry.Point;
 
 namespace OblaLio.Api.V261
 {

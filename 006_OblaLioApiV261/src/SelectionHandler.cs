@@ -3,6 +3,7 @@ using System.Collections.Generic;
 
 namespace OblaLio.Api.V261
 {
+    using OblaLio.Api.V4;
     public abstract class SelectionHandler<TDocObject> : KeepAliveObject where TDocObject : class, IDocObject
     {
         internal Type Type

@@ -222,6 +222,28 @@ namespace OblaLio.Api.V4
         }
 
         /// <summary>
+        /// Gets the shape of the coordinate system: its origin, as a curve of no length.
+        /// </summary>
+        public OblaLio.Api.V261.Geometry.ICurveShape<OblaLio.Api.V261.Geometry.PointCurve> Shape
+        {
+            get
+            {
+                OblaLio.Api.V261.Geometry.PointCurve pointCurve = OblaLio.Api.V261.Geometry.PointCurve.Wrap(new OblaLio.Geometry.PointGeometryCurve(Subject.Origin));
+                return RemoteObject.Result(RemoteObject.Access.Read, RemoteObject.UseThread.Any, delegate { return new OblaLio.Api.V261.Geometry.CurveShape<OblaLio.Api.V261.Geometry.PointCurve>(pointCurve, false); });
+            }
+        }
+
+        OblaLio.Api.V261.Geometry.ICurveShape OblaLio.Api.V261.Geometry.IHasCurveShape.Shape
+        {
+            get { return Shape; }
+        }
+
+        OblaLio.Api.V10.Geometry.IShape OblaLio.Api.V261.IHasShape.Shape
+        {
+            get { return Shape; }
+        }
+
+        /// <summary>
         /// The Extension attribute ties this creator to the underlying coordinate system type.
         /// DocObject.Wrap uses it to build wrappers.
         /// </summary>

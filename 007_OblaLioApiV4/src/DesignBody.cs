@@ -1,3 +1,5 @@
+using DesignBodyGeneral = OblaLio.Api.V261.DesignBodyGeneral;
+
 namespace OblaLio.Api.V4
 {
 	using OblaLio.Api.V4.Geometry;
@@ -389,6 +391,24 @@ namespace OblaLio.Api.V4
 					AppearanceHelper.SetFillStyle(Subject, fillStyle);
 				});
 			}
+		}
+
+		/// <summary>
+		/// Gets or sets the finish of the body.
+		/// </summary>
+		public OblaLio.Api.V261.BodyFinishStyle FinishStyle
+		{
+			get { return RemoteObject.Result(RemoteObject.Access.Read, RemoteObject.UseThread.Any, delegate { return (OblaLio.Api.V261.BodyFinishStyle)BodyAppearance.GetFinishStyle(Subject); }); }
+			set { RemoteObject.Execute(RemoteObject.Access.Write, RemoteObject.UseThread.Any, delegate { BodyAppearance.SetFinishStyle(Subject, (int)value); }); }
+		}
+
+		/// <summary>
+		/// Gets or sets how the body is rendered.
+		/// </summary>
+		public OblaLio.Api.V261.BodyRenderingStyle RenderingStyle
+		{
+			get { return RemoteObject.Result(RemoteObject.Access.Read, RemoteObject.UseThread.Any, delegate { return (OblaLio.Api.V261.BodyRenderingStyle)BodyAppearance.GetRenderingStyle(Subject); }); }
+			set { RemoteObject.Execute(RemoteObject.Access.Write, RemoteObject.UseThread.Any, delegate { BodyAppearance.SetRenderingStyle(Subject, (int)value); }); }
 		}
 
 		#endregion

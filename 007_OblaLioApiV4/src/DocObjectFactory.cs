@@ -1,3 +1,6 @@
+using CoordinateSystemGeneral = OblaLio.Api.V261.CoordinateSystemGeneral;
+using DesignBodyGeneral = OblaLio.Api.V261.DesignBodyGeneral;
+
 namespace OblaLio.Api.V4
 {
   /// <summary>
@@ -45,6 +48,10 @@ namespace OblaLio.Api.V4
       factory.AddCreator(new OblaLio.Api.V10.SheetMetalFormGeneral.Creator());
       factory.AddCreator(new OblaLio.Api.V10.SpotWeldJoint.Creator());
       factory.AddCreator(new OblaLio.Api.V10.SpotWeldJointGeneral.Creator());
+      // V261: block materials, masters and occurrences, and block volumes.
+      factory.AddCreator(new OblaLio.Api.V261.BlockMaterialGeneral.Creator());
+      factory.AddCreator(new OblaLio.Api.V261.BlockMaterial.Creator());
+      factory.AddCreator(new OblaLio.Api.V261.BlockVolumeGeneral.Creator());
     }
     internal static IDocObject CreateWrapper(IEvaluation subject)
     {

@@ -51,6 +51,20 @@ namespace OblaLio.Api.V4
             return null;
         }
 
+        /// <summary>
+        /// The items that are of the given type.
+        /// </summary>
+        public static IDocObject[] Filter<T>(ICollection<T> items, Type type) where T : class, IDocObject
+        {
+            var result = new List<IDocObject>();
+            foreach (T item in items)
+            {
+                if (type.IsInstanceOfType(item))
+                    result.Add(item);
+            }
+            return result.ToArray();
+        }
+
         public static ICollection<TDocObject> GetChildren<TDocObject>(IDocObjectWrapper wrapper)
             where TDocObject : class, IDocObject
         {

@@ -17,5 +17,13 @@ namespace OblaLio.Api.V4
         {
             get { return new InvalidOperationException("The operation failed."); }
         }
+
+        /// <summary>
+        /// A new exception on each read, for a change to an object that cannot be changed.
+        /// </summary>
+        public static Exception ReadOnly
+        {
+            get { return new InvalidOperationException("The object is read-only."); }
+        }
     }
 }

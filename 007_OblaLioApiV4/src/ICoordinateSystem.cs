@@ -7,7 +7,7 @@ namespace OblaLio.Api.V4
     /// <summary>
 	/// A linked occurrence of a <see cref="CoordinateSystem"/>.
 	/// </summary>
-	public interface ICoordinateSystem : IHasVisibility, IHasFrame, ITransformable
+	public interface ICoordinateSystem : IHasVisibility, IHasFrame, ITransformable, OblaLio.Api.V261.Geometry.IHasCurveShape
 	{
 		#region Public Properties
 

@@ -189,7 +189,16 @@ namespace OblaLio.Api.V4
 
         public ICollection<TDocObject> GetChildren<TDocObject>() where TDocObject : class, IDocObject
         {
-            return Result(Access.Read, UseThread.Any, () => DocObjectHelper.GetChildren<TDocObject>(this));
+            return Result(Access.Read, UseThread.Any, () => OblaLio.Collections.CollectionHelper.Filter<IDocObject, TDocObject>(GetChildren(typeof(TDocObject))));
+        }
+
+        /// <summary>
+        /// Gets the children of the given type; a wrapper whose object has children that are not
+        /// held as children of its subject overrides it.
+        /// </summary>
+        protected virtual IDocObject[] GetChildren(System.Type childType)
+        {
+            return DocObjectHelper.Filter<IDocObject>(Children, childType);
         }
 
         public Moniker<IDocObject> Moniker

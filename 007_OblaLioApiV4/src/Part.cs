@@ -5,6 +5,8 @@ using InverseConverter = System.Converter<OblaLio.Api.V4.Part, OblaLio.IPart>;
 using System.Diagnostics.CodeAnalysis;
 using OblaLio.Api.V4.Geometry;
 using OblaLio.Collections;
+using CoordinateSystemGeneral = OblaLio.Api.V261.CoordinateSystemGeneral;
+using DesignBodyGeneral = OblaLio.Api.V261.DesignBodyGeneral;
 
 namespace OblaLio.Api.V4
 {

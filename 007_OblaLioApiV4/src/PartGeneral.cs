@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using OblaLio.Collections;
 using OblaLio.Api.V4.Geometry;
+using CoordinateSystemGeneral = OblaLio.Api.V261.CoordinateSystemGeneral;
+using DesignBodyGeneral = OblaLio.Api.V261.DesignBodyGeneral;
 
 namespace OblaLio.Api.V4
 {

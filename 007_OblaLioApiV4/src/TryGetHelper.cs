@@ -25,5 +25,14 @@ namespace OblaLio.Api.V4
             value3 = default(T3);
             return false;
         }
+
+        public static bool Failed<T1, T2, T3, T4>(out T1 value1, out T2 value2, out T3 value3, out T4 value4)
+        {
+            value1 = default(T1);
+            value2 = default(T2);
+            value3 = default(T3);
+            value4 = default(T4);
+            return false;
+        }
     }
 }

@@ -1,7 +1,5 @@
 using OblaLio.Api.V261;
-using OblaLio.Geometry;
-using Point = System.Windows.Point;
-using Color = System.Windows.Media.Color;
+using OblaLio.Api.V4;
 
 namespace OblaLio.Api.V261.Analysis
 {

@@ -6,6 +6,14 @@ namespace OblaLio.Collections
 {
     public static class ListHelper
     {
+        // The last item of a list.
+        public static T GetTail<T>(this IList<T> list)
+        {
+            if (list == null) throw new ArgumentNullException("list");
+            if (list.Count == 0) throw new ArgumentException("The list is empty.", "list");
+            return list[list.Count - 1];
+        }
+
         public static IList<TOutput> ConvertAll<TInput, TOutput>(IList<TInput> list, Converter<TInput, TOutput> converter)
         {
             if (list == null) return null;

@@ -66,7 +66,7 @@ namespace OblaLio
 
     // A design body: a modeler body placed in a part, with its layer, colour, visibility,
     // material and fill style.
-    public class NominalBody : LayeredEvaluation, INominalBody, IHasMaterial, ITransformable, IScalable
+    public class NominalBody : LayeredEvaluation, INominalBody, IHasMaterial, ITransformable, IScalable, INominalBodyOcc
     {
         readonly BodyForm form;
         FillStyle fillStyle;
@@ -135,6 +135,16 @@ namespace OblaLio
         {
             ((IScalable)form.Body).Scale(scale);
             Changed();
+        }
+
+        public INominalBody Master
+        {
+            get { return this; }
+        }
+
+        public bool TryGetExtremePoint(Direction dirA, Direction dirB, Direction dirC, out Point3D point)
+        {
+            return ExtremePoints.TryGetExtremePoint(ExtremePoints.GetFacetPoints(form.Body), dirA, dirB, dirC, out point);
         }
 
         // Maps the faces and edges of the modeler body to the design faces and edges made for

@@ -49,6 +49,12 @@ namespace OblaLio
     public interface ICoordinateSystem : IHasLayer, ITransformable
     {
         IFrame Frame { get; }
+
+        // The default coordinate system of a part; it cannot be changed.
+        bool IsDefault { get; }
+        bool IsLeftHanded { get; set; }
+        CoordinateType Type { get; set; }
+        Point3D Origin { get; }
     }
 
     public interface ICoordinateSystemAxis : IEvaluation
@@ -58,9 +64,11 @@ namespace OblaLio
     }
 
     // A coordinate system: a frame, with an axis along each of its directions.
-    public class CoordinateSystem : LayeredEvaluation, ICoordinateSystem
+    public class CoordinateSystem : LayeredEvaluation, ICoordinateSystem, ICoordinateSystemOcc
     {
         IFrame frame;
+        bool isLeftHanded;
+        CoordinateType type;
 
         CoordinateSystem(IPart parent, IFrame frame, string name)
             : base(parent, null)
@@ -86,6 +94,36 @@ namespace OblaLio
         {
             frame = new Frame(frame, trans);
             Changed();
+        }
+
+        public bool IsDefault
+        {
+            get { return false; }
+        }
+
+        public bool IsLeftHanded
+        {
+            get { return isLeftHanded; }
+            set
+            {
+                isLeftHanded = value;
+                Changed();
+            }
+        }
+
+        public CoordinateType Type
+        {
+            get { return type; }
+            set
+            {
+                type = value;
+                Changed();
+            }
+        }
+
+        public Point3D Origin
+        {
+            get { return frame.Origin; }
         }
     }
 

@@ -98,6 +98,7 @@ namespace OblaLio
             if (original is INote) return new NoteOccurrence(instance, original);
             if (original is OblaLio.SheetMetal.ISheetMetalForm) return new SheetMetalFormOccurrence(instance, original);
             if (original is ISpotWeld) return new SpotWeldOccurrence(instance, original);
+            if (original is IBlockMaterial) return new BlockMaterialOccurrence(instance, original);
             return new EvaluationOccurrence(instance, original);
         }
     }
@@ -340,7 +341,7 @@ namespace OblaLio
         }
     }
 
-    public class BodyOccurrence : LayeredOccurrence, INominalBody, IHasMaterial, ITransformable, IScalable
+    public class BodyOccurrence : LayeredOccurrence, INominalBody, IHasMaterial, ITransformable, IScalable, INominalBodyOcc
     {
         internal BodyOccurrence(Component instance, IEvaluation original)
             : base(instance, original)
@@ -384,6 +385,25 @@ namespace OblaLio
         {
             var inOriginal = new NonUniformScale(new Frame(scale.Frame, InstanceTransform.Inverse), scale.Scales);
             ((IScalable)OriginalObject).Scale(inOriginal);
+        }
+
+        public INominalBody Master
+        {
+            get { return (INominalBody)Occurrence.GetMaster<IEvaluation>(this); }
+        }
+
+        // The master's facet points, seen through the occurrence's transform.
+        public bool TryGetExtremePoint(Direction dirA, Direction dirB, Direction dirC, out Point3D point)
+        {
+            var form = Master.Form as IBodyForm;
+            Matrix transform = TransformFromMaster;
+            var points = new List<Point3D>();
+            if (form != null)
+            {
+                foreach (Point3D p in ExtremePoints.GetFacetPoints(form.Body))
+                    points.Add(transform * p);
+            }
+            return ExtremePoints.TryGetExtremePoint(points, dirA, dirB, dirC, out point);
         }
     }
 
@@ -481,7 +501,7 @@ namespace OblaLio
         }
     }
 
-    public class CoordinateSystemOccurrence : LayeredOccurrence, ICoordinateSystem
+    public class CoordinateSystemOccurrence : LayeredOccurrence, ICoordinateSystem, ICoordinateSystemOcc
     {
         internal CoordinateSystemOccurrence(Component instance, IEvaluation original)
             : base(instance, original)
@@ -491,6 +511,29 @@ namespace OblaLio
         public IFrame Frame
         {
             get { return new Frame(((ICoordinateSystem)OriginalObject).Frame, InstanceTransform); }
+        }
+
+        // Handedness and type are the original's; the origin is seen through the instance.
+        public bool IsDefault
+        {
+            get { return ((ICoordinateSystem)OriginalObject).IsDefault; }
+        }
+
+        public bool IsLeftHanded
+        {
+            get { return ((ICoordinateSystem)OriginalObject).IsLeftHanded; }
+            set { ((ICoordinateSystem)OriginalObject).IsLeftHanded = value; }
+        }
+
+        public CoordinateType Type
+        {
+            get { return ((ICoordinateSystem)OriginalObject).Type; }
+            set { ((ICoordinateSystem)OriginalObject).Type = value; }
+        }
+
+        public Point3D Origin
+        {
+            get { return Frame.Origin; }
         }
     }
 

@@ -21,6 +21,7 @@ namespace OblaLio.Geometry
         public bool IsPeriodic { get { return type == ParameterizationType.Periodic; } }
         public ParameterizationType ParameterizationType { get { return type; } }
         public Interval Range { get { return range; } }
+        public double Period { get { return range.Span; } }
 
         // Brings a parameter into the range: wrapped when periodic, clamped when bounded.
         public double Fit(double t)

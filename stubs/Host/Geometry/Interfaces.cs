@@ -54,6 +54,9 @@ namespace OblaLio.Geometry
         bool IsPeriodic { get; }
         ParameterizationType ParameterizationType { get; }
         Interval Range { get; }
+
+        // The period of a periodic parameterization: the span of its range.
+        double Period { get; }
     }
 
     public interface ICurveEvaluation

@@ -156,6 +156,11 @@ namespace OblaLio.Numeric
             return radians * 180.0 / Math.PI;
         }
 
+        public static double ToRadians(double degrees)
+        {
+            return degrees * Math.PI / 180.0;
+        }
+
         public static string GetSymbol(AngularUnits units)
         {
             return units == AngularUnits.Radians ? "rad" : "°";

@@ -9,6 +9,7 @@ namespace OblaLio.Geometry
         public const double LengthAccuracy = 1e-8;
         public const double AngleAccuracy = 1e-6;
         public const double DoubleAccuracy = 1e-12;
+        public const double LengthAccuracySquared = LengthAccuracy * LengthAccuracy;
 
         public static bool EqualDoubles(double a, double b) { return Math.Abs(a - b) <= DoubleAccuracy; }
         public static bool EqualLengths(double lengthA, double lengthB) { return Math.Abs(lengthA - lengthB) <= LengthAccuracy; }
@@ -21,6 +22,10 @@ namespace OblaLio.Geometry
         public static bool AngleIsNegative(double angle) { return angle < -AngleAccuracy; }
         public static bool AngleIsPositive(double angle) { return angle > AngleAccuracy; }
         public static bool AngleIsZero(double angle) { return Math.Abs(angle) <= AngleAccuracy; }
+
+        // -1, 0 or 1 as a is less than, equal to (within the tolerance) or greater than b.
+        public static int CompareLength(double lengthA, double lengthB) { return EqualLengths(lengthA, lengthB) ? 0 : lengthA.CompareTo(lengthB); }
+        public static int CompareAngle(double angleA, double angleB) { return EqualAngles(angleA, angleB) ? 0 : angleA.CompareTo(angleB); }
 
         // A hash of values rounded to a tolerance (adding 0.0 turns -0 into 0).
         internal static int Hash(double x, double y, double z, double tolerance)
@@ -69,6 +74,12 @@ namespace OblaLio.Geometry
     public struct Point3D : IEquatable<Point3D>
     {
         private readonly double x, y, z;
+
+        public static double GetDistanceSquaredOfTwoPoints(Point3D a, Point3D b)
+        {
+            double dx = a.x - b.x, dy = a.y - b.y, dz = a.z - b.z;
+            return dx * dx + dy * dy + dz * dz;
+        }
 
         public Point3D(double x, double y, double z)
         {
@@ -310,6 +321,8 @@ namespace OblaLio.Geometry
         public double Start { get { return start; } }
         public double End { get { return end; } }
         public double Span { get { return end - start; } }
+        public double Low { get { return start; } }
+        public double High { get { return end; } }
 
         public bool Contains(double t)
         {

@@ -20,8 +20,13 @@ namespace OblaLio.Modeler
         public TopologyKey Key { get; } = TopologyKey.Next();
     }
 
-    internal sealed class Body : ISolidBody
+    internal sealed class Body : ISolidBody, IBoundedSpatialWithExtremePointsAndSpan
     {
+        public bool TryGetExtremePoint(Direction dirA, Direction dirB, Direction dirC, out Point3D point)
+        {
+            return ExtremePoints.TryGetExtremePoint(ExtremePoints.GetFacetPoints(this), dirA, dirB, dirC, out point);
+        }
+
         internal readonly List<Shell> shells = new List<Shell>();
         private bool disposed;
 

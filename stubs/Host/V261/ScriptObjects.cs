@@ -13,7 +13,7 @@ namespace OblaLio
     public interface IBlocking : IEvaluation { }
     public interface IBlockVolume : IEvaluation { }
     public interface IBlockFace : IEvaluation { }
-    public interface IBlockMaterial : IEvaluation { }
+    public interface IBlockMaterial : IEvaluation { System.Collections.Generic.ICollection<IBlockVolume> BlockVolumes { get; } }
     public interface IBlockEdge : IEvaluation { }
     public interface IBlockVertex : IEvaluation { }
     public interface IBlockEdgePoint : IEvaluation { }
