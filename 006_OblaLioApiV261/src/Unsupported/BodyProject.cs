@@ -1,10 +1,9 @@
 namespace OblaLio.Api.V261.Unsupported
 {
     using System;
-    using OblaLio.Api.V261.Geometry;
-    using OblaLio.Api.V261.Geometry.Evaluation;
-    using OblaLio.Api.V261.Modeler;
-    using Point = OblaLio.Api.V261.Geometry.Point;
+    using OblaLio.Api.V4.Geometry;
+    using OblaLio.Api.V4.Modeler;
+    using Point = OblaLio.Api.V4.Geometry.Point;
 
     /// <summary>
     /// Represents params you can pass to Body.Project.

@@ -1,6 +1,6 @@
 namespace OblaLio.Api.V261.Unsupported
 {
-    using OblaLio.Api.V261.Modeler;
+    using OblaLio.Api.V4.Modeler;
     using System.Collections.Generic;
 
     /// <summary>

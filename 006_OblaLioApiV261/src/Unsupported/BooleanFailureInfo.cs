@@ -3,7 +3,8 @@ namespace OblaLio.Api.V261.Unsupported
     using System.Collections.Generic;
     using System.Diagnostics.CodeAnalysis;
     using OblaLio.Api.V261.Modeler;
-    using Point = OblaLio.Api.V261.Geometry.Point;
+    using OblaLio.Api.V4.Modeler;
+    using Point = OblaLio.Api.V4.Geometry.Point;
 
     /// <summary>
     /// Includes additional information with a BooleanException error.
@@ -39,7 +40,7 @@ namespace OblaLio.Api.V261.Unsupported
             {
                 retval.ProblemPoints.Add(Point.Wrap(pt));
             }
-            retval.Notes = retval.Notes;
+            retval.Notes = info.Notes;
             switch (info.ErrorType)
             {
                 case OblaLio.Modeler.BooleanFailure.NoFailure:

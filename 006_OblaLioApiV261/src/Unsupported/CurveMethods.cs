@@ -5,6 +5,10 @@ using OblaLio.SessionCore;
 
 namespace OblaLio.Api.V261.Unsupported
 {
+    using OblaLio.Api.V4;
+    using OblaLio.Api.V4.Geometry;
+    using Geometry = OblaLio.Api.V4.Geometry;
+    using Modeler = OblaLio.Api.V4.Modeler;
     public class CurveMethods 
     {
         static UnsupportedCurveMethodsStatic factory;
@@ -331,10 +335,10 @@ namespace OblaLio.Api.V261.Unsupported
             return plane != null;
         }
 
-        public Geometry.ITrimmedCurve MakeTrimmedCurve(Geometry.NurbsCurveUV nurbsdefinition)
+        public Geometry.ITrimmedCurve MakeTrimmedCurve(V261.Geometry.NurbsCurveUV nurbsdefinition)
         {
             Geometry.ITrimmedCurve curve = null;
-            var uvdata = Geometry.NurbsCurveUV.Unwrap("def", nurbsdefinition);
+            var uvdata = V261.Geometry.NurbsCurveUV.Unwrap("def", nurbsdefinition);
             ScriptHelper.ExecuteAllOnMainThread(() =>
             {
                 OblaLio.Geometry.ISpline nurbs = OblaLio.Modeler.SplineCurve.Create(uvdata.GetBSplineData());

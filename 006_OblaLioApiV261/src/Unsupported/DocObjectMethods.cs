@@ -2,9 +2,9 @@ using System;
 using System.Collections.Generic;
 using OblaLio.SessionCore;
 
-using OblaLio.Api.V261.Modeler;
 namespace OblaLio.Api.V261.Unsupported
 {
+    using OblaLio.Api.V4;
     public class DocObjectMethods
     {
         static UnsupportedDocObjectMethodsStatic factory;
@@ -46,7 +46,7 @@ namespace OblaLio.Api.V261.Unsupported
                 {
                     OblaLio.Geometry.IHasModificationLock nomEnt = null;
                     if (entity is DesignBody)
-                        nomEnt = OblaLio.Modeler.NominalBody.GetNominalBody(((entity as DesignBody).Shape.RawSubject));
+                        nomEnt = OblaLio.NominalBody.GetNominalBody(((entity as DesignBody).Shape.RawSubject));
                     else if (entity is DatumPlane)
                     {
                         DatumPlane datumPlane = entity as DatumPlane;

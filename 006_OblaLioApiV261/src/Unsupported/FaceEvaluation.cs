@@ -1,8 +1,10 @@
-using OblaLio.Api.V261.Geometry;
-using Point = OblaLio.Api.V261.Geometry.Point;
+using OblaLio.Api.V4.Geometry;
+using Point = OblaLio.Api.V4.Geometry.Point;
 
 namespace OblaLio.Api.V261.Unsupported
 {
+    using OblaLio.Api.V4;
+    using Modeler = OblaLio.Api.V4.Modeler;
     [System.Serializable]
     public class FaceEvaluation : RemoteObject
     {

@@ -1,12 +1,13 @@
-using OblaLio.Api.V261;
-using OblaLio.Api.V261.Geometry;
-using OblaLio.Api.V261.Modeler;
+using OblaLio.Api.V4;
+using OblaLio.Api.V4.Geometry;
+using OblaLio.Api.V4.Modeler;
 using OblaLio.Collections;
 using System.Collections.Generic;
 
 
 namespace OblaLio.Api.V261.Unsupported
 {
+    using Modeler = OblaLio.Api.V4.Modeler;
     public class FaceMethods
     {
         static UnsupportedFaceMethodsStatic factory;

@@ -1,9 +1,8 @@
 namespace OblaLio.Api.V261.Unsupported
 {
     using System.Collections.Generic;
-    using OblaLio.Api.V261.Geometry;
-    using OblaLio.Api.V261.Modeler;
-    using Point = OblaLio.Api.V261.Geometry.Point;
+    using OblaLio.Api.V4.Modeler;
+    using Point = OblaLio.Api.V4.Geometry.Point;
 
     /// <summary>
     /// Additional information about a failed face offset.

@@ -1,7 +1,6 @@
 namespace OblaLio.Api.V261.Unsupported
 {
     using System;
-    using OblaLio.Api.V261.Geometry;
 
     /// <summary>
     /// Represents configurable options for Body.ReplaceFaces.

@@ -2,9 +2,9 @@ namespace OblaLio.Api.V261.Unsupported
 {
     using System.Collections.Generic;
     using System.Diagnostics.CodeAnalysis;
-    using OblaLio.Api.V261.Geometry;
-    using OblaLio.Api.V261.Modeler;
-    using Point = OblaLio.Api.V261.Geometry.Point;
+    using OblaLio.Api.V4.Geometry;
+    using OblaLio.Api.V4.Modeler;
+    using Point = OblaLio.Api.V4.Geometry.Point;
     using System;
 
     /// <summary>

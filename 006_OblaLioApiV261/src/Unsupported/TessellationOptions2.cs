@@ -2,7 +2,8 @@ namespace OblaLio.Api.V261.Unsupported
 {
     using System.Collections.Generic;
     using System.Diagnostics.CodeAnalysis;
-    using OblaLio.Api.V261.Geometry;
+    using OblaLio.Api.V4;
+    using OblaLio.Api.V4.Modeler;
     using OblaLio.Api.V261.Modeler;
 
     /// <summary>

@@ -66,7 +66,7 @@ namespace OblaLio
 
     // A design body: a modeler body placed in a part, with its layer, colour, visibility,
     // material and fill style.
-    public class NominalBody : LayeredEvaluation, INominalBody, IHasMaterial, ITransformable, IScalable, INominalBodyOcc
+    public class NominalBody : LayeredEvaluation, INominalBody, IHasMaterial, ITransformable, IScalable, INominalBodyOcc, OblaLio.Geometry.IHasModificationLock
     {
         readonly BodyForm form;
         FillStyle fillStyle;
@@ -77,6 +77,17 @@ namespace OblaLio
         {
             Name = name;
             form = new BodyForm(this, body);
+            nominalBodies.Remove(body);
+            nominalBodies.Add(body, this);
+        }
+
+        static readonly System.Runtime.CompilerServices.ConditionalWeakTable<ISolidBody, NominalBody> nominalBodies = new System.Runtime.CompilerServices.ConditionalWeakTable<ISolidBody, NominalBody>();
+
+        // The design body that holds the modeler body, or null.
+        public static NominalBody GetNominalBody(ISolidBody body)
+        {
+            NominalBody nominal;
+            return body != null && nominalBodies.TryGetValue(body, out nominal) ? nominal : null;
         }
 
         // A layer of null puts the body on the document's default layer.

@@ -14,7 +14,7 @@ namespace OblaLio
         IPlane Plane { get; }
     }
 
-    public interface IDatum : IHasLayer
+    public interface IDatum : IHasLayer, OblaLio.Geometry.IHasModificationLock
     {
     }
 
@@ -46,7 +46,7 @@ namespace OblaLio
         }
     }
 
-    public interface ICoordinateSystem : IHasLayer, ITransformable
+    public interface ICoordinateSystem : IHasLayer, ITransformable, OblaLio.Geometry.IHasModificationLock
     {
         IFrame Frame { get; }
 

@@ -33,6 +33,8 @@ namespace OblaLio
     // An object that lies on a layer and may have its own colour and visibility.
     public abstract class LayeredEvaluation : Evaluation, IHasLayer
     {
+        public ModificationLockType ModificationLock { get; set; }
+
         ILayer layer;
         Color? color;
         bool? visibility;

@@ -230,6 +230,8 @@ namespace OblaLio
     // An occurrence with a layer: layer, colour and visibility are those of the master.
     public abstract class LayeredOccurrence : OccurrenceBase, IHasLayer
     {
+        public ModificationLockType ModificationLock { get; set; }
+
         protected LayeredOccurrence(Component instance, IEvaluation original)
             : base(instance, original)
         {

@@ -4,7 +4,7 @@ using OblaLio.Geometry;
 
 namespace OblaLio.Sketch
 {
-    public interface ISketchCurve : IHasLayer, IBounded
+    public interface ISketchCurve : IHasLayer, IBounded, OblaLio.Geometry.IHasModificationLock
     {
         ITrimmedCurve TrimmedCurve { get; set; }
     }

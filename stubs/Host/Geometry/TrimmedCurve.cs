@@ -5,7 +5,7 @@ using System.Collections.Generic;
 namespace OblaLio.Geometry
 {
     [Serializable]
-    public class TrimmedCurve : ITrimmedCurve
+    public partial class TrimmedCurve : ITrimmedCurve
     {
         private readonly ICurve curve;
         private readonly Interval interval;

@@ -25,7 +25,20 @@ namespace OblaLio.Modeler
         InvalidTool,
         ResultNotSolid,
         TargetConsumed,
-        NoInteraction
+        NoInteraction,
+        GeneralFailure,
+        VoidInSolid,
+        NonManifoldImprinting,
+        NonManifoldIntersection,
+        InconsistentFaces,
+        InsideOutResult,
+        ToolIsTarget,
+        MissingGeometry,
+        InvalidTargetFace,
+        InvalidToolFace,
+        CuttingYieldsSheetBodies,
+        ToolCannotCutTarget,
+        ToolIsNeverNearTarget
     }
 
     public class BooleanFailureInfo
@@ -41,7 +54,7 @@ namespace OblaLio.Modeler
         public BooleanFailure ErrorType { get; private set; }
         public ICollection<ITopology> TargetEntities { get; private set; }
         public ICollection<ITopology> ToolEntities { get; private set; }
-        public ICollection<OblaLio.Geometry.Point3D> ProblemPoints { get; private set; }
+        public ICollection<OblaLio.Geometry.Point3D> ProblemPoints { get; private set; }        public string Notes { get; set; }
     }
 
     public struct ImprintOptionsStruct
