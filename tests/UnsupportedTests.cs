@@ -215,4 +215,110 @@ namespace OblaLio.Tests
             OblaLio.DocManager.Instance.CloseDocument(doc);
         }
     }
+
+    /// <summary>
+    /// V261 scripting environment: selections and parameters written through the host's script
+    /// recorder and the V19 script generators; replay blocks kept by the environment.
+    /// </summary>
+    public class UnsupportedScriptEnvironmentTests
+    {
+        [Fact]
+        public void SelectionsAndParametersAreWrittenAndBlocksComeBack()
+        {
+            OblaLio.IDocument doc = OblaLio.DocManager.Instance.CreateDocument();
+            OblaLio.IPart part = OblaLio.Design.GetDesign(OblaLio.DocManager.Instance.GetContext(doc)).RootPart;
+            OblaLio.IDatum hostDatum = OblaLio.Datum.CreateComplete(part, new Host.Plane(Host.Point3D.Origin, Host.Direction.DirX, Host.Direction.DirY), OblaLio.DatumType.Plane, null, "datum");
+            var datum = OblaLio.Api.V4.DocObjectGeneral.Wrap(hostDatum);
+            var env = InnerScriptEnvironment.Wrap(OblaLio.UserInterface.Session.Current.ScriptingContext.FeatureTrackEnvironment);
+            string expected = "Selection.Create(GetObject(\"" + ((OblaLio.IEvaluation)hostDatum).Definition.Id + "\"))";
+            Assert.Equal(expected, env.GenerateSelection(new List<OblaLio.Api.V4.IDocObject> { datum }, ScriptSelectionType.Index));
+            Assert.Equal(expected, env.GenerateSelection(new List<OblaLio.Api.V4.IDocObject> { datum }, ScriptSelectionType.Id));
+            Assert.Equal("0.25", env.GenerateCodeForParameter(0.25, OblaLio.Api.V19.ScriptValueType.Length));
+            Assert.False(env.RunCommand(""));
+            env.LoadBlocks(new byte[] { 1, 2, 3 });
+            Assert.Equal(new byte[] { 1, 2, 3 }, env.SaveBlocks(true));
+            OblaLio.DocManager.Instance.CloseDocument(doc);
+        }
+    }
+
+    /// <summary>
+    /// V261 modeler operations: the interrupt and its event, modeler ids behind the gate, and the
+    /// split of an open body reporting the modeler's failure.
+    /// </summary>
+    public class UnsupportedModelerOperationsTests
+    {
+        static HostModeler.ISolidBody Sheet()
+        {
+            return HostModeler.DefaultModeler.Modeler.CreateModel().CreateSheet(new Host.Plane(Host.Point3D.Origin, Host.Direction.DirX, Host.Direction.DirY));
+        }
+
+        [Fact]
+        public void InterruptsAreForwardedIdsComeFromTheModelerAndSplitsReportFailure()
+        {
+            int raised = 0;
+            EventHandler<EventArgs> handler = (sender, args) => raised++;
+            ModelerOperations.Interrupted += handler;
+            ModelerOperations.InterruptModeler();
+            ModelerOperations.InterruptModelerAndWait();
+            ModelerOperations.Interrupted -= handler;
+            ModelerOperations.InterruptModeler();
+            Assert.Equal(4, raised);
+
+            HostModeler.ISolidBody hostSheet = Sheet();
+            Body sheet = Body.Wrap(hostSheet);
+            Assert.Equal(hostSheet.Key.Value, new UnsupportedModelerOperationsStatic().GetModelerId(sheet));
+            var e = Assert.Throws<InvalidOperationException>(() => ModelerOperations.GetModelerId(sheet));
+            Assert.Equal("This copy of OblaLio is not licensed for the specified operation.", e.Message);
+
+            ICollection<Body> pieces = new List<Body> { sheet };
+            BooleanFailureInfo info = BooleanFailureInfo.Wrap(new HostModeler.BooleanFailureInfo());
+            Assert.False(ModelerOperations.SplitOpenBody(sheet, Body.Wrap(Sheet()), ref pieces, ref info));
+            Assert.Empty(pieces);
+            Assert.Equal(BooleanFailureType.Failure, info.ErrorType);
+            Assert.Equal(hostSheet.Key.Value, ((HostModeler.ITopology)Topology.Unwrap("t", Assert.Single(info.TargetEntities))).Key.Value);
+        }
+    }
+
+    /// <summary>
+    /// V261 body methods: stitching, recognition and inspection without the gate; volumes behind it.
+    /// </summary>
+    public class UnsupportedBodyMethodsTests
+    {
+        [Fact]
+        public void StitchRecognizeAndInspectReachTheModelerAndVolumesAreGated()
+        {
+            HostModeler.ISolidBody hostSheet = HostModeler.DefaultModeler.Modeler.CreateModel().CreateSheet(new Host.Plane(Host.Point3D.Origin, Host.Direction.DirX, Host.Direction.DirY));
+            Body sheet = Body.Wrap(hostSheet);
+            Assert.Equal(sheet, Assert.Single(BodyMethods.StitchBodies(new List<Body> { sheet }, 1e-5, null)));
+            Assert.Empty(BodyMethods.Recognition.FindSheetHoles(sheet, 1e-5));
+            Assert.Empty(BodyMethods.Recognition.FindBoltHoles(sheet, 0.01, 1e-5));
+            Assert.NotNull(BodyMethods.InspectModel((Topology)sheet, new OblaLio.Api.V261.Unsupported.InspectOptions()));
+            Assert.Null(BodyMethods.GetIntersectionCurves(sheet, sheet));
+            double volume;
+            Point center;
+            var e = Assert.Throws<InvalidOperationException>(() => BodyMethods.ComputeVolume(sheet, 1e-5, out volume, out center));
+            Assert.Equal("This copy of OblaLio is not licensed for the specified operation.", e.Message);
+        }
+    }
+
+    /// <summary>
+    /// V261 design-body methods: change state and conversion without the gate, recognition behind it.
+    /// </summary>
+    public class UnsupportedDesignBodyMethodsTests
+    {
+        [Fact]
+        public void ChangeStateAndConversionRunAndRecognitionIsGated()
+        {
+            OblaLio.IDocument doc = OblaLio.DocManager.Instance.CreateDocument();
+            OblaLio.IPart part = OblaLio.Design.GetDesign(OblaLio.DocManager.Instance.GetContext(doc)).RootPart;
+            HostModeler.ISolidBody sheet = HostModeler.DefaultModeler.Modeler.CreateModel().CreateSheet(new Host.Plane(Host.Point3D.Origin, Host.Direction.DirX, Host.Direction.DirY));
+            var body = OblaLio.Api.V4.DesignBody.Wrap(OblaLio.NominalBody.CreateComplete(part, sheet, "sheet", null));
+            var methods = new UnsupportedDesignBodyMethodsStatic();
+            Assert.NotNull(methods.GetChangeState(body));
+            Assert.False(methods.ConvertToNurbs(body));
+            var e = Assert.Throws<InvalidOperationException>(() => methods.FindBoltHoles(body, 0.01, 1e-5));
+            Assert.Equal("This copy of OblaLio is not licensed for the specified operation.", e.Message);
+            OblaLio.DocManager.Instance.CloseDocument(doc);
+        }
+    }
 }

@@ -135,5 +135,10 @@ namespace OblaLio.Api.V261
         {
             return new ImportOptions();
         }
+
+        public void ReportStatus(string message, StatusMessageType type, TaskShim shim)
+        {
+            Execute(Access.PermittedWrite, UseThread.Main, (Task)(() => ApplicationManager.Application.ReportStatus(message, type, new OblaLio.Task(() => shim.Execute()))));
+        }
     }
 }

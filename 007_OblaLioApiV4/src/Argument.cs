@@ -19,6 +19,13 @@ namespace OblaLio.Api.V4 {
             return new System.ArgumentNullException(argName);
         }
 
+        public static void CollectionIsNotEmpty<T>(string argName, System.Collections.Generic.ICollection<T> arg) {
+            ObjectIsNotNull(argName, arg);
+            if (arg.Count > 0)
+                return;
+            throw new System.ArgumentException("The collection is empty.", argName);
+        }
+
         public static void EachObjectIsNotNull(string argName,
                                           ICollection<object> collection) {
             // Each element is checked with the collection's argument name, so the exception does
@@ -132,6 +139,12 @@ namespace OblaLio.Api.V4 {
 
         static System.Exception CountIsPositiveViolation(string argName) {
             return new System.ArgumentException("The count is not positive.", argName);
+        }
+
+        public static void ValueIsPositive(string argName, int value) {
+            if (0 < value)
+                return;
+            throw new System.ArgumentException("The value is not positive.", argName);
         }
 
         public static void EachCountIsPositive(

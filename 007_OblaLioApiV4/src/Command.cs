@@ -41,8 +41,7 @@ namespace OblaLio.Api.V4 {
         }
 
         internal static OblaLio.UICommands.UICommand Unwrap(string argName, Command wrapper) {
-            // Throws NullReferenceException if wrapper is null, before the argument name is used.
-            return InnerCommand.Unwrap(argName, wrapper.InnerWrapper);
+            return wrapper == null ? null : InnerCommand.Unwrap(argName, wrapper.InnerWrapper);
         }
 
         internal static ICollection<OblaLio.UICommands.UICommand> Unwrap(

@@ -64,6 +64,7 @@ namespace OblaLio.Api.V4
             factory.AddCreator(new Geometry.SplineCurve.Creator());
             factory.AddCreator(new Geometry.TrimmedCurve.Creator());
             factory.AddCreator(new OblaLio.Api.V10.Modeler.Mesh.Creator());
+            factory.AddCreator(new OblaLio.Api.V261.Unsupported.InnerScriptEnvironment.Creator());
         }
 
         internal static Base CreateWrapper(object subject)

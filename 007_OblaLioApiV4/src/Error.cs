@@ -25,5 +25,13 @@ namespace OblaLio.Api.V4
         {
             get { return new InvalidOperationException("The object is read-only."); }
         }
+
+        /// <summary>
+        /// Arguments the operation does not accept, with the reason as given.
+        /// </summary>
+        public static Exception InvalidArguments(string message)
+        {
+            return new ArgumentException(message);
+        }
     }
 }

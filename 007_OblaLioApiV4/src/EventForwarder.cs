@@ -26,7 +26,7 @@ namespace OblaLio.Api.V4 {
         /// without a live subscription.
         /// </summary>
         public void AddShim(EventHandlerShim<TEventArgs> shim) {
-            if (shims.Count == 0)
+            if (IsEmpty)
                 AddHandler();
             shims.Add(shim);
         }
@@ -37,7 +37,30 @@ namespace OblaLio.Api.V4 {
         public void RemoveShim(EventHandlerShim<TEventArgs> shim) {
             if (!shims.Remove(shim)) return;
 
-            if (shims.Count == 0)
+            if (IsEmpty)
+                RemoveHandler();
+        }
+
+        readonly List<KeyValuePair<object, Action<TEventArgs>>> carriers = new List<KeyValuePair<object, Action<TEventArgs>>>();
+
+        /// <summary>
+        /// A shim for the inner arguments of events whose arguments carry their own sender
+        /// (<see cref="OblaLio.Api.V15.EventHandlerArgs{TEventArgs}"/>).
+        /// </summary>
+        public void AddShim<TInner>(EventHandlerShim<TInner> shim) where TInner : EventArgs {
+            if (IsEmpty)
+                AddHandler();
+            carriers.Add(new KeyValuePair<object, Action<TEventArgs>>(shim, args => {
+                var carried = (OblaLio.Api.V15.EventHandlerArgs<TInner>)(object)args;
+                shim.ForwardEvent(carried.Sender, carried.EventArgs);
+            }));
+        }
+
+        public void RemoveShim<TInner>(EventHandlerShim<TInner> shim) where TInner : EventArgs {
+            int index = carriers.FindIndex(carrier => shim.Equals(carrier.Key));
+            if (index < 0) return;
+            carriers.RemoveAt(index);
+            if (IsEmpty)
                 RemoveHandler();
         }
 
@@ -45,7 +68,7 @@ namespace OblaLio.Api.V4 {
         protected abstract void RemoveHandler();
 
         public bool IsEmpty {
-            get { return shims.Count == 0; }
+            get { return shims.Count == 0 && carriers.Count == 0; }
         }
 
         protected void ForwardEvent(object sender, TEventArgs args) {
@@ -58,6 +81,21 @@ namespace OblaLio.Api.V4 {
                 catch (Exception ex) {
                     // A failing handler is only traced, so the remaining handlers still receive
                     // the event.
+                    System.Diagnostics.Trace.WriteLine(ex.Message);
+                    System.Diagnostics.Trace.WriteLine(ex.StackTrace);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Forwards arguments that carry their own sender to the shims of their inner arguments.
+        /// </summary>
+        protected void ForwardEvent(TEventArgs args) {
+            foreach (KeyValuePair<object, Action<TEventArgs>> carrier in carriers.ToArray()) {
+                try {
+                    carrier.Value(args);
+                }
+                catch (Exception ex) {
                     System.Diagnostics.Trace.WriteLine(ex.Message);
                     System.Diagnostics.Trace.WriteLine(ex.StackTrace);
                 }

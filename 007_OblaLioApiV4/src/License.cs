@@ -52,6 +52,14 @@ namespace OblaLio.Api.V4
                 throw LicenseViolation;
         }
 
+        /// <summary>
+        /// The same check for an export of the given kind of data.
+        /// </summary>
+        public static void CheckLicenseToExport(String path, OblaLio.ExportDataType dataType)
+        {
+            CheckLicenseToExport(path);
+        }
+
         public static void CheckLicenseForSheetMetal()
         {
             if (!OblaLio.License.Instance.SheetMetal)

@@ -4,9 +4,9 @@ using System.Linq;
 using OblaLio.Collections;
 using OblaLio.Geometry;
 using OblaLio.Modeler;
-using Body = OblaLio.Api.V261.Modeler.Body;
-using Plane = OblaLio.Api.V261.Geometry.Plane;
-using Point = OblaLio.Api.V261.Geometry.Point;
+using Body = OblaLio.Api.V4.Modeler.Body;
+using Plane = OblaLio.Api.V4.Geometry.Plane;
+using Point = OblaLio.Api.V4.Geometry.Point;
 using PointCurve = OblaLio.Api.V261.Geometry.PointCurve;
 
 namespace OblaLio.Api.V261.Unsupported

@@ -2,62 +2,22 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
-using Ansys.Common.Interop.StructureSolvers.Meshing;
-using OblaLio.Api.V261.Commands.Helpers;
 using OblaLio.Api.V261.Geometry;
 using OblaLio.Api.V261.Modeler;
 using OblaLio.Api.V261.Unsupported;
-using OblaLio.Application;
-using OblaLio.Application.Core;
-using OblaLio.Application.Translators;
-using OblaLio.Arbor;
-using OblaLio.Business.CAE;
 using OblaLio.Collections;
 using OblaLio.Commands;
-using OblaLio.Commands.Helpers;
-using OblaLio.Commands.MetaGridCommands;
-using OblaLio.Commands.SolidWorks;
-using OblaLio.Computations;
-using OblaLio.CustomIntegration.AnsysComposite.Toolbox;
-using OblaLio.Designer;
-using OblaLio.Designer.MeshReaders;
-using OblaLio.Designer.Sketching;
-using OblaLio.Dmu;
-using OblaLio.Drawing;
-using OblaLio.Drawing.Annotation;
-using OblaLio.Drawing.Selection;
-using OblaLio.GraphicsWindow;
-using OblaLio.Gui.LinkClient;
 using OblaLio.Modeler;
-using OblaLio.Modeler.GSL;
-using OblaLio.Modeler.Interfaces;
-using OblaLio.Modeler.Queries;
-using OblaLio.Modeler.RemoteModeler;
-using OblaLio.Modeler.Selection;
-using OblaLio.Modeler.Selection.Log;
-using OblaLio.Nominal;
-using OblaLio.Nominal.Components.MeshQuality;
-using OblaLio.Nominal.Components.MeshQuality.Checks;
-using OblaLio.Nominal.Meshing;
-using OblaLio.Nominal.Meshing.Sources.EDS;
-using OblaLio.Nominal.PrepParameters;
-using OblaLio.Nominal.TraitsContracts;
-using OblaLio.Rendering;
-using OblaLio.Rendering.Utils;
-using OblaLio.Scripting;
-using OblaLio.Session;
-using OblaLio.Session.Commands;
-using OblaLio.Stitch;
-using OblaLio.Support.UnitSystem;
-using OblaLio.UI;
-using OblaLio.UI.Dialogs;
-using OblaLio.UI.Dialogs.Translator.BinaryGeometry;
-using OblaLio.UI.Dialogs.Windows;
-using OblaLio.UserInterface.Commands;
-using OblaLio.UserInterface.Dialogs.AssemblyConflictDetection;
 
 namespace OblaLio.Api.V261.Unsupported
 {
+    using OblaLio.Api.V4;
+    using OblaLio.Api.V4.Geometry;
+    using OblaLio.Api.V4.Modeler;
+    using Geometry = OblaLio.Api.V4.Geometry;
+    using CheckMessage = OblaLio.Modeler.CheckMessage;
+    using AngleHelper = OblaLio.Geometry.AngleHelper;
+    using Transaction = OblaLio.SessionCore.Transaction;
     /// <summary>
     /// Body-level modeler methods that are not currently officially supported
     /// </summary>
@@ -520,7 +480,7 @@ namespace OblaLio.Api.V261.Unsupported
         /// <param name="radius">the radius and the order for the blending</param>
         public static List<Face> BlendFaces(Body body, ICollection<Face> leftSupports, ICollection<Face> rightSupports, double radius)
         {
-            return Static.BlendFaces(body, leftSupports, rightSupports, radius, false, OblaLio.Api.V261.Geometry.Point.Create(0.0, 0.0, 0.0));
+            return Static.BlendFaces(body, leftSupports, rightSupports, radius, false, OblaLio.Api.V4.Geometry.Point.Create(0.0, 0.0, 0.0));
         }
 
         /// <summary>
@@ -545,7 +505,7 @@ namespace OblaLio.Api.V261.Unsupported
         /// cref="OblaLio.Api.V261.Unsupported.EditOperations.RepairBody"/>
         /// </returns>
         public static InspectResult InspectModel(
-            ICollection<OblaLio.Api.V261.Modeler.Topology> entities,
+            ICollection<OblaLio.Api.V4.Modeler.Topology> entities,
             InspectOptions options)
         {
             return Static.Inspect(entities, options);
@@ -565,7 +525,7 @@ namespace OblaLio.Api.V261.Unsupported
         /// in and other properties that govern the process.  </param>
         /// <returns> The list of defects that were found by the modeler's inspector function.  This object
         /// can be input to <see cref="OblaLio.Api.V261.Unsupported.EditOperations.RepairBody"/> </returns>
-        public static InspectResult InspectModel(OblaLio.Api.V261.Modeler.Topology entity,
+        public static InspectResult InspectModel(OblaLio.Api.V4.Modeler.Topology entity,
                                                  InspectOptions options)
         {
             return Static.Inspect(entity, options);
@@ -1484,7 +1444,7 @@ namespace OblaLio.Api.V261.Unsupported
             /// <param name="maxHeight">the maximal height of the logo</param>
             /// <param name="fitError"> The error allowed to consider the geometries</param>
             /// <returns>The collection of faces composing a logo.</returns>
-            internal void FindLogos(ICollection<OblaLio.Api.V261.Modeler.Face> faces, double minHeight, double maxHeight, double maxFilletRadioAsSharp, double fitError, ref List<List<OblaLio.Api.V261.Modeler.Face>> oLogos)
+            internal void FindLogos(ICollection<OblaLio.Api.V4.Modeler.Face> faces, double minHeight, double maxHeight, double maxFilletRadioAsSharp, double fitError, ref List<List<OblaLio.Api.V4.Modeler.Face>> oLogos)
             {
                 ICollection<ICollection<OblaLio.Modeler.IFace>> logos = new List<ICollection<OblaLio.Modeler.IFace>>();
                 using (var transaction = new Transaction())
@@ -1506,10 +1466,10 @@ namespace OblaLio.Api.V261.Unsupported
 
                     foreach (var logo in logos)
                     {
-                        var logoList = new List<OblaLio.Api.V261.Modeler.Face>();
+                        var logoList = new List<OblaLio.Api.V4.Modeler.Face>();
                         foreach (var f in logo)
                         {
-                            var face = OblaLio.Api.V261.Modeler.Face.Wrap(f);
+                            var face = OblaLio.Api.V4.Modeler.Face.Wrap(f);
                             logoList.Add(face);
                         }
                         oLogos.Add(logoList);
@@ -1527,7 +1487,7 @@ namespace OblaLio.Api.V261.Unsupported
             /// <param name="maxHeight">the maximal height of the logo</param>
             /// <param name="fitError"> The error allowed to consider the geometries</param>
             /// <returns>The collection of faces composing a logo.</returns>
-            internal void FindLogos(IDictionary<OblaLio.Modeler.IFace, OblaLio.Modeler.IFaceInfo> knownTess, double minHeight, double maxHeight, double maxFilletRadioAsSharp, double fitError, ref List<List<OblaLio.Api.V261.Modeler.Face>> oLogos)
+            internal void FindLogos(IDictionary<OblaLio.Modeler.IFace, OblaLio.Modeler.IFaceInfo> knownTess, double minHeight, double maxHeight, double maxFilletRadioAsSharp, double fitError, ref List<List<OblaLio.Api.V4.Modeler.Face>> oLogos)
             {
                 ICollection<ICollection<OblaLio.Modeler.IFace>> logos = new List<ICollection<OblaLio.Modeler.IFace>>();
                 using (var transaction = new Transaction())
@@ -1543,10 +1503,10 @@ namespace OblaLio.Api.V261.Unsupported
 
                     foreach (var logo in logos)
                     {
-                        var logoList = new List<OblaLio.Api.V261.Modeler.Face>();
+                        var logoList = new List<OblaLio.Api.V4.Modeler.Face>();
                         foreach (var f in logo)
                         {
-                            var face = OblaLio.Api.V261.Modeler.Face.Wrap(f);
+                            var face = OblaLio.Api.V4.Modeler.Face.Wrap(f);
                             logoList.Add(face);
                         }
                         oLogos.Add(logoList);
@@ -1680,7 +1640,7 @@ namespace OblaLio.Api.V261.Unsupported
 
                         foreach (var wrapped in resultBodies)
                         {
-                            var body = Api.V261.Modeler.Body.Wrap(wrapped);
+                            var body = OblaLio.Api.V4.Modeler.Body.Wrap(wrapped);
                             splitbodies.Add(body);
 
                             // body created by modeler for tracking, but hasn't been added into SC's Design tree
@@ -1905,7 +1865,7 @@ namespace OblaLio.Api.V261.Unsupported
                         }
                         else
                         {
-                            errorInfo = Api.V261.Modeler.BooleanFailureInfo.Wrap(badEdgeError);
+                            errorInfo = BooleanFailureInfo.Wrap(badEdgeError);
                             return result;
                         }
                     }
@@ -1936,14 +1896,14 @@ namespace OblaLio.Api.V261.Unsupported
                 {
                     if (allowThrow)
                     {
-                        throw Api.V261.Modeler.Body.InconsistentBodies;
+                        throw OblaLio.Api.V4.Modeler.Body.InconsistentBodies;
                     }
                     else
                     {
                         var error = new OblaLio.Modeler.BooleanFailureInfo();
                         error.ErrorType = OblaLio.Modeler.BooleanFailure.InconsistentBodies;
 
-                        errorInfo = Api.V261.Modeler.BooleanFailureInfo.Wrap(error);
+                        errorInfo = BooleanFailureInfo.Wrap(error);
                         return result;
                     }
                 }
@@ -1977,7 +1937,7 @@ namespace OblaLio.Api.V261.Unsupported
                                 }
                                 else
                                 {
-                                    errorInfo = Api.V261.Modeler.BooleanFailureInfo.Wrap(boolErrorInfo);
+                                    errorInfo = BooleanFailureInfo.Wrap(boolErrorInfo);
                                     return result;
                                 }
                             }
@@ -2008,7 +1968,7 @@ namespace OblaLio.Api.V261.Unsupported
                                     }
                                     else
                                     {
-                                        errorInfo = Api.V261.Modeler.BooleanFailureInfo.Wrap(boolErrorInfo);
+                                        errorInfo = BooleanFailureInfo.Wrap(boolErrorInfo);
                                         return result;
                                     }
                                 }
@@ -2054,7 +2014,7 @@ namespace OblaLio.Api.V261.Unsupported
                                         }
                                         else
                                         {
-                                            errorInfo = Api.V261.Modeler.BooleanFailureInfo.Wrap(boolErrorInfo);
+                                            errorInfo = BooleanFailureInfo.Wrap(boolErrorInfo);
                                             return result;
                                         }
                                     }
@@ -2201,7 +2161,7 @@ namespace OblaLio.Api.V261.Unsupported
                 ICollection<OblaLio.Modeler.IFace> blendFaces = null;
 
                 var nBody = NominalBody.GetNominalBody(body.Subject);
-                var blendFacesOut = new List<OblaLio.Api.V261.Modeler.Face>();
+                var blendFacesOut = new List<OblaLio.Api.V4.Modeler.Face>();
                 if (nBody != null)
                 {
                     BodyTracker tracker = new BodyTracker(nBody);
@@ -2243,12 +2203,12 @@ namespace OblaLio.Api.V261.Unsupported
             /// <param name="options">Options object that specifies what kind of messages we are interested in and other properties that govern the process.</param>
             /// <returns> The list of defects that were found by the modeler's inspector function.  This object can be input to <see
             /// cref="OblaLio.Api.V261.Unsupported.EditOperations.RepairBody"/></returns>
-            public InspectResult Inspect(ICollection<OblaLio.Api.V261.Modeler.Topology> entities, InspectOptions options)
+            public InspectResult Inspect(ICollection<OblaLio.Api.V4.Modeler.Topology> entities, InspectOptions options)
             {
                 List<OblaLio.Modeler.ITopology> unwrappedEntities = new List<OblaLio.Modeler.ITopology>();
                 foreach (var entity in entities)
                 {
-                    unwrappedEntities.Add(OblaLio.Api.V261.Modeler.Topology.Unwrap("entity", entity));
+                    unwrappedEntities.Add(OblaLio.Api.V4.Modeler.Topology.Unwrap("entity", entity));
                 }
 
                 var unwrappedOptions = InspectOptions.UnWrap(options);
@@ -2274,10 +2234,10 @@ namespace OblaLio.Api.V261.Unsupported
             /// in and other properties that govern the process.  </param>
             /// <returns> The list of defects that were found by the modeler's inspector function.  This object
             /// can be input to <see cref="OblaLio.Api.V261.Unsupported.EditOperations.RepairBody"/> </returns>
-            public InspectResult Inspect(OblaLio.Api.V261.Modeler.Topology entity, InspectOptions options)
+            public InspectResult Inspect(OblaLio.Api.V4.Modeler.Topology entity, InspectOptions options)
             {
                 List<OblaLio.Modeler.ITopology> unwrappedEntities = new List<OblaLio.Modeler.ITopology>();
-                unwrappedEntities.Add(OblaLio.Api.V261.Modeler.Topology.Unwrap("entity", entity));
+                unwrappedEntities.Add(OblaLio.Api.V4.Modeler.Topology.Unwrap("entity", entity));
                 var unwrappedOptions = InspectOptions.UnWrap(options);
                 OblaLio.InspectResult outResult = null;
 
@@ -2312,16 +2272,16 @@ namespace OblaLio.Api.V261.Unsupported
                     foreach (var entity in defectSelection.ModelerEntities)
                     {
                         INominalBody bodyThatOwnsEntity = null;
-                        if (entity is Api.V261.Modeler.Body)
+                        if (entity is OblaLio.Api.V4.Modeler.Body)
                         {
-                            bodyThatOwnsEntity = NominalBody.GetNominalBody((entity as Api.V261.Modeler.Body).Subject);
+                            bodyThatOwnsEntity = NominalBody.GetNominalBody((entity as OblaLio.Api.V4.Modeler.Body).Subject);
                         }
                         else
                         {
                             bodyThatOwnsEntity = NominalBody.GetNominalBody(entity.Body.Subject);
                         }
 
-                        toPassIn.Add(Api.V261.Modeler.Topology.Unwrap("entity", entity));
+                        toPassIn.Add(OblaLio.Api.V4.Modeler.Topology.Unwrap("entity", entity));
                         CheckMessage checkMessage = new CheckMessage(toPassIn, CheckMessageTypeHelper.GetInternal(defectSelection.Type), CheckMessageTypeHelper.GetInternal(defectSelection.MessageId), defectSelection.ModelerMessage);
                         checkMessage.ScalarValue = defectSelection.ScalarValue;
 

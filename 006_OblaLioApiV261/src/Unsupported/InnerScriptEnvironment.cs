@@ -2,14 +2,14 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.IO;
-using OblaLio.Api.V261.Modeler;
 using OblaLio.Api.V261.Unsupported;
-using OblaLio.Api.V261.UI;
-using OblaLio.Api.V261.Utility;
 using OblaLio.Collections;
 
 namespace OblaLio.Api.V261.Unsupported
 {
+    using OblaLio.Api.V4;
+    using ScriptValueType = OblaLio.Api.V19.ScriptValueType;
+
     internal class InnerScriptEnvironment : Base
     {
         internal InnerScriptEnvironment(OblaLio.UserInterface.IScriptEnvironmentBase subject)
@@ -84,7 +84,7 @@ namespace OblaLio.Api.V261.Unsupported
 
         public string GenerateSelection(ICollection<IDocObject> docObjects, ScriptSelectionType type)
         {
-            List<OblaLio.Modeler.IEvaluation> docObjs = DocObjectGeneral.Unwrap("objects", docObjects).ToList();
+            List<OblaLio.IEvaluation> docObjs = DocObjectGeneral.Unwrap("objects", docObjects).ToList();
             switch (type)
             {
                 case ScriptSelectionType.SmartVariable:
@@ -152,7 +152,7 @@ namespace OblaLio.Api.V261.Unsupported
 
         public void LoadBlocks(byte[] blocks, Dictionary<Moniker<IDocObject>, IDocObject> selectionSwap)
         {
-            Dictionary<string, OblaLio.Modeler.IEvaluation> swap = new Dictionary<string, OblaLio.Modeler.IEvaluation>();
+            Dictionary<string, OblaLio.IEvaluation> swap = new Dictionary<string, OblaLio.IEvaluation>();
 
             foreach (System.Collections.Generic.KeyValuePair<Moniker<IDocObject>, IDocObject> item in selectionSwap)
                 swap[Moniker<IDocObject>.Unwrap("moniker", item.Key).ToString()] = DocObjectGeneral.Unwrap("value", item.Value);

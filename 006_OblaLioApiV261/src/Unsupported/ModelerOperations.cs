@@ -1,10 +1,9 @@
 using System;
 using System.Collections.Generic;
-using OblaLio.ApiHelpers;
-using OblaLio.AddInLibrary;
 
 namespace OblaLio.Api.V261.Unsupported
 {
+    using OblaLio.Api.V4;
 	public class ModelerOperations
 	{
 		private static UnsupportedModelerOperationsStatic factory;
@@ -22,7 +21,7 @@ namespace OblaLio.Api.V261.Unsupported
 		/// </summary>
 		/// <param name="entity">A topology type entity of the Modeler library.</param>
 		/// <returns>Combined index id with flags for Body, Region, Shell or Face</returns>
-		public static int GetModelerId(OblaLio.Api.V261.Modeler.Topology entity)
+		public static int GetModelerId(OblaLio.Api.V4.Modeler.Topology entity)
 		{
 			int id = -1;
 			RemoteObject.Execute(RemoteObject.Access.Write, RemoteObject.UseThread.Any, delegate 
@@ -81,7 +80,7 @@ namespace OblaLio.Api.V261.Unsupported
 		/// <summary>
 		/// Thicken makes a new sheet page offset from a input face using the specified distance.
 		/// </summary>
-		public static bool Thicken(OblaLio.Api.V261.Modeler.Body body, double distance, out ThickenErrorInfo errinfo)
+		public static bool Thicken(OblaLio.Api.V4.Modeler.Body body, double distance, out ThickenErrorInfo errinfo)
 		{
 			return Static.Thicken(body, distance, false, 1e-05, out errinfo);
 		}
@@ -89,7 +88,7 @@ namespace OblaLio.Api.V261.Unsupported
 		/// <summary>
 		/// Thicken makes a new sheet page offset from a input face using the specified distance.
 		/// </summary>
-		public static bool Thicken(OblaLio.Api.V261.Modeler.Body body, double distance, bool bothsides, out ThickenErrorInfo errinfo)
+		public static bool Thicken(OblaLio.Api.V4.Modeler.Body body, double distance, bool bothsides, out ThickenErrorInfo errinfo)
 		{
 			return Static.Thicken(body, distance, bothsides, 1e-05, out errinfo);
 		}
@@ -106,7 +105,7 @@ namespace OblaLio.Api.V261.Unsupported
 		/// <param name="tolerance">user-defined sheet thickening tolerance</param>
 		/// <param name="errinfo">outputs error information, if the thickening has failed</param>
 		///  <returns></returns>
-		public static bool Thicken(OblaLio.Api.V261.Modeler.Body body, double distance, bool bothsides, double tolerance, out ThickenErrorInfo errinfo)
+		public static bool Thicken(OblaLio.Api.V4.Modeler.Body body, double distance, bool bothsides, double tolerance, out ThickenErrorInfo errinfo)
 		{
 			return Static.Thicken(body, distance, bothsides, tolerance, out errinfo);
 		}
@@ -121,9 +120,9 @@ namespace OblaLio.Api.V261.Unsupported
 		///This allows a small edge to be removed by knitting, or a missing edge to be added and closed.
 		///This is an "answer" collection, so the bodies will not be loaded into the model directly, but provided for addition by the calling client.
 		///</returns>
-		public static System.Collections.Generic.ICollection<OblaLio.Api.V261.Modeler.Body> KnitBodies(System.Collections.Generic.ICollection<OblaLio.Api.V261.Modeler.Body> bodies, KnitOptions opts)
+		public static System.Collections.Generic.ICollection<OblaLio.Api.V4.Modeler.Body> KnitBodies(System.Collections.Generic.ICollection<OblaLio.Api.V4.Modeler.Body> bodies, KnitOptions opts)
 		{
-			System.Collections.Generic.ICollection<OblaLio.Api.V261.Modeler.Body> results = null;
+			System.Collections.Generic.ICollection<OblaLio.Api.V4.Modeler.Body> results = null;
 			RemoteObject.Execute(RemoteObject.Access.Write, RemoteObject.UseThread.Any, delegate
 			        	{
 			        		Static.KnitBodies(bodies, opts, out results);
@@ -139,9 +138,9 @@ namespace OblaLio.Api.V261.Unsupported
 		/// <param name="edgePairs">A Selection of boundary edges in one or more sheets (open bodies), which are close to each other, possibly misaligned. Their Edges must come from the same part instance.</param>
 		/// <param name="opts">Helps to provide the right options for the specific situation. Some of the options are highly specialized.</param>
 		/// <returns>A list of new healed sheet bodies fusing each overlap area and enclosed edges, or an edge and a surface where an edge was not originally able to be knitted with another.</returns>
-		public static System.Collections.Generic.ICollection<OblaLio.Api.V261.Modeler.Body> KnitBodies(System.Collections.Generic.ICollection<System.Collections.Generic.KeyValuePair<OblaLio.Api.V261.Modeler.Edge, OblaLio.Api.V261.Modeler.Edge>> edgePairs, KnitOptions opts)
+		public static System.Collections.Generic.ICollection<OblaLio.Api.V4.Modeler.Body> KnitBodies(System.Collections.Generic.ICollection<System.Collections.Generic.KeyValuePair<OblaLio.Api.V4.Modeler.Edge, OblaLio.Api.V4.Modeler.Edge>> edgePairs, KnitOptions opts)
 		{
-			System.Collections.Generic.ICollection<OblaLio.Api.V261.Modeler.Body> results = null;
+			System.Collections.Generic.ICollection<OblaLio.Api.V4.Modeler.Body> results = null;
 			RemoteObject.Execute(RemoteObject.Access.Write, RemoteObject.UseThread.Any, delegate
 			        	{
 			        		Static.KnitBodies(edgePairs, opts, out results);
@@ -156,7 +155,7 @@ namespace OblaLio.Api.V261.Unsupported
 		/// </summary>
 		/// <param name="bodygrid">A matrix of bodies to be assembled together. Its rows for each element contain a sequence of connected bodies.</param>
 		/// <returns> A new sheet body assembled along start and end control points of edges from each sequence within bodygrid</returns>
-		public static OblaLio.Api.V261.Modeler.Body AssembleBodyGrid(System.Collections.Generic.List<System.Collections.Generic.List<OblaLio.Api.V261.Modeler.Body>> bodygrid)
+		public static OblaLio.Api.V4.Modeler.Body AssembleBodyGrid(System.Collections.Generic.List<System.Collections.Generic.List<OblaLio.Api.V4.Modeler.Body>> bodygrid)
 		{
 			return Static.AssembleBodyGrid(bodygrid, 1e-05);
 		}
@@ -168,7 +167,7 @@ namespace OblaLio.Api.V261.Unsupported
 		/// <param name="bodygrid">A matrix of bodies to be assembled together. Its rows for each element contain a sequence of connected bodies.</param>
 		/// <param name="newEdgeTol">A new edge tolerance value specified by user to apply assembling a body grid. </param>
 		/// <returns> A new sheet body assembled along start and end control points of edges from each sequence within bodygrid</returns>
-		public static OblaLio.Api.V261.Modeler.Body AssembleBodyGrid(System.Collections.Generic.List<System.Collections.Generic.List<OblaLio.Api.V261.Modeler.Body>> bodygrid, double newEdgeTol)
+		public static OblaLio.Api.V4.Modeler.Body AssembleBodyGrid(System.Collections.Generic.List<System.Collections.Generic.List<OblaLio.Api.V4.Modeler.Body>> bodygrid, double newEdgeTol)
 		{
 			return Static.AssembleBodyGrid(bodygrid, newEdgeTol);
 		}
@@ -176,7 +175,7 @@ namespace OblaLio.Api.V261.Unsupported
 		/// <summary>
 		/// Offsets an isolated boundary edge group to be linearly extruded from the edge group into a new position. 
 		/// </summary>
-		public static bool OffsetLaminarEdges(OblaLio.Api.V261.Modeler.Body body, System.Collections.Generic.ICollection<OblaLio.Api.V261.Modeler.Edge> specificEdges, double distance)
+		public static bool OffsetLaminarEdges(OblaLio.Api.V4.Modeler.Body body, System.Collections.Generic.ICollection<OblaLio.Api.V4.Modeler.Edge> specificEdges, double distance)
 		{
 			bool ok = false;
 			RemoteObject.Execute(RemoteObject.Access.Write, RemoteObject.UseThread.Any, delegate
@@ -188,41 +187,41 @@ namespace OblaLio.Api.V261.Unsupported
 		}
 				
 		//Feature Operations
-		public static SweepOutcome Sweep(System.Collections.Generic.IList<OblaLio.Api.V261.Geometry.ITrimmedCurve> profile, OblaLio.Api.V261.Geometry.ITrimmedCurve path, OblaLio.Api.V261.Geometry.ITrimmedCurve guide, OblaLio.Api.V261.Unsupported.SweepOptions options)
+		public static SweepOutcome Sweep(System.Collections.Generic.IList<OblaLio.Api.V4.Geometry.ITrimmedCurve> profile, OblaLio.Api.V4.Geometry.ITrimmedCurve path, OblaLio.Api.V4.Geometry.ITrimmedCurve guide, OblaLio.Api.V261.Unsupported.SweepOptions options)
 		{
 			return Static.Sweep(profile, path, guide, options);
 		}
 		
 		
-		public static SweepOutcome Sweep(System.Collections.Generic.List<OblaLio.Api.V261.Geometry.ITrimmedCurve> profile, System.Collections.Generic.List<OblaLio.Api.V261.Geometry.ITrimmedCurve> path, OblaLio.Api.V261.Unsupported.SweepOptions options)
+		public static SweepOutcome Sweep(System.Collections.Generic.List<OblaLio.Api.V4.Geometry.ITrimmedCurve> profile, System.Collections.Generic.List<OblaLio.Api.V4.Geometry.ITrimmedCurve> path, OblaLio.Api.V261.Unsupported.SweepOptions options)
 		{
-			return Static.Sweep((System.Collections.Generic.IList<OblaLio.Api.V261.Geometry.ITrimmedCurve>)profile, path, options);
+			return Static.Sweep((System.Collections.Generic.IList<OblaLio.Api.V4.Geometry.ITrimmedCurve>)profile, path, options);
 		}
 		
-		public static SweepOutcome Sweep(System.Collections.Generic.List<OblaLio.Api.V261.Geometry.ITrimmedCurve> profile, OblaLio.Api.V261.Geometry.ITrimmedCurve path, OblaLio.Api.V261.Unsupported.SweepOptions options)
+		public static SweepOutcome Sweep(System.Collections.Generic.List<OblaLio.Api.V4.Geometry.ITrimmedCurve> profile, OblaLio.Api.V4.Geometry.ITrimmedCurve path, OblaLio.Api.V261.Unsupported.SweepOptions options)
 		{
 			return Static.Sweep(profile, path, options);
 		}
 		
 		
-		public static SweepOutcome Sweep(OblaLio.Api.V261.Geometry.ITrimmedCurve profile, System.Collections.Generic.List<OblaLio.Api.V261.Geometry.ITrimmedCurve> path, OblaLio.Api.V261.Unsupported.SweepOptions options)
+		public static SweepOutcome Sweep(OblaLio.Api.V4.Geometry.ITrimmedCurve profile, System.Collections.Generic.List<OblaLio.Api.V4.Geometry.ITrimmedCurve> path, OblaLio.Api.V261.Unsupported.SweepOptions options)
 		{
 			return Static.Sweep(profile, path, options);
 		}
 		
-		public static SweepOutcome Sweep(OblaLio.Api.V261.Geometry.ITrimmedCurve profile, OblaLio.Api.V261.Geometry.ITrimmedCurve path, OblaLio.Api.V261.Unsupported.SweepOptions options)
+		public static SweepOutcome Sweep(OblaLio.Api.V4.Geometry.ITrimmedCurve profile, OblaLio.Api.V4.Geometry.ITrimmedCurve path, OblaLio.Api.V261.Unsupported.SweepOptions options)
 		{
 			return Static.Sweep(profile, path, options);
 		}
 		
-		public static SweepOutcome Sweep(OblaLio.Api.V261.Modeler.Body profile, System.Collections.Generic.List<OblaLio.Api.V261.Geometry.ITrimmedCurve> path, OblaLio.Api.V261.Unsupported.SweepOptions options)
+		public static SweepOutcome Sweep(OblaLio.Api.V4.Modeler.Body profile, System.Collections.Generic.List<OblaLio.Api.V4.Geometry.ITrimmedCurve> path, OblaLio.Api.V261.Unsupported.SweepOptions options)
 		{
 			return Static.Sweep(profile, path, options);
 		}
 		
-		public static SweepOutcome Sweep(OblaLio.Api.V261.Modeler.Body profile, OblaLio.Api.V261.Geometry.ITrimmedCurve path, OblaLio.Api.V261.Unsupported.SweepOptions options)
+		public static SweepOutcome Sweep(OblaLio.Api.V4.Modeler.Body profile, OblaLio.Api.V4.Geometry.ITrimmedCurve path, OblaLio.Api.V261.Unsupported.SweepOptions options)
 		{
-			System.Collections.Generic.List<OblaLio.Api.V261.Geometry.ITrimmedCurve> pathsList = new System.Collections.Generic.List<OblaLio.Api.V261.Geometry.ITrimmedCurve>();
+			System.Collections.Generic.List<OblaLio.Api.V4.Geometry.ITrimmedCurve> pathsList = new System.Collections.Generic.List<OblaLio.Api.V4.Geometry.ITrimmedCurve>();
 			pathsList.Add(path);
 
 			return Static.Sweep(profile, pathsList, options);
@@ -236,7 +235,7 @@ namespace OblaLio.Api.V261.Unsupported
 		/// <param name="distance">The distance of the extrusion from the starting plane to another plane parallel to the first.</param>
 		/// <param name="options">A class with the options and targeting information to produce the result bodies.</param>
 		/// <returns>The result or failure of the function.</returns>
-		public static SweepOutcome Extrude(System.Collections.Generic.List<OblaLio.Api.V261.Geometry.ITrimmedCurve> profile, OblaLio.Api.V261.Geometry.Direction direction, double distance, SweepOptions options)
+		public static SweepOutcome Extrude(System.Collections.Generic.List<OblaLio.Api.V4.Geometry.ITrimmedCurve> profile, OblaLio.Api.V4.Geometry.Direction direction, double distance, SweepOptions options)
 		{
 			return Static.Extrude(profile, direction, distance, options);
 		}
@@ -249,7 +248,7 @@ namespace OblaLio.Api.V261.Unsupported
 		/// <param name="distance">The distance of the extrusion from the starting plane to another plane parallel to the first.</param>
 		/// <param name="options">A class with the options and targeting information to produce the result bodies.</param>
 		/// <returns>The result or failure of the function.</returns>
-		public static SweepOutcome Extrude(OblaLio.Api.V261.Modeler.Body profile, OblaLio.Api.V261.Geometry.Direction direction, double distance, SweepOptions options)
+		public static SweepOutcome Extrude(OblaLio.Api.V4.Modeler.Body profile, OblaLio.Api.V4.Geometry.Direction direction, double distance, SweepOptions options)
 		{
 			return Static.Extrude(profile, direction, distance, options);
 		}
@@ -266,7 +265,7 @@ namespace OblaLio.Api.V261.Unsupported
 		/// <param name="angle">The angle to extent the profile around the Revolve Path</param>
 		/// <param name="options">A class with the options and targeting information to produce the result bodies.</param>
 		/// <returns>The result or failure of the function.</returns>
-		public static SweepOutcome Revolve(System.Collections.Generic.List<OblaLio.Api.V261.Geometry.ITrimmedCurve> profile, OblaLio.Api.V261.Geometry.Point axisPoint, OblaLio.Api.V261.Geometry.Direction axisDirection, double angle, SweepOptions options)
+		public static SweepOutcome Revolve(System.Collections.Generic.List<OblaLio.Api.V4.Geometry.ITrimmedCurve> profile, OblaLio.Api.V4.Geometry.Point axisPoint, OblaLio.Api.V4.Geometry.Direction axisDirection, double angle, SweepOptions options)
 		{
 			return Static.Revolve(profile, axisPoint, axisDirection, angle, options);
 		}
@@ -283,7 +282,7 @@ namespace OblaLio.Api.V261.Unsupported
 		/// <param name="angle">The angle to extent the profile around the Revolve Path</param>
 		/// <param name="options">A class with the options and targeting information to produce the result bodies.</param>
 		/// <returns>The result or failure of the function.</returns>
-		public static SweepOutcome Revolve(OblaLio.Api.V261.Modeler.Body profile, OblaLio.Api.V261.Geometry.Point axisPoint, OblaLio.Api.V261.Geometry.Direction axisDirection, double angle, SweepOptions options)
+		public static SweepOutcome Revolve(OblaLio.Api.V4.Modeler.Body profile, OblaLio.Api.V4.Geometry.Point axisPoint, OblaLio.Api.V4.Geometry.Direction axisDirection, double angle, SweepOptions options)
 		{
 			return Static.Revolve(profile, axisPoint, axisDirection, angle, options);
 		}
@@ -297,7 +296,7 @@ namespace OblaLio.Api.V261.Unsupported
 		/// <param name="orientationGuide">If present, this curve is used as a light-path to define the normal direction of the profiles.
 		/// By default, creates a surface that is tangent along both sides of the Guide curve</param>
 		/// <returns>A new loft body that follows the profiles along the guide curve, if this function succeeds.</returns>
-		public static OblaLio.Api.V261.Modeler.Body LoftProfile(System.Collections.Generic.ICollection<OblaLio.Api.V261.Geometry.ITrimmedCurve> profile, int nprofiles, OblaLio.Api.V261.Geometry.ITrimmedCurve guide, OblaLio.Api.V261.Geometry.ITrimmedCurve orientationGuide, double guideTolerance = 1e-05)
+		public static OblaLio.Api.V4.Modeler.Body LoftProfile(System.Collections.Generic.ICollection<OblaLio.Api.V4.Geometry.ITrimmedCurve> profile, int nprofiles, OblaLio.Api.V4.Geometry.ITrimmedCurve guide, OblaLio.Api.V4.Geometry.ITrimmedCurve orientationGuide, double guideTolerance = 1e-05)
 		{
 			return Static.LoftProfile(profile, nprofiles, guide, orientationGuide, guideTolerance);
 		}
@@ -312,7 +311,7 @@ namespace OblaLio.Api.V261.Unsupported
 		/// Options has other options.  If nProfiles is specified within options, it defines the number of profiles to make along the Guide curve.
 		/// If no guide is specified in options, creates a surface that is tangent along both sides of the Guide curve.</param>
 		/// <returns>A new loft body that follows the profiles along the guide curve, if this function succeeds.  If not, the LoftProfileResult describes the error</returns>
-		public static OblaLio.Api.V261.Unsupported.LoftProfileResult LoftProfile(System.Collections.Generic.ICollection<OblaLio.Api.V261.Geometry.ITrimmedCurve> profile, OblaLio.Api.V261.Geometry.ITrimmedCurve guide, OblaLio.Api.V261.Geometry.ITrimmedCurve orientationGuide, LoftProfileOptions options)
+		public static OblaLio.Api.V261.Unsupported.LoftProfileResult LoftProfile(System.Collections.Generic.ICollection<OblaLio.Api.V4.Geometry.ITrimmedCurve> profile, OblaLio.Api.V4.Geometry.ITrimmedCurve guide, OblaLio.Api.V4.Geometry.ITrimmedCurve orientationGuide, LoftProfileOptions options)
 		{
 			return Static.LoftProfile(profile, guide, orientationGuide, options);
 		}
@@ -325,7 +324,7 @@ namespace OblaLio.Api.V261.Unsupported
 		/// There must be one start point for each profile curve collection in listOfProfiles and must be in the same order</param>
 		/// <param name="options">The options for the Loft.</param>
 		/// <returns>A new loft body that follows the profiles along the guide curve, if this function succeeds.  If not, the LoftProfileResult describes the error</returns>
-		public static OblaLio.Api.V261.Unsupported.LoftProfileResult LoftProfiles(System.Collections.Generic.ICollection<System.Collections.Generic.ICollection<OblaLio.Api.V261.Geometry.ITrimmedCurve>> listOfProfiles, System.Collections.Generic.ICollection<OblaLio.Api.V261.Geometry.Point> profileStartPoints, LoftProfilesOptions options)
+		public static OblaLio.Api.V261.Unsupported.LoftProfileResult LoftProfiles(System.Collections.Generic.ICollection<System.Collections.Generic.ICollection<OblaLio.Api.V4.Geometry.ITrimmedCurve>> listOfProfiles, System.Collections.Generic.ICollection<OblaLio.Api.V4.Geometry.Point> profileStartPoints, LoftProfilesOptions options)
 		{
 			return Static.LoftProfiles(listOfProfiles, profileStartPoints, options);
 		}
@@ -340,12 +339,12 @@ namespace OblaLio.Api.V261.Unsupported
 		/// <param name="splitbodies">Where to place the split sheets.</param>
 		/// <param name="errInfo">If the attempt to split the sheet is un-succesful, this will contain information about the failure.</param>
 		/// <returns>true if the split succeeded, false if it didn't.</returns>
-		public static bool SplitOpenBody(OblaLio.Api.V261.Modeler.Body sheet, OblaLio.Api.V261.Modeler.Body tool, ref System.Collections.Generic.ICollection<OblaLio.Api.V261.Modeler.Body> splitbodies, ref BooleanFailureInfo errInfo)
+		public static bool SplitOpenBody(OblaLio.Api.V4.Modeler.Body sheet, OblaLio.Api.V4.Modeler.Body tool, ref System.Collections.Generic.ICollection<OblaLio.Api.V4.Modeler.Body> splitbodies, ref BooleanFailureInfo errInfo)
 		{
 			return Static.SplitOpenBody(sheet, tool, ref splitbodies, ref errInfo);
 		}
 		
-		public static bool SplitOpenBody(OblaLio.Api.V261.Modeler.Body sheet, System.Collections.Generic.ICollection<OblaLio.Api.V261.Modeler.Body> tools, ref System.Collections.Generic.ICollection<OblaLio.Api.V261.Modeler.Body> splitbodies, ref BooleanFailureInfo errInfo)
+		public static bool SplitOpenBody(OblaLio.Api.V4.Modeler.Body sheet, System.Collections.Generic.ICollection<OblaLio.Api.V4.Modeler.Body> tools, ref System.Collections.Generic.ICollection<OblaLio.Api.V4.Modeler.Body> splitbodies, ref BooleanFailureInfo errInfo)
 		{
 			return Static.SplitOpenBody(sheet, tools, ref splitbodies, ref errInfo);
 		}
@@ -355,7 +354,7 @@ namespace OblaLio.Api.V261.Unsupported
 		/// </summary>
 		/// <param name="body">The body to convert to Nurbs</param>
 		/// <returns>A converted body to Nurbs representation</returns>
-		public static OblaLio.Api.V261.Modeler.Body ConvertToNurbs(OblaLio.Api.V261.Modeler.Body body)
+		public static OblaLio.Api.V4.Modeler.Body ConvertToNurbs(OblaLio.Api.V4.Modeler.Body body)
 		{
 			return Static.ConvertToNurbs(body);
 		}
@@ -365,7 +364,7 @@ namespace OblaLio.Api.V261.Unsupported
 		/// </summary>
 		/// <param name="face">A parasolid face retrieved from a body</param>
 		/// <returns>A new body, not placed into the model</returns>
-		public static OblaLio.Api.V261.Modeler.Body CopyFaceIntoNewBody( OblaLio.Api.V261.Modeler.Face face)
+		public static OblaLio.Api.V4.Modeler.Body CopyFaceIntoNewBody( OblaLio.Api.V4.Modeler.Face face)
 		{
 			return Static.CopyFaceIntoNewBody(face);
 		}
@@ -380,32 +379,32 @@ namespace OblaLio.Api.V261.Unsupported
 		/// <param name="axisEnd">The ending point of a Line that defines the axis for the bend</param>
 		/// <param name="bendDirection">The Bend Direction</param> 
 		/// <returns>A new body with the operation performed similar to a Nurbs Translation, not placed into the model</returns>	
-		public static OblaLio.Api.V261.Modeler.Body FlexBend(OblaLio.Api.V261.Modeler.Body body, double radius, double angle, OblaLio.Api.V261.Geometry.Point axisStart, OblaLio.Api.V261.Geometry.Point axisEnd, OblaLio.Api.V261.Geometry.Direction bendDirection)
+		public static OblaLio.Api.V4.Modeler.Body FlexBend(OblaLio.Api.V4.Modeler.Body body, double radius, double angle, OblaLio.Api.V4.Geometry.Point axisStart, OblaLio.Api.V4.Geometry.Point axisEnd, OblaLio.Api.V4.Geometry.Direction bendDirection)
 		{
 			return Static.FlexBend(body, radius, angle, axisStart,  axisEnd, bendDirection);
 		}
 		
-		public static bool MergeFaces(System.Collections.Generic.ICollection<OblaLio.Api.V261.Modeler.Face> facestoMerge, double tolerance, out System.Collections.Generic.ICollection<OblaLio.Api.V261.Modeler.Face> resultFaces)
+		public static bool MergeFaces(System.Collections.Generic.ICollection<OblaLio.Api.V4.Modeler.Face> facestoMerge, double tolerance, out System.Collections.Generic.ICollection<OblaLio.Api.V4.Modeler.Face> resultFaces)
 		{
 			return Static.MergeFaces(facestoMerge, tolerance, out resultFaces);
 		}
 		
-		public static bool DeleteMergeableEdges(OblaLio.Api.V261.Modeler.Topology entity)
+		public static bool DeleteMergeableEdges(OblaLio.Api.V4.Modeler.Topology entity)
 		{
 			return Static.DeleteMergeableEdges(entity);
 		}
 				
-		public static bool CoverPlanarSet(System.Collections.Generic.ICollection<OblaLio.Api.V261.Geometry.ITrimmedCurve> curves, double tolerance, out OblaLio.Api.V261.Modeler.Body sheet, out double deviation)
+		public static bool CoverPlanarSet(System.Collections.Generic.ICollection<OblaLio.Api.V4.Geometry.ITrimmedCurve> curves, double tolerance, out OblaLio.Api.V4.Modeler.Body sheet, out double deviation)
 		{
 			return Static.CoverPlanarSet(curves, tolerance, out sheet, out deviation);
 		}
 		
-		public static bool SplitFaceAtParam(OblaLio.Api.V261.Modeler.Face face, double param, bool isu, bool ispercentage)
+		public static bool SplitFaceAtParam(OblaLio.Api.V4.Modeler.Face face, double param, bool isu, bool ispercentage)
 		{
 			return Static.SplitFaceAtParam(face, param, isu, ispercentage);
 		}
 		
-		public static bool FixInexactEdges(OblaLio.Api.V261.Modeler.Body body)
+		public static bool FixInexactEdges(OblaLio.Api.V4.Modeler.Body body)
 		{
 			return Static.FixInexactEdges(body);
 		}
@@ -414,7 +413,7 @@ namespace OblaLio.Api.V261.Unsupported
 		/// Locates all possible combinations of isolated edges to connect.
 		/// </summary>
 		/// <param name="body">The body to search for isolated edges, such as could have been unknitted or created using an offset/solidify operation.</param>
-		public static System.Collections.Generic.List<System.Collections.Generic.List<OblaLio.Api.V261.Modeler.Edge>> FindGaps(OblaLio.Api.V261.Modeler.Body body, double angle, double distance)
+		public static System.Collections.Generic.List<System.Collections.Generic.List<OblaLio.Api.V4.Modeler.Edge>> FindGaps(OblaLio.Api.V4.Modeler.Body body, double angle, double distance)
 		{
 			return Static.FindGaps(body, angle, distance);
 		}
@@ -429,7 +428,7 @@ namespace OblaLio.Api.V261.Unsupported
 		/// If neighboring gaps are not sufficiently aligned, they will not be fixed, even if inside the distance used to search for gaps.</param>
 		/// <param name="distance">When looking for possible other edges with which to close the gaps. 
 		/// Used in combination with the angle, increases the opportunities to match with more distant edges than the default tolerance used for edge finding for fixing gaps.</param>
-		public static bool FixGaps(OblaLio.Api.V261.Modeler.Body body, System.Collections.Generic.IList<System.Collections.Generic.IList<OblaLio.Api.V261.Modeler.Edge>> gaps, double angle, double distance)
+		public static bool FixGaps(OblaLio.Api.V4.Modeler.Body body, System.Collections.Generic.IList<System.Collections.Generic.IList<OblaLio.Api.V4.Modeler.Edge>> gaps, double angle, double distance)
 		{
 			return Static.FixGaps(body, gaps, angle, distance);
 		}
@@ -441,7 +440,7 @@ namespace OblaLio.Api.V261.Unsupported
 		/// <param name="body">The body to modify with new edges and faces to close gaps</param>
 		/// <param name="angle">The angle to modify the curves to be continuous</param>
 		/// <param name="distance">When looking for possible other edges with which to close the gaps</param>
-		public static bool FindAndFixGaps(OblaLio.Api.V261.Modeler.Body body, double angle, double distance)
+		public static bool FindAndFixGaps(OblaLio.Api.V4.Modeler.Body body, double angle, double distance)
 		{
 			return Static.FindAndFixGaps(body, angle, distance);
 		}

@@ -9,6 +9,7 @@ using OblaLio.UserInterface;
 using OblaLio.Translator;
 using OblaLio.UICommands;
 using System.Linq;
+using WriteBlockStatic = OblaLio.Api.V261.Unsupported.Internal.MelmedexWriteBlockStatic;
 
 namespace OblaLio.Api.V261.Unsupported
 {

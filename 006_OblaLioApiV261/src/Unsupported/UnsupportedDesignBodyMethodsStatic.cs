@@ -1,6 +1,9 @@
 namespace OblaLio.Api.V261.Unsupported;
-using System.Collections.Generic;using System.Diagnostics;using System.Linq;using OblaLio.Api.V261;using OblaLio.Api.V261.Geometry;using OblaLio.Api.V261.Modeler;using OblaLio.Collections;using OblaLio.Commands;using OblaLio.Geometry;using OblaLio.Numeric;using OblaLio.Modeler;using OblaLio.Sketch;using OblaLio.UserInterface;using OblaLio.Api.V261.Unsupported.Internal;
-using ITrimmedCurve = OblaLio.Api.V261.Geometry.ITrimmedCurve;using TrimmedCurve = OblaLio.Api.V261.Geometry.TrimmedCurve;using Accuracy = OblaLio.Geometry.Accuracy;using Direction = OblaLio.Geometry.Direction;using Edge = OblaLio.Api.V261.Modeler.Edge;using Face = OblaLio.Api.V261.Modeler.Face;
+using System.Collections.Generic;using System.Diagnostics;using System.Linq;using OblaLio.Api.V261;using OblaLio.Api.V261.Modeler;using OblaLio.Collections;using OblaLio.Commands;using OblaLio.Geometry;using OblaLio.Numeric;using OblaLio.Modeler;using OblaLio.Sketch;using OblaLio.UserInterface;
+using ITrimmedCurve = OblaLio.Api.V4.Geometry.ITrimmedCurve;using TrimmedCurve = OblaLio.Api.V4.Geometry.TrimmedCurve;using Accuracy = OblaLio.Geometry.Accuracy;using Direction = OblaLio.Geometry.Direction;using Edge = OblaLio.Api.V4.Modeler.Edge;using Face = OblaLio.Api.V4.Modeler.Face;
+using OblaLio.Api.V4;
+using FaceTessellation = OblaLio.Api.V4.Modeler.FaceTessellation;
+using Transaction = OblaLio.SessionCore.Transaction;
 /// <summary>Implements an unsupported collection of methods related to the design body.</summary>
 class UnsupportedDesignBodyMethodsStatic : RemoteStatic {
     public bool OffsetEdges(ICollection<DesignEdge> desEdges, double distance) {
@@ -130,8 +133,8 @@ class UnsupportedDesignBodyMethodsStatic : RemoteStatic {
       return DesignBody.Wrap(results.FirstNominalBody);
     }
 
-    public OblaLio.Api.V261.Modeler.Body SweepWithGuide(IList<ITrimmedCurve> profile, ITrimmedCurve path, ITrimmedCurve guide, bool tightTolerance, out SweepOutcome opInfo) {
-      OblaLio.Api.V261.Modeler.Body outputBody = null;
+    public OblaLio.Api.V4.Modeler.Body SweepWithGuide(IList<ITrimmedCurve> profile, ITrimmedCurve path, ITrimmedCurve guide, bool tightTolerance, out SweepOutcome opInfo) {
+      OblaLio.Api.V4.Modeler.Body outputBody = null;
       opInfo = null;
       OblaLio.Modeler.SweepOutcome outcome = null;
 
@@ -152,11 +155,11 @@ class UnsupportedDesignBodyMethodsStatic : RemoteStatic {
           }
 
           try {
-            var sweepOptions = new SweepOptions();
+            var sweepOptions = new OblaLio.Modeler.SweepOptions();
             sweepOptions.FitTolerance = fitTol;
 
             var pullOut = SweepFacesCommand.Sweep(sketchprofile, new List<OblaLio.Geometry.ITrimmedCurve>() { pathCurve }, pathLength, sweepOptions, new List<OblaLio.Geometry.ITrimmedCurve>() { guideCurve }, ref outcome);
-            outputBody = OblaLio.Api.V261.Modeler.Body.Wrap(pullOut);
+            outputBody = OblaLio.Api.V4.Modeler.Body.Wrap(pullOut);
           } catch {
             throw Error.OperationFailed;
           }

@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 
-using OblaLio.Api.V261.Geometry;
-using OblaLio.Api.V261.Modeler;
+using OblaLio.Api.V4.Geometry;
+using OblaLio.Api.V4.Modeler;
 using OblaLio.Api.V261;
 using OblaLio.Collections;
 using OblaLio.Modeler;
@@ -14,6 +14,8 @@ using threading=System.Threading;
 
 namespace OblaLio.Api.V261.Unsupported
 {
+    using OblaLio.Api.V4;
+    using OblaLio.Api.V15;
     /// <exclude />
 	internal class UnsupportedModelerOperationsStatic : RemoteStatic
 	{
@@ -21,13 +23,13 @@ namespace OblaLio.Api.V261.Unsupported
 
 		#region IUnsupportedModelerOperationsFactory Members
 
-		public int GetModelerId(OblaLio.Api.V261.Modeler.Topology entity)
+		public int GetModelerId(OblaLio.Api.V4.Modeler.Topology entity)
 		{
 			int retVal = -1;
-			if (entity is OblaLio.Api.V261.Modeler.Body)
+			if (entity is OblaLio.Api.V4.Modeler.Body)
 			{
-				OblaLio.Api.V261.Modeler.Body apiBody = entity as OblaLio.Api.V261.Modeler.Body;
-				ISolidBody modelerBody = OblaLio.Api.V261.Modeler.Body.Unwrap("entity", apiBody);
+				OblaLio.Api.V4.Modeler.Body apiBody = entity as OblaLio.Api.V4.Modeler.Body;
+				ISolidBody modelerBody = OblaLio.Api.V4.Modeler.Body.Unwrap("entity", apiBody);
 				if(modelerBody == null)
 					return retVal;
 				IBody body = modelerBody.Body;
@@ -38,7 +40,7 @@ namespace OblaLio.Api.V261.Unsupported
 			}
 			else
 			{
-				ITopology topology = OblaLio.Api.V261.Modeler.Topology.Unwrap("entity", entity);
+				ITopology topology = OblaLio.Api.V4.Modeler.Topology.Unwrap("entity", entity);
 				if(topology == null)
 					return retVal;
 				retVal = topology.Key.Value;
@@ -51,8 +53,8 @@ namespace OblaLio.Api.V261.Unsupported
 			int retVal = -1;
 			if (entity is DesignBody)
 			{
-				OblaLio.Api.V261.Modeler.Body apiBody = (entity as DesignBody).Shape;
-				ISolidBody modelerBody = OblaLio.Api.V261.Modeler.Body.Unwrap("entity", apiBody);
+				OblaLio.Api.V4.Modeler.Body apiBody = (entity as DesignBody).Shape;
+				ISolidBody modelerBody = OblaLio.Api.V4.Modeler.Body.Unwrap("entity", apiBody);
 				if (modelerBody == null)
 					return retVal;
 				IBody body = modelerBody.Body;
@@ -65,14 +67,14 @@ namespace OblaLio.Api.V261.Unsupported
 			{
 				if(entity is DesignFace)
 				{
-                    ITopology topology = OblaLio.Api.V261.Modeler.Topology.Unwrap("entity", (entity as DesignFace).Shape);
+                    ITopology topology = OblaLio.Api.V4.Modeler.Topology.Unwrap("entity", (entity as DesignFace).Shape);
 					if(topology == null)
 						return retVal;
 					retVal = topology.Key.Value;
 				}
 				if(entity is DesignEdge)
 				{
-					ITopology topology = OblaLio.Api.V261.Modeler.Topology.Unwrap("entity", (entity as DesignEdge).Shape);
+					ITopology topology = OblaLio.Api.V4.Modeler.Topology.Unwrap("entity", (entity as DesignEdge).Shape);
 					if(topology == null)
 						return retVal;
 					retVal = topology.Key.Value;
@@ -162,7 +164,7 @@ namespace OblaLio.Api.V261.Unsupported
 			}
 		}
 
-		public bool Thicken(OblaLio.Api.V261.Modeler.Body body,
+		public bool Thicken(OblaLio.Api.V4.Modeler.Body body,
 				 double distance,
 				 bool bothsides,
 				 double tolerance,
@@ -171,7 +173,7 @@ namespace OblaLio.Api.V261.Unsupported
 			bool ok = false;
 			errorInfo = null;
 
-			ISolidBody mbody=OblaLio.Api.V261.Modeler.Body.Unwrap("body", body);
+			ISolidBody mbody=OblaLio.Api.V4.Modeler.Body.Unwrap("body", body);
 			OblaLio.Modeler.ThickenOptions options = new OblaLio.Modeler.ThickenOptions();
 			options.BothSides = bothsides;
 			options.Tolerance = tolerance;
@@ -189,15 +191,15 @@ namespace OblaLio.Api.V261.Unsupported
             return ok;
 		}
 
-		public void KnitBodies(ICollection<OblaLio.Api.V261.Modeler.Body> iBodies, KnitOptions opts, out ICollection<OblaLio.Api.V261.Modeler.Body> resultBodies)
+		public void KnitBodies(ICollection<OblaLio.Api.V4.Modeler.Body> iBodies, KnitOptions opts, out ICollection<OblaLio.Api.V4.Modeler.Body> resultBodies)
 		{
-			resultBodies = new List<OblaLio.Api.V261.Modeler.Body>();
-			ICollection<ISolidBody> modelerBodies = OblaLio.Api.V261.Modeler.Body.Unwrap("bodies", iBodies);
+			resultBodies = new List<OblaLio.Api.V4.Modeler.Body>();
+			ICollection<ISolidBody> modelerBodies = OblaLio.Api.V4.Modeler.Body.Unwrap("bodies", iBodies);
 			OblaLio.Modeler.KnitOptions options = KnitOptions.UnWrap(opts);
 
 			ICollection<INominalBody> remainingNominalBodies = new List<INominalBody>();
 			INominalBody resultNominalBody = null;
-			foreach (OblaLio.Api.V261.Modeler.Body body in iBodies)
+			foreach (OblaLio.Api.V4.Modeler.Body body in iBodies)
 			{
 				INominalBody nominalBody = NominalBody.GetNominalBody(body.Subject);
 				if (nominalBody == null)
@@ -221,7 +223,7 @@ namespace OblaLio.Api.V261.Unsupported
 				{
 					foreach (ISolidBody body in knitResults)
 					{
-						resultBodies.Add(OblaLio.Api.V261.Modeler.Body.Wrap(body));
+						resultBodies.Add(OblaLio.Api.V4.Modeler.Body.Wrap(body));
 					}
 				}
 			}
@@ -230,19 +232,19 @@ namespace OblaLio.Api.V261.Unsupported
 					throw Error.OperationFailed;
 		}
 
-		public void KnitBodies(ICollection<KeyValuePair<OblaLio.Api.V261.Modeler.Edge, OblaLio.Api.V261.Modeler.Edge>> iEdgePairs, KnitOptions opts, out ICollection<OblaLio.Api.V261.Modeler.Body> resultBodies)
+		public void KnitBodies(ICollection<KeyValuePair<OblaLio.Api.V4.Modeler.Edge, OblaLio.Api.V4.Modeler.Edge>> iEdgePairs, KnitOptions opts, out ICollection<OblaLio.Api.V4.Modeler.Body> resultBodies)
 		{
-			resultBodies = new List<OblaLio.Api.V261.Modeler.Body>();
+			resultBodies = new List<OblaLio.Api.V4.Modeler.Body>();
 
 			List<Pair<IEdge,IEdge>> edgePairs = new List<Pair<IEdge, IEdge>>();
 			List<IBody> modelerBodies = new List<IBody>();
-			foreach (KeyValuePair<OblaLio.Api.V261.Modeler.Edge, OblaLio.Api.V261.Modeler.Edge> apiEdgePair in iEdgePairs)
+			foreach (KeyValuePair<OblaLio.Api.V4.Modeler.Edge, OblaLio.Api.V4.Modeler.Edge> apiEdgePair in iEdgePairs)
 			{
                 INominalBody nominalBody = NominalBody.GetNominalBody(apiEdgePair.Key.Body.Subject);
 				if (nominalBody != null)
 					throw Error.UnexpectedCase("Design objects not allowed");
-				IEdge edge1 = OblaLio.Api.V261.Modeler.Edge.Unwrap("edge1", apiEdgePair.Key);
-				IEdge edge2 = OblaLio.Api.V261.Modeler.Edge.Unwrap("edge2", apiEdgePair.Value);
+				IEdge edge1 = OblaLio.Api.V4.Modeler.Edge.Unwrap("edge1", apiEdgePair.Key);
+				IEdge edge2 = OblaLio.Api.V4.Modeler.Edge.Unwrap("edge2", apiEdgePair.Value);
 				edgePairs.Add(new Pair<IEdge, IEdge>(edge1, edge2));
 				if (!modelerBodies.Contains(edge1.Body))
 					modelerBodies.Add(edge1.Body);
@@ -258,7 +260,7 @@ namespace OblaLio.Api.V261.Unsupported
 			{
 				foreach (ISolidBody body in knitResults)
 				{
-					resultBodies.Add(OblaLio.Api.V261.Modeler.Body.Wrap(body));
+					resultBodies.Add(OblaLio.Api.V4.Modeler.Body.Wrap(body));
 				}
 			}
 
@@ -266,16 +268,16 @@ namespace OblaLio.Api.V261.Unsupported
 				throw Error.OperationFailed;
 		}
 
-        public bool OffsetLaminarEdges(OblaLio.Api.V261.Modeler.Body body,
-                               ICollection<OblaLio.Api.V261.Modeler.Edge> specificEdges,
+        public bool OffsetLaminarEdges(OblaLio.Api.V4.Modeler.Body body,
+                               ICollection<OblaLio.Api.V4.Modeler.Edge> specificEdges,
                                double distance)
         {
 
-            ISolidBody modelerBody = OblaLio.Api.V261.Modeler.Body.Unwrap("body", body);
+            ISolidBody modelerBody = OblaLio.Api.V4.Modeler.Body.Unwrap("body", body);
             INominalBody nominalBody = NominalBody.GetNominalBody(modelerBody);
             if (nominalBody != null)
                 throw Error.UnexpectedCase("Design objects not allowed");
-            var modelerEdges = OblaLio.Api.V261.Modeler.Edge.Unwrap("edges", specificEdges);
+            var modelerEdges = OblaLio.Api.V4.Modeler.Edge.Unwrap("edges", specificEdges);
             OblaLio.Modeler.ITracker tracker = null;            
                 return DefaultModeler.Modeler.OffsetLaminarEdges(modelerBody, modelerEdges, distance, tracker);
         }		
@@ -350,12 +352,12 @@ namespace OblaLio.Api.V261.Unsupported
             return modelerOutcome != null ? SweepOutcome.Wrap(modelerOutcome) : (SweepOutcome)null;
 		}
 
-		public SweepOutcome Sweep(OblaLio.Api.V261.Modeler.Body profile, List<ITrimmedCurve> path, SweepOptions options)
+		public SweepOutcome Sweep(OblaLio.Api.V4.Modeler.Body profile, List<ITrimmedCurve> path, SweepOptions options)
 		{
 			OblaLio.Modeler.SweepOutcome modelerOutcome = null;
             RemoteObject.Execute(RemoteObject.Access.Write, RemoteObject.UseThread.Any, delegate
             {
-                ISolidBody profileBody = OblaLio.Api.V261.Modeler.Body.Unwrap("profile", profile);
+                ISolidBody profileBody = OblaLio.Api.V4.Modeler.Body.Unwrap("profile", profile);
                 INominalBody nominalBody = NominalBody.GetNominalBody(profileBody);
                 if (nominalBody != null)
                     throw Error.UnexpectedCase("Design objects not allowed");
@@ -379,7 +381,7 @@ namespace OblaLio.Api.V261.Unsupported
             {
                 //unwrap the profile curve and direction
                 IList<OblaLio.Geometry.ITrimmedCurve> profileCurves = TrimmedCurve.Unwrap("profile", profile);
-                OblaLio.Geometry.Direction modelerDir = OblaLio.Api.V261.Geometry.Direction.Unwrap("dir", dir);
+                OblaLio.Geometry.Direction modelerDir = OblaLio.Api.V4.Geometry.Direction.Unwrap("dir", dir);
 
                 //add in the options
                 OblaLio.Modeler.SweepOptions extOpts = SweepOptions.UnWrap(options);
@@ -392,17 +394,17 @@ namespace OblaLio.Api.V261.Unsupported
 			return modelerOutcome != null ? SweepOutcome.Wrap(modelerOutcome) : (SweepOutcome)null;
 		}
 
-		public SweepOutcome Extrude(OblaLio.Api.V261.Modeler.Body profile, Direction dir, double distance, SweepOptions options)
+		public SweepOutcome Extrude(OblaLio.Api.V4.Modeler.Body profile, Direction dir, double distance, SweepOptions options)
 		{
 			OblaLio.Modeler.SweepOutcome modelerOutcome = null;
             RemoteObject.Execute(RemoteObject.Access.Write, RemoteObject.UseThread.Any, delegate
             {
                 //unwrap the profile curve and direction
-                ISolidBody profileBody = OblaLio.Api.V261.Modeler.Body.Unwrap("profile", profile);
+                ISolidBody profileBody = OblaLio.Api.V4.Modeler.Body.Unwrap("profile", profile);
                 INominalBody nominalBody = NominalBody.GetNominalBody(profileBody);
                 if (nominalBody != null)
                     throw Error.UnexpectedCase("Design objects not allowed");
-                OblaLio.Geometry.Direction modelerDir = OblaLio.Api.V261.Geometry.Direction.Unwrap("dir", dir);
+                OblaLio.Geometry.Direction modelerDir = OblaLio.Api.V4.Geometry.Direction.Unwrap("dir", dir);
 
                 //add in the options
                 OblaLio.Modeler.SweepOptions extOpts = SweepOptions.UnWrap(options);
@@ -415,15 +417,15 @@ namespace OblaLio.Api.V261.Unsupported
             return modelerOutcome != null ? SweepOutcome.Wrap(modelerOutcome) : (SweepOutcome)null;
 		}
 
-		public SweepOutcome Revolve(List<ITrimmedCurve> profile, OblaLio.Api.V261.Geometry.Point axisPoint, Direction axisDirection, double angle, SweepOptions options)
+		public SweepOutcome Revolve(List<ITrimmedCurve> profile, OblaLio.Api.V4.Geometry.Point axisPoint, Direction axisDirection, double angle, SweepOptions options)
 		{
 			OblaLio.Modeler.SweepOutcome modelerOutcome = null;
             RemoteObject.Execute(RemoteObject.Access.Write, RemoteObject.UseThread.Any, delegate
             {
                 //unwrap the profile curve, point and direction
                 IList<OblaLio.Geometry.ITrimmedCurve> profileCurves = TrimmedCurve.Unwrap("profile", profile);
-                OblaLio.Geometry.Point3D axisOrigin = OblaLio.Api.V261.Geometry.Point.Unwrap("orig", axisPoint);
-                OblaLio.Geometry.Direction modelerDir = OblaLio.Api.V261.Geometry.Direction.Unwrap("dir", axisDirection);
+                OblaLio.Geometry.Point3D axisOrigin = OblaLio.Api.V4.Geometry.Point.Unwrap("orig", axisPoint);
+                OblaLio.Geometry.Direction modelerDir = OblaLio.Api.V4.Geometry.Direction.Unwrap("dir", axisDirection);
 
                 //add in the options
                 OblaLio.Modeler.SweepOptions revOpts = SweepOptions.UnWrap(options);
@@ -437,18 +439,18 @@ namespace OblaLio.Api.V261.Unsupported
 
 		}
 
-		public SweepOutcome Revolve(OblaLio.Api.V261.Modeler.Body profile, OblaLio.Api.V261.Geometry.Point axisPoint, Direction axisDirection, double angle, SweepOptions options)
+		public SweepOutcome Revolve(OblaLio.Api.V4.Modeler.Body profile, OblaLio.Api.V4.Geometry.Point axisPoint, Direction axisDirection, double angle, SweepOptions options)
 		{
 			OblaLio.Modeler.SweepOutcome modelerOutcome = null;
             RemoteObject.Execute(RemoteObject.Access.Write, RemoteObject.UseThread.Any, delegate
             {
                 //unwrap the profile curve, point and direction
-                ISolidBody profileBody = OblaLio.Api.V261.Modeler.Body.Unwrap("profile", profile);
+                ISolidBody profileBody = OblaLio.Api.V4.Modeler.Body.Unwrap("profile", profile);
                 INominalBody nominalBody = NominalBody.GetNominalBody(profileBody);
                 if (nominalBody != null)
                     throw Error.UnexpectedCase("Design objects not allowed");
-                OblaLio.Geometry.Point3D axisOrigin = OblaLio.Api.V261.Geometry.Point.Unwrap("orig", axisPoint);
-                OblaLio.Geometry.Direction modelerDir = OblaLio.Api.V261.Geometry.Direction.Unwrap("dir", axisDirection);
+                OblaLio.Geometry.Point3D axisOrigin = OblaLio.Api.V4.Geometry.Point.Unwrap("orig", axisPoint);
+                OblaLio.Geometry.Direction modelerDir = OblaLio.Api.V4.Geometry.Direction.Unwrap("dir", axisDirection);
 
                 //add in the options
                 OblaLio.Modeler.SweepOptions revOpts = SweepOptions.UnWrap(options);
@@ -461,15 +463,15 @@ namespace OblaLio.Api.V261.Unsupported
             return modelerOutcome != null ? SweepOutcome.Wrap(modelerOutcome) : (SweepOutcome)null;
 		}
 
-		public bool SplitOpenBody(OblaLio.Api.V261.Modeler.Body sheet, OblaLio.Api.V261.Modeler.Body tool, ref ICollection<OblaLio.Api.V261.Modeler.Body> splitbodies, ref BooleanFailureInfo errInfo)
+		public bool SplitOpenBody(OblaLio.Api.V4.Modeler.Body sheet, OblaLio.Api.V4.Modeler.Body tool, ref ICollection<OblaLio.Api.V4.Modeler.Body> splitbodies, ref BooleanFailureInfo errInfo)
 		{
-			var tools = new List<OblaLio.Api.V261.Modeler.Body>();
+			var tools = new List<OblaLio.Api.V4.Modeler.Body>();
             tools.Add(tool);
             return SplitOpenBody(sheet, tools, ref splitbodies, ref errInfo);
 		}
 
 
-	    public bool SplitOpenBody(OblaLio.Api.V261.Modeler.Body sheet, ICollection<OblaLio.Api.V261.Modeler.Body> tools, ref ICollection<OblaLio.Api.V261.Modeler.Body> splitbodies, ref BooleanFailureInfo errInfo)
+	    public bool SplitOpenBody(OblaLio.Api.V4.Modeler.Body sheet, ICollection<OblaLio.Api.V4.Modeler.Body> tools, ref ICollection<OblaLio.Api.V4.Modeler.Body> splitbodies, ref BooleanFailureInfo errInfo)
 		{
 			//clear out the split bodies
 			splitbodies.Clear( );
@@ -478,7 +480,7 @@ namespace OblaLio.Api.V261.Unsupported
 			OblaLio.Modeler.BooleanFailureInfo modelerInfo = new OblaLio.Modeler.BooleanFailureInfo();
 			try
 			{
-				ISolidBody modelerSheet = OblaLio.Api.V261.Modeler.Body.Unwrap("sheet", sheet);
+				ISolidBody modelerSheet = OblaLio.Api.V4.Modeler.Body.Unwrap("sheet", sheet);
 				if (NominalBodyHelper.GetNominalBody(modelerSheet) != null)
 				{
 					if (errInfo != null)
@@ -487,9 +489,9 @@ namespace OblaLio.Api.V261.Unsupported
 				}
 
 				List<ISolidBody> modelerTools = new List<ISolidBody>();
-				foreach (OblaLio.Api.V261.Modeler.Body tool in tools)
+				foreach (OblaLio.Api.V4.Modeler.Body tool in tools)
 				{
-					ISolidBody modelerTool = OblaLio.Api.V261.Modeler.Body.Unwrap("tool", tool);
+					ISolidBody modelerTool = OblaLio.Api.V4.Modeler.Body.Unwrap("tool", tool);
 					if (NominalBodyHelper.GetNominalBody(modelerTool) != null)
 					{
 						if (errInfo != null)
@@ -506,7 +508,7 @@ namespace OblaLio.Api.V261.Unsupported
                     DefaultModeler.Modeler.SplitSheetBody(modelerSheet, modelerTools, out modelerSplitBodies, out modelerInfo, null);
                     foreach (ISolidBody modelerBody in modelerSplitBodies)
                     {
-                        OblaLio.Api.V261.Modeler.Body body = OblaLio.Api.V261.Modeler.Body.Wrap(modelerBody);
+                        OblaLio.Api.V4.Modeler.Body body = OblaLio.Api.V4.Modeler.Body.Wrap(modelerBody);
                         splitbodies.Add(body);
                     }
                 }
@@ -524,59 +526,59 @@ namespace OblaLio.Api.V261.Unsupported
 			return splitbodies.Count > 0;
 		}
 
-        public OblaLio.Api.V261.Modeler.Body AssembleBodyGrid(List<List<OblaLio.Api.V261.Modeler.Body>> bodygrid, double newEdgeTol)
+        public OblaLio.Api.V4.Modeler.Body AssembleBodyGrid(List<List<OblaLio.Api.V4.Modeler.Body>> bodygrid, double newEdgeTol)
         {
-            OblaLio.Api.V261.Modeler.Body result = null;
+            OblaLio.Api.V4.Modeler.Body result = null;
             RemoteObject.Execute(RemoteObject.Access.Write, RemoteObject.UseThread.Any, delegate
             {
                 List<ICollection<ISolidBody>> modelerGrid = new List<ICollection<ISolidBody>>(bodygrid.Count);
-                foreach (List<OblaLio.Api.V261.Modeler.Body> row in bodygrid)
+                foreach (List<OblaLio.Api.V4.Modeler.Body> row in bodygrid)
                 {
                     List<ISolidBody> modelerRow = new List<ISolidBody>(row.Count);
-                    foreach (OblaLio.Api.V261.Modeler.Body body in row)
+                    foreach (OblaLio.Api.V4.Modeler.Body body in row)
                     {
                         ISolidBody modelerBody = null;
                         if (body != null)
-                            modelerBody = OblaLio.Api.V261.Modeler.Body.Unwrap("row", body);
+                            modelerBody = OblaLio.Api.V4.Modeler.Body.Unwrap("row", body);
                         modelerRow.Add(modelerBody);
                     }
                     modelerGrid.Add(modelerRow);
                 }
                 ISolidBody sheetBody = DefaultModeler.Modeler.AssembleBodyGrid(modelerGrid, newEdgeTol);
-                result = OblaLio.Api.V261.Modeler.Body.Wrap(sheetBody);
+                result = OblaLio.Api.V4.Modeler.Body.Wrap(sheetBody);
             });
 
             return result;
         }
 
         //Given a body, convert it to Nurbs.
-        public OblaLio.Api.V261.Modeler.Body ConvertToNurbs(OblaLio.Api.V261.Modeler.Body body)
+        public OblaLio.Api.V4.Modeler.Body ConvertToNurbs(OblaLio.Api.V4.Modeler.Body body)
         {
-            OblaLio.Api.V261.Modeler.Body result = null;
+            OblaLio.Api.V4.Modeler.Body result = null;
             RemoteObject.Execute(RemoteObject.Access.Write, RemoteObject.UseThread.Any, delegate
             {
-                ISolidBody modelerBody = OblaLio.Api.V261.Modeler.Body.Unwrap("body", body);
+                ISolidBody modelerBody = OblaLio.Api.V4.Modeler.Body.Unwrap("body", body);
                 INominalBody nominalBody = NominalBody.GetNominalBody(modelerBody);
                 if (nominalBody != null)
                     throw Error.UnexpectedCase("Design objects not allowed");
                 ISolidBody nurbsBody = (modelerBody as ISolidBodyInternal).ConvertToSpline();
                 if (nurbsBody != null)
                 {
-                    result = OblaLio.Api.V261.Modeler.Body.Wrap(nurbsBody);
+                    result = OblaLio.Api.V4.Modeler.Body.Wrap(nurbsBody);
                 }
             });
             return result;
         }
 
         //Given a face, create new body from this face
-        public OblaLio.Api.V261.Modeler.Body CopyFaceIntoNewBody(OblaLio.Api.V261.Modeler.Face face)
+        public OblaLio.Api.V4.Modeler.Body CopyFaceIntoNewBody(OblaLio.Api.V4.Modeler.Face face)
         {
-            OblaLio.Api.V261.Modeler.Body result = null;
+            OblaLio.Api.V4.Modeler.Body result = null;
             RemoteObject.Execute(RemoteObject.Access.Write, RemoteObject.UseThread.Any, delegate
             {
-                OblaLio.Modeler.IFace modelerFace = OblaLio.Api.V261.Modeler.Face.Unwrap("face", face);
-                OblaLio.Api.V261.Modeler.Body apiBody = face.Body;
-                ISolidBody modelerBody = OblaLio.Api.V261.Modeler.Body.Unwrap("body", apiBody);
+                OblaLio.Modeler.IFace modelerFace = OblaLio.Api.V4.Modeler.Face.Unwrap("face", face);
+                OblaLio.Api.V4.Modeler.Body apiBody = face.Body;
+                ISolidBody modelerBody = OblaLio.Api.V4.Modeler.Body.Unwrap("body", apiBody);
                 INominalBody nominalBody = NominalBody.GetNominalBody(modelerBody);
                 if (nominalBody != null)
                     throw Error.UnexpectedCase("Design objects not allowed");
@@ -585,22 +587,22 @@ namespace OblaLio.Api.V261.Unsupported
                 ISolidBody newBody = (modelerBody as ISolidBodyInternal).CopyFacesIntoNewBody(targetFaces);
                 if (newBody != null)
                 {
-                    result = OblaLio.Api.V261.Modeler.Body.Wrap(newBody);
+                    result = OblaLio.Api.V4.Modeler.Body.Wrap(newBody);
                 }
             });
 
             return result;
         }
 		
-        public OblaLio.Api.V261.Modeler.Body FlexBend(OblaLio.Api.V261.Modeler.Body body, double radius, double angle, Point axisStart, Point axisEnd, Direction bendDirection)
+        public OblaLio.Api.V4.Modeler.Body FlexBend(OblaLio.Api.V4.Modeler.Body body, double radius, double angle, Point axisStart, Point axisEnd, Direction bendDirection)
 		{
-			OblaLio.Api.V261.Modeler.Body result = null;
+			OblaLio.Api.V4.Modeler.Body result = null;
             RemoteObject.Execute(RemoteObject.Access.Write, RemoteObject.UseThread.Any, delegate
             {
-                ISolidBody modelerBody = OblaLio.Api.V261.Modeler.Body.Unwrap("body", body);
-                OblaLio.Geometry.Point3D modelerStartPt = OblaLio.Api.V261.Geometry.Point.Unwrap("start", axisStart);
-                OblaLio.Geometry.Point3D modelerEndPt = OblaLio.Api.V261.Geometry.Point.Unwrap("end", axisEnd);
-                OblaLio.Geometry.Direction modelerDir = OblaLio.Api.V261.Geometry.Direction.Unwrap("dir", bendDirection);
+                ISolidBody modelerBody = OblaLio.Api.V4.Modeler.Body.Unwrap("body", body);
+                OblaLio.Geometry.Point3D modelerStartPt = OblaLio.Api.V4.Geometry.Point.Unwrap("start", axisStart);
+                OblaLio.Geometry.Point3D modelerEndPt = OblaLio.Api.V4.Geometry.Point.Unwrap("end", axisEnd);
+                OblaLio.Geometry.Direction modelerDir = OblaLio.Api.V4.Geometry.Direction.Unwrap("dir", bendDirection);
                 BendOptions bendOpts = new BendOptions();
                 bendOpts.Angle = angle;
                 bendOpts.AxisEndPoint = modelerEndPt;
@@ -611,20 +613,20 @@ namespace OblaLio.Api.V261.Unsupported
                 ISolidBody resBody = DefaultModeler.Modeler.BendBody(modelerBody, bendOpts, out errInfo, null);
                 if (errInfo != null)
                     throw new Exception(errInfo.Message);
-                result = OblaLio.Api.V261.Modeler.Body.Wrap(resBody);
+                result = OblaLio.Api.V4.Modeler.Body.Wrap(resBody);
             });
 
 			return result;
 		}
 
-		public bool MergeFaces(ICollection<OblaLio.Api.V261.Modeler.Face> facestoMerge, double tolerance, out ICollection<OblaLio.Api.V261.Modeler.Face> resultFaces)
+		public bool MergeFaces(ICollection<OblaLio.Api.V4.Modeler.Face> facestoMerge, double tolerance, out ICollection<OblaLio.Api.V4.Modeler.Face> resultFaces)
 		{
 			bool retStatus = false;
 			resultFaces = null;
-            List<OblaLio.Api.V261.Modeler.Face> surviving = new List<OblaLio.Api.V261.Modeler.Face>( );
+            List<OblaLio.Api.V4.Modeler.Face> surviving = new List<OblaLio.Api.V4.Modeler.Face>( );
             RemoteObject.Execute(RemoteObject.Access.Write, RemoteObject.UseThread.Any, delegate
             {
-                ICollection<OblaLio.Modeler.IFace> modelerFaces = OblaLio.Api.V261.Modeler.Face.Unwrap("faces", facestoMerge);
+                ICollection<OblaLio.Modeler.IFace> modelerFaces = OblaLio.Api.V4.Modeler.Face.Unwrap("faces", facestoMerge);
                 // Extract the body form the first modeler face, then make sure they all come from the same body
                 OblaLio.Modeler.IBody body = null;
                 foreach (OblaLio.Modeler.IFace modelerFace in modelerFaces)
@@ -644,7 +646,7 @@ namespace OblaLio.Api.V261.Unsupported
                     foreach (OblaLio.Modeler.IFace modelerFace in modelerFaces)
                     {
                         if (!modelerFace.IsDeleted)
-                            surviving.Add(OblaLio.Api.V261.Modeler.Face.Wrap(modelerFace));
+                            surviving.Add(OblaLio.Api.V4.Modeler.Face.Wrap(modelerFace));
                     }
                 }
             });
@@ -664,7 +666,7 @@ namespace OblaLio.Api.V261.Unsupported
                 ICollection<OblaLio.Geometry.Point3D> modelerStartPoints = null;
                 if (profileStartPoints != null)
                 {
-                    modelerStartPoints = OblaLio.Api.V261.Geometry.Point.Unwrap("points", profileStartPoints);
+                    modelerStartPoints = OblaLio.Api.V4.Geometry.Point.Unwrap("points", profileStartPoints);
                 }
                 foreach (ICollection<ITrimmedCurve> apiProfile in listOfProfiles)
                 {
@@ -701,9 +703,9 @@ namespace OblaLio.Api.V261.Unsupported
 			return result;
 		}
 
-        public OblaLio.Api.V261.Modeler.Body LoftProfile(ICollection<ITrimmedCurve> profile, int nProfiles, ITrimmedCurve guide, ITrimmedCurve orientationGuide, double guideTolerance)
+        public OblaLio.Api.V4.Modeler.Body LoftProfile(ICollection<ITrimmedCurve> profile, int nProfiles, ITrimmedCurve guide, ITrimmedCurve orientationGuide, double guideTolerance)
         {
-            OblaLio.Api.V261.Modeler.Body result = null;
+            OblaLio.Api.V4.Modeler.Body result = null;
             RemoteObject.Execute(RemoteObject.Access.Write, RemoteObject.UseThread.Any, delegate
             {
                 ICollection<OblaLio.Geometry.ITrimmedCurve> modelerProfiles = TrimmedCurve.Unwrap("profiles", profile);
@@ -716,7 +718,7 @@ namespace OblaLio.Api.V261.Unsupported
                 OblaLio.Modeler.MakeLoftedBodyOutcome outcome = DefaultModeler.Modeler.MakeLoftedBody(modelerProfiles, modelerGuide, modelerOrientationGuide, modelerOptions);
                 if (outcome.Success == true)
                 {
-                    result = OblaLio.Api.V261.Modeler.Body.Wrap(outcome.Results.GetFirstMember() as OblaLio.Modeler.ISolidBody);
+                    result = OblaLio.Api.V4.Modeler.Body.Wrap(outcome.Results.GetFirstMember() as OblaLio.Modeler.ISolidBody);
                     return;
                 }
 
@@ -726,10 +728,10 @@ namespace OblaLio.Api.V261.Unsupported
             return result;
         }
 
-	    public bool SplitFaceAtParam(OblaLio.Api.V261.Modeler.Face face, double param, bool isu, bool ispercentage)
+	    public bool SplitFaceAtParam(OblaLio.Api.V4.Modeler.Face face, double param, bool isu, bool ispercentage)
 		{
             bool retval = false;
-            OblaLio.Modeler.IFace mface = OblaLio.Api.V261.Modeler.Face.Unwrap("face", face);
+            OblaLio.Modeler.IFace mface = OblaLio.Api.V4.Modeler.Face.Unwrap("face", face);
             RemoteObject.Execute(RemoteObject.Access.Write, RemoteObject.UseThread.Any, delegate
             {
                 try
@@ -749,7 +751,7 @@ namespace OblaLio.Api.V261.Unsupported
         #endregion IUnsupportedModelerOperationsFactory Members
 
         #region Cover Set of Curves
-        public bool CoverPlanarSet(ICollection<ITrimmedCurve> curves, double tolerance, out OblaLio.Api.V261.Modeler.Body sheet, out double deviation )
+        public bool CoverPlanarSet(ICollection<ITrimmedCurve> curves, double tolerance, out OblaLio.Api.V4.Modeler.Body sheet, out double deviation )
         {
             bool retval = false;
             ICollection<OblaLio.Geometry.ITrimmedCurve> trimmedCurves = TrimmedCurve.Unwrap("curves", curves);
@@ -776,7 +778,7 @@ namespace OblaLio.Api.V261.Unsupported
 
             if ( result != null )
             {
-                sheet = OblaLio.Api.V261.Modeler.Body.Wrap(result);
+                sheet = OblaLio.Api.V4.Modeler.Body.Wrap(result);
                 retval = true;
             }
             else
@@ -800,10 +802,10 @@ namespace OblaLio.Api.V261.Unsupported
         }
         #endregion
 
-        public bool DeleteMergeableEdges(OblaLio.Api.V261.Modeler.Topology face)
+        public bool DeleteMergeableEdges(OblaLio.Api.V4.Modeler.Topology face)
         {
             bool retval = false;
-            OblaLio.Modeler.ITopology topo = OblaLio.Api.V261.Modeler.Topology.Unwrap("topo", face);
+            OblaLio.Modeler.ITopology topo = OblaLio.Api.V4.Modeler.Topology.Unwrap("topo", face);
 
             RemoteObject.Execute(RemoteObject.Access.Write, RemoteObject.UseThread.Any, delegate
             {
@@ -830,10 +832,10 @@ namespace OblaLio.Api.V261.Unsupported
         /// <param name="body">The body for which to find matching pairs of edges</param>
         /// <param name="angle">The tolerance angle to use when comparing edge tangents</param>
         /// <param name="distance">The distance between the edges</param>
-        public List<List<OblaLio.Api.V261.Modeler.Edge>> FindGaps(OblaLio.Api.V261.Modeler.Body body, double angle, double distance)
+        public List<List<OblaLio.Api.V4.Modeler.Edge>> FindGaps(OblaLio.Api.V4.Modeler.Body body, double angle, double distance)
         {
-            List<List<OblaLio.Api.V261.Modeler.Edge>> returnGaps = new List<List<OblaLio.Api.V261.Modeler.Edge>>();
-            ISolidBody solidBody = OblaLio.Api.V261.Modeler.Body.Unwrap("body", body);
+            List<List<OblaLio.Api.V4.Modeler.Edge>> returnGaps = new List<List<OblaLio.Api.V4.Modeler.Edge>>();
+            ISolidBody solidBody = OblaLio.Api.V4.Modeler.Body.Unwrap("body", body);
             INominalBody nominalBody = NominalBody.GetNominalBody(solidBody);
             if (nominalBody != null)
                 throw Error.UnexpectedCase("Design objects not allowed");
@@ -846,11 +848,12 @@ namespace OblaLio.Api.V261.Unsupported
                     IEnumerable<ICollection<IEdge>> gaps = FindHelper.FindGaps(solidBody, AngleHelper.ToRadians(angle), distance, null);
                     foreach (ICollection<IEdge> gap in gaps)
                     {
-                        List<OblaLio.Api.V261.Modeler.Edge> returnGap = new List<OblaLio.Api.V261.Modeler.Edge>();
+                        List<OblaLio.Api.V4.Modeler.Edge> returnGap = new List<OblaLio.Api.V4.Modeler.Edge>();
                         foreach (IEdge edge in gap)
                         {
-                            returnGap.Add(OblaLio.Api.V261.Modeler.Edge.Wrap(edge));
+                            returnGap.Add(OblaLio.Api.V4.Modeler.Edge.Wrap(edge));
                         }
+                        returnGaps.Add(returnGap);
                     }
                 }
                 catch
@@ -867,10 +870,10 @@ namespace OblaLio.Api.V261.Unsupported
         /// <param name="gaps">The matching gaps to fill</param>
         /// <param name="angle">The tolerance angle used when creating the matching pairs of edges</param>
         /// <param name="distance">the distance between the matching edges</param>
-        public bool FixGaps(OblaLio.Api.V261.Modeler.Body body, IList<IList<OblaLio.Api.V261.Modeler.Edge>> gaps, double angle, double distance)
+        public bool FixGaps(OblaLio.Api.V4.Modeler.Body body, IList<IList<OblaLio.Api.V4.Modeler.Edge>> gaps, double angle, double distance)
         {
             bool ok = false;
-            ISolidBody solidBody = OblaLio.Api.V261.Modeler.Body.Unwrap("body", body);
+            ISolidBody solidBody = OblaLio.Api.V4.Modeler.Body.Unwrap("body", body);
             INominalBody nominalBody = NominalBody.GetNominalBody(solidBody);
             if (nominalBody != null)
                 throw Error.UnexpectedCase("Design objects not allowed");
@@ -884,12 +887,12 @@ namespace OblaLio.Api.V261.Unsupported
                     {
                         // Convert the API edges to modeler edges
                         List<List<IEdge>> modelerGaps = new List<List<IEdge>>();
-                        foreach (IList<OblaLio.Api.V261.Modeler.Edge> gap in gaps)
+                        foreach (IList<OblaLio.Api.V4.Modeler.Edge> gap in gaps)
                         {
                             List<IEdge> modelerGap = new List<IEdge>();
-                            foreach (OblaLio.Api.V261.Modeler.Edge edge in gap)
+                            foreach (OblaLio.Api.V4.Modeler.Edge edge in gap)
                             {
-                                modelerGap.Add(OblaLio.Api.V261.Modeler.Edge.Unwrap("edge", edge));
+                                modelerGap.Add(OblaLio.Api.V4.Modeler.Edge.Unwrap("edge", edge));
                             }
                             modelerGaps.Add(modelerGap);
                         }
@@ -917,10 +920,10 @@ namespace OblaLio.Api.V261.Unsupported
         /// <param name="body">The body to find and fix gaps in</param>
         /// <param name="angle">The tolerance angle to use when comparing edge tangents</param>
         /// <param name="distance">The distance between the gap</param>
-        public bool FindAndFixGaps(OblaLio.Api.V261.Modeler.Body body, double angle, double distance)
+        public bool FindAndFixGaps(OblaLio.Api.V4.Modeler.Body body, double angle, double distance)
         {
             bool ok = false;
-            ISolidBody solidBody = OblaLio.Api.V261.Modeler.Body.Unwrap("body", body);
+            ISolidBody solidBody = OblaLio.Api.V4.Modeler.Body.Unwrap("body", body);
             INominalBody nominalBody = NominalBody.GetNominalBody(solidBody);
             if (nominalBody != null)
                 throw Error.UnexpectedCase("Design objects not allowed");
@@ -960,10 +963,10 @@ namespace OblaLio.Api.V261.Unsupported
         /// </summary>
         /// <param name="body">The body to fix</param>
         /// <returns>Returns true if successful; false otherwise</returns>
-        public bool FixInexactEdges(OblaLio.Api.V261.Modeler.Body body)
+        public bool FixInexactEdges(OblaLio.Api.V4.Modeler.Body body)
         {
             bool ok = false;
-            ISolidBody solidBody = OblaLio.Api.V261.Modeler.Body.Unwrap("body", body);
+            ISolidBody solidBody = OblaLio.Api.V4.Modeler.Body.Unwrap("body", body);
             INominalBody nominalBody = NominalBody.GetNominalBody(solidBody);
             if (nominalBody != null)
                 throw Error.UnexpectedCase("Design objects not allowed");

@@ -22,6 +22,11 @@ namespace OblaLio.Api.V4.Modeler
         
         readonly FacetStrip[] facetStrips;
         
+        internal FaceTessellation(ModelerApi.IFaceRendering faceRendering)
+            : this(faceRendering, FacetSense.RightHanded)
+        {
+        }
+
         internal FaceTessellation(ModelerApi.IFaceRendering faceRendering, FacetSense facetSense)
         {
             // FacetCount is copied as given and is not recomputed from the strips.

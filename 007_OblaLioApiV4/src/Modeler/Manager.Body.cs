@@ -27,7 +27,26 @@ namespace OblaLio.Api.V4.Modeler
         /// Unwraps through the argument-checking path under the name "this", so a wrapper with no
         /// usable subject fails the same way a bad argument would.
         /// </summary>
-        private ISolidBody Subject { get { return Unwrap("this", this); } }
+        internal ISolidBody Subject { get { return Unwrap("this", this); } }
+
+        internal static Exception FacesFromWrongBody
+        {
+            get { return new ArgumentException("The faces do not all belong to the body."); }
+        }
+
+        internal static Exception InconsistentBodies
+        {
+            get { return new ArgumentException("The bodies are not consistent with each other."); }
+        }
+
+        /// <summary>
+        /// The tracker of the design body that holds the modeler body, or null for a body of no design.
+        /// </summary>
+        internal static OblaLio.Modeler.ITracker GetBodyTracker(ISolidBody body)
+        {
+            OblaLio.INominalBody nominalBody = OblaLio.NominalBody.GetNominalBody(body);
+            return nominalBody == null ? null : new OblaLio.Modeler.BodyTracker(nominalBody);
+        }
 
         /// <summary>
         /// Topology.Wrap picks the wrapper type via the registered Creator, so the cast holds only

@@ -36,6 +36,18 @@ namespace OblaLio.UserInterface
             EndCommand(true);
         }
 
+        public StatusQueue StatusQueue { get; } = new StatusQueue();
+
+        public void StartCommand(OblaLio.UICommands.UICommand command, string commandText, bool isApiCommand, bool ignoreTracking, bool a, bool b, bool c)
+        {
+            StartCommand(command != null ? command.CommandName : commandText);
+        }
+
+        public void EndCommand(OblaLio.UICommands.UICommand command, bool addToLastCommand, bool a)
+        {
+            EndCommand(true);
+        }
+
         // A command started inside another joins it; the outermost one completes the change.
         void EndCommand(bool succeeded)
         {

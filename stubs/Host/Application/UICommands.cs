@@ -54,6 +54,18 @@ namespace OblaLio.UICommands
         public bool Journal { get; set; }
         public object Tag { get; set; }
         public string HelpId { get; set; }
+        public string Comment { get; set; }
+        public ICollection<string> ComponentTypes { get; } = new List<string>();
+
+        public event EventHandler Initialize;
+
+        public void OnInitialize(object sender, EventArgs e)
+        {
+            EventHandler handler = Initialize;
+            if (handler != null)
+                handler(sender, e);
+        }
+
         public bool UsesUpdateState { get; set; }
 
         public UIShortcutCollection Shortcuts
@@ -200,6 +212,11 @@ namespace OblaLio.UICommands
 
     public static class UICommandHelper
     {
+        public static ICollection<string> GetComponentTypes(UICommand command)
+        {
+            return new List<string>(command.ComponentTypes);
+        }
+
         public static UICommand AddCommand(string name, string text)
         {
             UICommand command = new UICommand(name, text);

@@ -23,6 +23,9 @@ namespace OblaLio.UserInterface
         // Sketching: the section mode, the plane sketched in, and the datum it comes from.
         SectionMode SectionMode { get; }
         IPlane SectionPlane { get; }
+
+        // The overrides of appearance held by the object the window shows.
+        IHasVisualOverride VisualOverrides { get; }
         IDatum ActiveDatumForSketching { get; }
 
         // The window's context of the kind asked for, or null.
@@ -448,6 +451,11 @@ namespace OblaLio.UserInterface
             get { return document; }
         }
 
+        public IHasVisualOverride VisualOverrides
+        {
+            get { return Object as IHasVisualOverride; }
+        }
+
         public IEvaluation Object
         {
             get { return subject; }
@@ -555,7 +563,7 @@ namespace OblaLio.UserInterface
         }
     }
 
-    public static class GraphicsSceneContext
+    public static partial class GraphicsSceneContext
     {
         public static void UpdateDisplays()
         {

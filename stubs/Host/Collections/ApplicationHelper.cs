@@ -3,8 +3,17 @@ using System.Windows.Forms;
 
 namespace OblaLio
 {
-    public static class ApplicationHelper
+    public class ApplicationHelper
     {
+        static readonly ApplicationHelper instance = new ApplicationHelper();
+
+        public static ApplicationHelper Instance
+        {
+            get { return instance; }
+        }
+
+        public IMainForm IMainForm { get; } = new MainFormRibbon();
+
         private static readonly object gate = new object();
         private static Form mainForm;
 

@@ -89,13 +89,33 @@ namespace OblaLio.Collections
             return new System.Collections.ObjectModel.ReadOnlyCollection<T>(items);
         }
 
+        // The one value that every item with a non-null value gives; false when none does or two differ.
+        public static bool TryGetCommonNonNullValue<TItem, TValue>(IEnumerable<TItem> items, Func<TItem, TValue> getValue, out TValue value) where TValue : class
+        {
+            if (items == null) throw new ArgumentNullException("items");
+            value = null;
+            foreach (TItem item in items)
+            {
+                TValue itemValue = getValue(item);
+                if (itemValue == null)
+                    continue;
+                if (value != null && !Equals(value, itemValue))
+                {
+                    value = null;
+                    return false;
+                }
+                value = itemValue;
+            }
+            return value != null;
+        }
+
         public static T[] ToArray<T>(IEnumerable<T> collection)
         {
             if (collection == null) throw new ArgumentNullException("collection");
             return new List<T>(collection).ToArray();
         }
 
-        public static TOutput[] ToArray<TInput, TOutput>(IEnumerable<TInput> collection, Converter<TInput, TOutput> converter)
+        public static TOutput[] ToArray<TInput, TOutput>(this IEnumerable<TInput> collection, Converter<TInput, TOutput> converter)
         {
             if (collection == null) throw new ArgumentNullException("collection");
             if (converter == null) throw new ArgumentNullException("converter");

@@ -6,6 +6,12 @@ namespace OblaLio.Collections
 {
     public static class ListHelper
     {
+        // A list of the items given.
+        public static List<T> List<T>(params T[] items)
+        {
+            return new List<T>(items);
+        }
+
         // The last item of a list.
         public static T GetTail<T>(this IList<T> list)
         {

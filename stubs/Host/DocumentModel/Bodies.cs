@@ -19,6 +19,7 @@ namespace OblaLio
 
     public interface IDesignForm
     {
+        ISolidBody Body { get; }
         INominalFace GetDesignFace(IFace face);
         INominalEdge GetDesignEdge(IEdge edge);
     }
@@ -30,6 +31,7 @@ namespace OblaLio
 
     public interface INominalBody : IHasLayer, IBounded
     {
+        new IPart Parent { get; }
         ICollection<INominalFace> Faces { get; }
         ICollection<INominalEdge> Edges { get; }
         IDesignForm Form { get; }
@@ -43,6 +45,7 @@ namespace OblaLio
 
     public interface INominalFace : IDesignFace, IBounded
     {
+        new INominalBody Parent { get; }
         ICollection<INominalEdge> Edges { get; }
         ICollection<INominalFace> AdjacentFaces { get; }
     }
@@ -55,6 +58,7 @@ namespace OblaLio
 
     public interface INominalEdge : IDesignEdge, IBounded
     {
+        new INominalBody Parent { get; }
         ICollection<INominalFace> Faces { get; }
     }
 
@@ -71,6 +75,11 @@ namespace OblaLio
         readonly BodyForm form;
         FillStyle fillStyle;
         IMaterial overrideMaterial;
+
+        IPart INominalBody.Parent
+        {
+            get { return (IPart)Parent; }
+        }
 
         NominalBody(IPart parent, ISolidBody body, string name, ILayer layer)
             : base(parent, layer)
@@ -206,6 +215,11 @@ namespace OblaLio
             this.face = face;
         }
 
+        INominalBody INominalFace.Parent
+        {
+            get { return body; }
+        }
+
         public IFace ModelerFace
         {
             get { return face; }
@@ -253,6 +267,11 @@ namespace OblaLio
             this.edge = edge;
             start = new EdgePoint(this, true);
             end = new EdgePoint(this, false);
+        }
+
+        INominalBody INominalEdge.Parent
+        {
+            get { return body; }
         }
 
         public IEdge ModelerEdge

@@ -25,6 +25,7 @@ namespace OblaLio
     {
         Guid Id { get; }
         OblaLio.Modeler.ObjectId UpdateState { get; }
+        OblaLio.Modeler.ObjectId ChangeState { get; }
     }
 
     public interface IHasMoniker<T>
@@ -62,6 +63,12 @@ namespace OblaLio
         public OblaLio.Modeler.ObjectId UpdateState
         {
             get { return new OblaLio.Modeler.ObjectId(version, number); }
+        }
+
+        // The version the object's last change left it at.
+        public OblaLio.Modeler.ObjectId ChangeState
+        {
+            get { return UpdateState; }
         }
 
         internal void Changed()
@@ -269,6 +276,17 @@ namespace OblaLio
     // The names of objects: a master keeps its own name, an occurrence shows its master's.
     public static class CaptionHelper
     {
+        // The name, or when there is none and asked to, the empty text.
+        public static string GetName(IEvaluation subject, bool allowEmpty)
+        {
+            string name;
+            if (TryGetName(subject, out name))
+                return name;
+            if (allowEmpty)
+                return string.Empty;
+            throw new ArgumentException("The object has no name.", "subject");
+        }
+
         public static bool TryGetName(IEvaluation subject, out string name)
         {
             var master = Occurrence.GetMaster(subject) as Evaluation;

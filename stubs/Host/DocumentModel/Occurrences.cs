@@ -350,6 +350,11 @@ namespace OblaLio
         {
         }
 
+        IPart INominalBody.Parent
+        {
+            get { return Parent as IPart; }
+        }
+
         INominalBody Body
         {
             get { return (INominalBody)OriginalObject; }
@@ -418,6 +423,11 @@ namespace OblaLio
         {
         }
 
+        INominalBody INominalFace.Parent
+        {
+            get { return Parent as INominalBody; }
+        }
+
         INominalFace Face
         {
             get { return (INominalFace)OriginalObject; }
@@ -449,6 +459,11 @@ namespace OblaLio
         internal EdgeOccurrence(Component instance, IEvaluation original)
             : base(instance, original)
         {
+        }
+
+        INominalBody INominalEdge.Parent
+        {
+            get { return Parent as INominalBody; }
         }
 
         INominalEdge Edge

@@ -145,6 +145,7 @@ namespace OblaLio.Geometry
     {
         double Radius { get; }
         double HalfAngle { get; }
+        Point3D Apex { get; }
         new ICone CreateTransformedCopy(Matrix trans);
     }
 
@@ -196,6 +197,7 @@ namespace OblaLio.Geometry
         Point3D StartPoint { get; }
         Point3D EndPoint { get; }
         TCurve GetCurve<TCurve>() where TCurve : class, ICurve;
+        ICurve Geometry { get; }
     }
 
     public interface ITrimmedSurface : IHasSurface, IBounded, ISpatial

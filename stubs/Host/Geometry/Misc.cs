@@ -20,10 +20,10 @@ namespace OblaLio.Geometry
     // Tessellation tolerances: the largest distance of a facet from its surface and the largest
     // angle, in degrees, between neighbouring facet normals.
     [Serializable]
-    public class TessellationInfo
+    public partial class TessellationInfo
     {
-        private readonly double surfaceDeviation;
-        private readonly double angleDeviation;
+        private double surfaceDeviation;
+        private double angleDeviation;
 
         public TessellationInfo(double surfaceDeviation, double angleDeviation)
         {

@@ -42,6 +42,11 @@ namespace OblaLio.Numeric
         {
             return radians * 180.0 / Math.PI;
         }
+
+        public static double ToRadians(this double degrees)
+        {
+            return degrees * Math.PI / 180.0;
+        }
     }
 
     public static class Length

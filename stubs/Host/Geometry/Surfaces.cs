@@ -227,6 +227,9 @@ namespace OblaLio.Geometry
         public double Radius { get { return radius; } }
         public double HalfAngle { get { return halfAngle; } }
 
+        // Where the radius shrinks to nothing along the axis.
+        public Point3D Apex { get { return Frame.Origin - Frame.DirZ * (radius / Math.Tan(halfAngle)); } }
+
         internal override ParameterRange RangeU { get { return ParameterRange.FullTurn; } }
         internal override ParameterRange RangeV { get { return ParameterRange.Unbounded; } }
 

@@ -7,6 +7,8 @@ namespace OblaLio.Geometry
     public static class Accuracy
     {
         public const double LengthAccuracy = 1e-8;
+        // How far a fitted curve or surface may stray from what it fits.
+        public const double FitTolerance = 100 * LengthAccuracy;
         public const double AngleAccuracy = 1e-6;
         public const double DoubleAccuracy = 1e-12;
         public const double LengthAccuracySquared = LengthAccuracy * LengthAccuracy;
@@ -38,6 +40,11 @@ namespace OblaLio.Geometry
 
     public static class AngleHelper
     {
+        public static double ToRadians(double degrees)
+        {
+            return degrees * Math.PI / 180;
+        }
+
         // Brings an angle into [min, min + 2pi).
         public static double ClampMin(double value, double min)
         {
@@ -256,6 +263,7 @@ namespace OblaLio.Geometry
         public static Direction operator -(Direction d) { return new Direction(-d.x, -d.y, -d.z); }
         public static Vector operator *(Direction d, double s) { return d.UnitVector * s; }
         public static Vector operator *(double s, Direction d) { return d.UnitVector * s; }
+        public static double operator *(Direction a, Direction b) { return a.x * b.x + a.y * b.y + a.z * b.z; }
 
         public bool IsParallelTo(Direction other)
         {
@@ -374,6 +382,9 @@ namespace OblaLio.Geometry
     {
         private readonly bool notEmpty;
         private readonly Point3D min, max;
+
+        // The length of the diagonal; zero for an empty box.
+        public double Diameter { get { return notEmpty ? (max - min).Magnitude : 0; } }
 
         private Box(Point3D min, Point3D max, bool notEmpty)
         {

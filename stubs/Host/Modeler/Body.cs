@@ -20,7 +20,7 @@ namespace OblaLio.Modeler
         public TopologyKey Key { get; } = TopologyKey.Next();
     }
 
-    internal sealed class Body : ISolidBody, IBoundedSpatialWithExtremePointsAndSpan
+    internal sealed partial class Body : ISolidBody, IBoundedSpatialWithExtremePointsAndSpan
     {
         public bool TryGetExtremePoint(Direction dirA, Direction dirB, Direction dirC, out Point3D point)
         {

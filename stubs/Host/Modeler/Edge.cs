@@ -5,7 +5,7 @@ using OblaLio.Geometry;
 
 namespace OblaLio.Modeler
 {
-    internal sealed class Edge : TopologyBase, IEdge
+    internal sealed partial class Edge : TopologyBase, IEdge
     {
         // Corners per radian of a circle or ellipse, and points along any other curve, when an edge
         // is cut into straight pieces for facets and loop polygons.

@@ -5,14 +5,14 @@ using OblaLio.Geometry;
 
 namespace OblaLio.Modeler
 {
-    public interface IModeler
+    public partial interface IModeler
     {
         IModel CreateModel();
         ISurface CreateBSplineSurface(int orderU, int orderV, int countU, int countV, bool closedU, bool closedV, bool periodicU, bool periodicV,
             IList<double> knotsU, IList<double> knotsV, IList<double> controls, IList<double> weights);
     }
 
-    public interface IModel
+    public partial interface IModel
     {
         ISolidBody CreateSheet(IPlane plane);
         ISolidBody ExtrudeSketch(ICollection<ITrimmedCurve> path, ISolidBody profile, CopyTracker tracker, bool capped);
@@ -23,6 +23,10 @@ namespace OblaLio.Modeler
         private static readonly IModeler modeler = new PlainModeler();
 
         public static IModeler Modeler { get { return modeler; } }
+
+        public static MeshModeler MeshModeler { get; } = new MeshModeler();
+
+        public static ModelerType Type { get { return ModelerType.Plain; } }
     }
 
     public static class SplineCurve
@@ -33,7 +37,7 @@ namespace OblaLio.Modeler
         }
     }
 
-    internal class PlainModeler : IModeler
+    internal partial class PlainModeler : IModeler
     {
         public IModel CreateModel()
         {
@@ -47,7 +51,7 @@ namespace OblaLio.Modeler
         }
     }
 
-    internal class PlainModel : IModel
+    internal partial class PlainModel : IModel
     {
         // A sheet covering the whole plane; its one edge is its boundary at infinity.
         public ISolidBody CreateSheet(IPlane plane)

@@ -5,18 +5,20 @@ using OblaLio.Geometry;
 
 namespace OblaLio.Modeler
 {
-    public interface ITopology
+    public interface ITopology : IModelerInternal
     {
         bool IsDeleted { get; }
         ISolidBody Body { get; }
         TopologyKey Key { get; }
     }
 
-    public interface ISolidBody : ITopology, IBounded, ISpatial, ITransformable, IScalable, IDisposable
+    public interface ISolidBody : ITopology, IBounded, ISpatial, ITransformable, IScalable, IDisposable, IBody, IBodyWithFaces
     {
         ICollection<IShell> Shells { get; }
         ICollection<IFace> Faces { get; }
         ICollection<IEdge> Edges { get; }
+        ICollection<IVertex> Vertices { get; }
+        bool IsManifold { get; }
         bool IsClosedBody { get; }
         ISolidBody Copy(CopyTracker tracker);
         IBodyRendering GetFacetRendering(ICollection<IFace> faces, TessellationInfo tessellation);
@@ -71,6 +73,7 @@ namespace OblaLio.Modeler
 
     public interface IEdge : ITopology, ITrimmedCurve
     {
+        Point3D MidPoint { get; }
         ICollection<IFace> Faces { get; }
         ICollection<IFin> Fins { get; }
         IVertex Start { get; }

@@ -26,10 +26,11 @@ namespace OblaLio.UserInterface
     public enum ScriptSelectionMode
     {
         Fluent,
-        ExplicitParents
+        ExplicitParents,
+        ById
     }
 
-    public class ScriptingContext
+    public partial class ScriptingContext
     {
         readonly ScriptRecordManager scriptRecordManager = new ScriptRecordManager();
 
@@ -39,7 +40,7 @@ namespace OblaLio.UserInterface
         }
     }
 
-    public class ScriptRecordManager
+    public partial class ScriptRecordManager
     {
         readonly Dictionary<Type, IScriptGenerator> generators = new Dictionary<Type, IScriptGenerator>();
         readonly HashSet<string> scannedAssemblies = new HashSet<string>();

@@ -21,6 +21,14 @@ namespace OblaLio.Commands
             SelectionPoints = selectionPoints;
         }
 
+        public InsertSelectionScripter(ScriptSelectionMode mode, ICollection<IEvaluation> selectionEvals, bool sorted)
+            : this(mode, selectionEvals, (ICollection<SelectionPoint>)null)
+        {
+            Sorted = sorted;
+        }
+
+        public bool Sorted { get; private set; }
+
         public ScriptSelectionMode Mode { get; private set; }
 
         public ICollection<IEvaluation> SelectionEvals { get; private set; }

@@ -76,7 +76,7 @@ namespace OblaLio.Geometry
 
 namespace OblaLio.Modeler
 {
-    public static class FaceGeometry
+    public static class FaceGeometryHelper
     {
         // The face's surface when it is of the type asked for, else null.
         public static TGeometry GetGeometry<TGeometry>(this IFace face) where TGeometry : class, ISurface

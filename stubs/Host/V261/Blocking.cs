@@ -19,6 +19,14 @@ namespace OblaLio
         {
             return new Blocking(parent);
         }
+
+        OblaLio.BlockModeler.HexaBlocking hexaBlocking;
+
+        // The hexa blocking of this blocking, made on first use.
+        public OblaLio.BlockModeler.IHexaBlocking GetHexaBlocking()
+        {
+            return hexaBlocking ?? (hexaBlocking = new OblaLio.BlockModeler.HexaBlocking(this));
+        }
     }
 
     public class BlockMaterial : Evaluation, IBlockMaterialOcc

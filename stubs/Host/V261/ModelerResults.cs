@@ -38,11 +38,21 @@ namespace OblaLio.Modeler
         InvalidToolFace,
         CuttingYieldsSheetBodies,
         ToolCannotCutTarget,
-        ToolIsNeverNearTarget
+        ToolIsNeverNearTarget,
+        DesignBodyNotSupported,
+        DesignToolBodyNotSupported,
+        NonManifoldBody,
+        InconsistentBodies,
+        ResultNonManifoldBody
     }
 
     public class BooleanFailureInfo
     {
+        public BooleanFailureInfo()
+            : this(BooleanFailure.NoFailure, new List<ITopology>(), new List<ITopology>(), new List<OblaLio.Geometry.Point3D>())
+        {
+        }
+
         public BooleanFailureInfo(BooleanFailure errorType, ICollection<ITopology> targetEntities, ICollection<ITopology> toolEntities, ICollection<OblaLio.Geometry.Point3D> problemPoints)
         {
             ErrorType = errorType;
@@ -51,7 +61,7 @@ namespace OblaLio.Modeler
             ProblemPoints = problemPoints;
         }
 
-        public BooleanFailure ErrorType { get; private set; }
+        public BooleanFailure ErrorType { get; set; }
         public ICollection<ITopology> TargetEntities { get; private set; }
         public ICollection<ITopology> ToolEntities { get; private set; }
         public ICollection<OblaLio.Geometry.Point3D> ProblemPoints { get; private set; }        public string Notes { get; set; }

@@ -10,7 +10,7 @@ namespace OblaLio
     public interface INominalHole : IEvaluation { }
     public interface IFacePoint : IEvaluation { }
     public interface ICustomObject : IEvaluation { }
-    public interface IBlocking : IEvaluation { }
+    public interface IBlocking : IEvaluation { OblaLio.BlockModeler.IHexaBlocking GetHexaBlocking(); }
     public interface IBlockVolume : IEvaluation { }
     public interface IBlockFace : IEvaluation { }
     public interface IBlockMaterial : IEvaluation { System.Collections.Generic.ICollection<IBlockVolume> BlockVolumes { get; } }

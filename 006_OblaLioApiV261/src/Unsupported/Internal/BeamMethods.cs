@@ -3,11 +3,11 @@ namespace OblaLio.Api.V261.Unsupported.Internal
     using OblaLio.Collections;
     using OblaLio.Geometry;
     using OblaLio.Api.V261;
-    using OblaLio.Api.V261.Scripting;
+    using OblaLio.Api.V4;
     using OblaLio.Api.V261.Unsupported;
     using OblaLio.Api.V261.Unsupported.Internal;
-    using OblaLio.Api.V261.Unsupported.Measure;
     using OblaLio.Modeler;
+    using Modeler = OblaLio.Api.V4.Modeler;
 
     /// <summary>
     /// Contains methods related to the Beam API

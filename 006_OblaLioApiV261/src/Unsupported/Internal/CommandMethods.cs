@@ -6,6 +6,8 @@ using System.Linq;
 
 namespace OblaLio.Api.V261.Unsupported.Internal
 {
+    using OblaLio.Api.V4;
+
     /// <summary>
     /// Contains methods related to the Command API
     /// </summary>

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using OblaLio.Api.V261.Modeler;
+using OblaLio.Api.V4.Modeler;
 using SM = OblaLio.Modeler;
 using OblaLio.Collections;
 

@@ -1,9 +1,12 @@
 using System.Linq;
-using Melmedex.Common.Interop.IcemGateway;
+using OblaLio.Interop.Gateway;
 using OblaLio.BlockModeler;
 
 namespace OblaLio.Api.V261.Unsupported.Internal
 {
+    using OblaLio.Api.V4;
+    using IBlocking = OblaLio.IBlocking;
+
     /// <summary>
     /// Contains methods related to the Melmedex Icem Blocking  API
     /// </summary>

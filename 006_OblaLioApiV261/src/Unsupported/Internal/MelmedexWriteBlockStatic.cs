@@ -3,9 +3,18 @@ using OblaLio.SessionCore;
 
 namespace OblaLio.Api.V261.Unsupported.Internal
 {
+    using OblaLio.Api.V4;
+
     class MelmedexWriteBlockStatic : RemoteStatic
     {
         static MelmedexWriteBlockStatic instance;
+        static int openBlocks;
+
+        public static bool BlockIsActive
+        {
+            get { return openBlocks > 0; }
+        }
+
         public static MelmedexWriteBlockStatic Instance
         {
             get { return instance ?? (instance = SingleCall.Create<MelmedexWriteBlockStatic>()); }
@@ -68,6 +77,7 @@ namespace OblaLio.Api.V261.Unsupported.Internal
         public void StartBlock(Command command, string commandText, bool ignoreTracking = false)
         {
             OblaLio.UserInterface.Session.Current.StartCommand(Command.Unwrap("command", command), commandText, true, ignoreTracking, false, false, false);
+            openBlocks++;
         }
 
         public void EndBlock(Command command, bool addToLastCommand)
@@ -75,6 +85,7 @@ namespace OblaLio.Api.V261.Unsupported.Internal
             OblaLio.Api.V261.Modeler.NewBodies.DeleteUnusedBodies();
             NewDocuments.DeleteUnusedDocuments();
             OblaLio.UserInterface.Session.Current.CreateSessionUpdateState();
+            openBlocks--;
             OblaLio.UserInterface.Session.Current.EndCommand(Command.Unwrap("command", command), addToLastCommand, false);
         }
 

@@ -4,6 +4,8 @@ using IDisposable = System.IDisposable;
 
 namespace OblaLio.Api.V261.Unsupported.Internal
 {
+    using OblaLio.Api.V4;
+
     /// <summary>
     /// Creates a progress tracking object that reports progress to 
     /// the status bar and optionally to a popup window.

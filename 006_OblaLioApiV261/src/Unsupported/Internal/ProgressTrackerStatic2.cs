@@ -1,13 +1,11 @@
 namespace OblaLio.Api.V261.Unsupported.Internal
 {
     using OblaLio;
-    using OblaLio.Api;
+    using OblaLio.Api.V4;
     using OblaLio.Api.V261;
     using OblaLio.Api.V261.Geometry;
-    using OblaLio.Api.V261.Scripting;
     using OblaLio.Api.V261.Unsupported;
     using OblaLio.Api.V261.Unsupported.Internal;
-    using OblaLio.Api.V261.Unsupported.Measure;
     using OblaLio.Commands.Scripting.Helpers;
     using OblaLio.Geometry;
     using OblaLio.UserInterface;

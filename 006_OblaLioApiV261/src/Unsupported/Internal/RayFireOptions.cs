@@ -1,6 +1,6 @@
 namespace OblaLio.Api.V261.Unsupported.Internal
 {
-    using SG = OblaLio.Api.V261.Geometry;
+    using SG = OblaLio.Api.V4.Geometry;
     using SM = OblaLio.Modeler;
 
     [System.Serializable]
@@ -14,7 +14,7 @@ namespace OblaLio.Api.V261.Unsupported.Internal
         /// <summary>
         /// The ray direction
         /// </summary>
-        public OblaLio.Api.V261.Geometry.Direction Direction { get; set; }
+        public OblaLio.Api.V4.Geometry.Direction Direction { get; set; }
 
         /// <summary>
         /// The maximum distance by which to extend the ray.

@@ -2,6 +2,8 @@ using System.Collections.Generic;
 
 namespace OblaLio.Api.V261.Unsupported.Internal
 {
+    using OblaLio.Api.V4;
+
     /// <summary>
     /// Represent a ribbon tab with ribbon groups.
     /// </summary>

@@ -3,6 +3,8 @@ using System.Collections.Generic;
 
 namespace OblaLio.Api.V261.Unsupported.Internal
 {
+    using OblaLio.Api.V4;
+
     /// <summary>
     /// Event args for the SelectedGroupChanged event
     /// </summary>

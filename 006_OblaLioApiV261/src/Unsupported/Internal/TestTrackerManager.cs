@@ -2,6 +2,8 @@ using System.Collections.Generic;
 
 namespace OblaLio.Api.V261.Unsupported.Internal
 {
+    using OblaLio.Api.V4;
+
     public class TestTrackerManager
     {
         private readonly RemoteTrackerManager _remoteTrackerManager;
@@ -30,9 +32,9 @@ namespace OblaLio.Api.V261.Unsupported.Internal
                                out System.Collections.Generic.IList<IDocObject> removed, out System.Collections.Generic.IList<IDocObject> changed)
         {
             _remoteTrackerManager.GetChanges(out var addedDocObjects, out var removedEvaluations, out var changedEvaluations);
-            added = OblaLio.Api.V261.DocObjectGeneral.Wrap(addedDocObjects);
-            removed = OblaLio.Api.V261.DocObjectGeneral.Wrap(removedEvaluations);
-            changed = OblaLio.Api.V261.DocObjectGeneral.Wrap(changedEvaluations);
+            added = OblaLio.Api.V4.DocObjectGeneral.Wrap(addedDocObjects);
+            removed = OblaLio.Api.V4.DocObjectGeneral.Wrap(removedEvaluations);
+            changed = OblaLio.Api.V4.DocObjectGeneral.Wrap(changedEvaluations);
         }
     }
 }

@@ -1,5 +1,7 @@
 namespace OblaLio.Api.V261.Unsupported.Internal
 {
+    using OblaLio.Api.V4;
+
     /// <summary>
     /// Provides the functionality to execute a Task as a single undoable command.
     /// </summary>
