@@ -3,6 +3,10 @@ using OblaLio.Api.V4.Geometry;
 using OblaLio.Api.V4.Modeler;
 using Xunit;
 
+// The host stand-in keeps one session, one active window and one command flag for the process, so
+// test classes run one after another.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace OblaLio.Tests
 {
     /// <summary>
