@@ -321,4 +321,34 @@ namespace OblaLio.Tests
             OblaLio.DocManager.Instance.CloseDocument(doc);
         }
     }
+
+    /// <summary>
+    /// V261 application switches: status items, a settings switch and the SessionChanged forwarder reach the host.
+    /// </summary>
+    public class UnsupportedApplicationSwitchesTests
+    {
+        [Fact]
+        public void StatusItemsHealSwitchAndSessionChangedReachTheHost()
+        {
+            var app = new UnsupportedApplicationStatic();
+            Assert.Equal(HostApplication.OblaLio, app.HostApplication);
+            OblaLio.ApplicationManager.Application.ReportStatus("checked", OblaLio.Api.V4.StatusMessageType.Warning, null);
+            Assert.Contains(app.StatusItems, item => item.Message == "checked" && item.Type == OblaLio.Api.V4.StatusMessageType.Warning);
+            app.ClearStatus();
+            Assert.Empty(app.StatusItems);
+            app.SetHealBodiesOption(true);
+            Assert.Equal(1, OblaLio.UserSettings.Default.FileSettings.ImportProcessing.BodyHealingLevel);
+            app.SetHealBodiesOption(false);
+            Assert.Equal(0, OblaLio.UserSettings.Default.FileSettings.ImportProcessing.BodyHealingLevel);
+            var names = new List<string>();
+            var shim = new OblaLio.Api.V4.EventHandlerShim<ExtendedSessionChangedEventArgs>((sender, args) => names.Add(args.Name));
+            app.Add_SessionChanged(shim);
+            OblaLio.UserInterface.Session.Current.StartCommand("Pull");
+            OblaLio.UserInterface.Session.Current.EndCommand();
+            app.Remove_SessionChanged(shim);
+            OblaLio.UserInterface.Session.Current.StartCommand("Move");
+            OblaLio.UserInterface.Session.Current.EndCommand();
+            Assert.Equal(new[] { "Pull" }, names);
+        }
+    }
 }

@@ -4,7 +4,6 @@ using OblaLio.AddInLibrary;
 using OblaLio.ApiHelpers;
 using OblaLio.Api.V261.Modeler;
 using OblaLio.Collections;
-using OblaLio.Command;
 using OblaLio.UserInterface;
 using OblaLio.Translator;
 using OblaLio.UICommands;
@@ -13,6 +12,8 @@ using WriteBlockStatic = OblaLio.Api.V261.Unsupported.Internal.MelmedexWriteBloc
 
 namespace OblaLio.Api.V261.Unsupported
 {
+	using OblaLio.Api.V4;
+	using OblaLio.Api.V15;
 	internal class UnsupportedApplicationStatic : RemoteStatic
 	{
 		public ModelerType Modeler
@@ -262,5 +263,22 @@ namespace OblaLio.Api.V261.Unsupported
 				}
 			}
 		}
+	}
+
+	/// <summary>
+	/// The solid modeler of the application.
+	/// </summary>
+	public enum ModelerType
+	{
+		Parasolid
+	}
+
+	/// <summary>
+	/// The application that hosts the API.
+	/// </summary>
+	public enum HostApplication
+	{
+		OblaLio,
+		Discovery
 	}
 }

@@ -27,6 +27,10 @@ namespace OblaLio
         void ReplaceComponent(IComponent component, string path);
         bool TryGetNamedSelectionValue(INamedSelection group, out double value, out DimensionType dimensionType, out DimensionValueType valueType);
         bool SetNamedSelectionValue(INamedSelection group, double value);
+        ICollection<StatusInfo> StatusInformation { get; }
+        void ClearStatus();
+        string OverrideOpenFilterString { get; set; }
+        int OverrideOpenFilterIndex { get; set; }
     }
 
     public static class ApplicationManager
@@ -39,7 +43,7 @@ namespace OblaLio
         }
     }
 
-    public class OblaLioApplication : IApplication
+    public partial class OblaLioApplication : IApplication
     {
         readonly Dictionary<string, AddInRegistration> addIns = new Dictionary<string, AddInRegistration>();
 
@@ -79,6 +83,7 @@ namespace OblaLio
             StatusMessage = message;
             StatusType = type;
             StatusTask = task;
+            statusInformation.Add(new StatusInfo(message, type));
             Trace.WriteLine(type + ": " + message);
         }
 

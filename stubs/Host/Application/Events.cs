@@ -44,6 +44,8 @@ namespace OblaLio
             get { return succeeded; }
         }
 
+        public string CommandTypeName { get; set; }
+
         public bool UndoStepAdded
         {
             get { return undoStepAdded; }

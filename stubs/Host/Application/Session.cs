@@ -5,7 +5,7 @@ using OblaLio.Commands;
 
 namespace OblaLio.UserInterface
 {
-    public sealed class Session
+    public sealed partial class Session
     {
         static readonly Session current = new Session();
         readonly Stack<string> openCommands = new Stack<string>();

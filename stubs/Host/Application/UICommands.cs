@@ -143,7 +143,7 @@ namespace OblaLio.UICommands
     {
     }
 
-    public sealed class UICommandManager
+    public sealed partial class UICommandManager
     {
         static readonly UICommandManager instance = new UICommandManager();
         readonly List<UICommand> commands = new List<UICommand>();

@@ -3,7 +3,7 @@ using OblaLio.Geometry;
 
 namespace OblaLio
 {
-    public sealed class UserSettings
+    public sealed partial class UserSettings
     {
         static readonly UserSettings defaultSettings = new UserSettings();
 

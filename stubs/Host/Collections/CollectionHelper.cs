@@ -109,6 +109,12 @@ namespace OblaLio.Collections
             return value != null;
         }
 
+        public static void AddRange<T>(this ICollection<T> collection, IEnumerable<T> items)
+        {
+            foreach (T item in items)
+                collection.Add(item);
+        }
+
         public static T[] ToArray<T>(IEnumerable<T> collection)
         {
             if (collection == null) throw new ArgumentNullException("collection");
