@@ -57,11 +57,6 @@ namespace OblaLio
 
         public Task StatusTask { get; private set; }
 
-        public ICollection<AddInRegistration> AddIns
-        {
-            get { return new List<AddInRegistration>(addIns.Values); }
-        }
-
         // The main form has no window handle unless something made one.
         public IntPtr MainWindow
         {

@@ -104,16 +104,6 @@ namespace OblaLio.TranslatorUtilities
                 this.type = type;
             }
 
-            public string Suffix
-            {
-                get { return suffix; }
-            }
-
-            public FileTypes Type
-            {
-                get { return type; }
-            }
-
             public static FileTypes FindType(string path, out SuffixAndType found)
             {
                 found = default(SuffixAndType);

@@ -65,16 +65,6 @@ namespace OblaLio.UserInterface
             this.newWindow = newWindow;
         }
 
-        public IInteractionWindow OldWindow
-        {
-            get { return oldWindow; }
-        }
-
-        public IInteractionWindow NewWindow
-        {
-            get { return newWindow; }
-        }
-
         public bool WindowChanged
         {
             get { return !ReferenceEquals(oldWindow, newWindow); }
