@@ -267,7 +267,7 @@ namespace OblaLio.Tests
             Assert.Equal(Math.PI / 4, value, 9);
 
             // The units are read again on every call, so a change of the document's units shows at once.
-            DocumentUnitHelper.GetDocumentUnits(DocManager.Instance.GetContext(hostDoc)).Units = Units.CreateImperial();
+            DocumentUnitHelper.GetDocumentUnits(DocManager.Instance.GetContext(hostDoc)).Units = Numeric.Units.CreateImperial();
             Assert.Equal("in", window.LengthSymbol);
             Assert.Equal("2in", window.FormatLength(0.0508));
             Assert.True(window.TryParseLength("3", out value));

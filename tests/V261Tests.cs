@@ -250,7 +250,7 @@ namespace OblaLio.Tests
         [Fact]
         public void MeasurementUnitsScaleAreasAndVolumesByPowersOfTheLength()
         {
-            OblaLio.Units units = OblaLio.Units.Create(Numeric.LengthType.Centimeters, Numeric.MassType.Grams, Numeric.AngularUnits.Radians);
+            Numeric.Units units = Numeric.Units.Create(Numeric.LengthType.Centimeters, Numeric.MassType.Grams, Numeric.AngularUnits.Radians);
             var area = new MeasurementUnit(units, UnitType.Area);
             var volume = new MeasurementUnit(units, UnitType.Volume);
             double value;

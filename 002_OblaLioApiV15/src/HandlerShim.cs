@@ -55,6 +55,20 @@ namespace OblaLio.Api.V15
         }
 
         /// <summary>
+        /// Two shims over the same handler count as one, so a handler can be removed.
+        /// </summary>
+        public override bool Equals(object obj)
+        {
+            var other = obj as HandlerShim<TEventArgs>;
+            return other != null && Equals(handler, other.handler);
+        }
+
+        public override int GetHashCode()
+        {
+            return handler == null ? 0 : handler.GetHashCode();
+        }
+
+        /// <summary>
         /// Calls the handler with the arguments alone.
         /// </summary>
         public virtual void ForwardEvent(TEventArgs args)

@@ -35,6 +35,10 @@ namespace OblaLio.Api.V261
     /// </summary>
     public interface ICurvePoint : IDocObject
     {
+        /// <summary>
+        /// Gets the master curve point.
+        /// </summary>
+        new CurvePoint Master { get; }
     }
 
     /// <summary>

@@ -9,7 +9,7 @@ namespace OblaLio.Api.V261
     {
         #region Constructor
 
-        internal MeasurementUnit(OblaLio.IUnits subject, UnitType type)
+        internal MeasurementUnit(Numeric::IUnits subject, UnitType type)
         {
             this.subject = subject;
             this.type = type;
@@ -73,10 +73,10 @@ namespace OblaLio.Api.V261
                     case UnitType.Length:
                         return this.subject.LengthProperties.Symbol;
                     case UnitType.Area:
-                        var areaUnit = (this.subject.LengthProperties as OblaLio.LengthProperties) ?? this.subject.LengthProperties.CreateLocalCopy();
+                        var areaUnit = (this.subject.LengthProperties as Numeric::LengthProperties) ?? this.subject.LengthProperties.CreateLocalCopy();
                         return areaUnit.FormatSymbol(2);
                     case UnitType.Volume:
-                        OblaLio.LengthProperties volumeUnit = (this.subject.LengthProperties as OblaLio.LengthProperties) ?? this.subject.LengthProperties.CreateLocalCopy();
+                        Numeric::LengthProperties volumeUnit = (this.subject.LengthProperties as Numeric::LengthProperties) ?? this.subject.LengthProperties.CreateLocalCopy();
                         return volumeUnit.FormatSymbol(3);
                     case UnitType.Angle:
                         return Numeric::Angle.GetSymbol(this.subject.AngularUnits.Value);
@@ -97,10 +97,10 @@ namespace OblaLio.Api.V261
                 case UnitType.Length:
                     return Numeric::Length.Format(systemValue, this.subject, Numeric::Length.FormatOptions.DefaultAllowNegative, false, true, null, true, true, false);
                 case UnitType.Area:
-                    OblaLio.Units areaUnit = (this.subject as OblaLio.Units) ?? this.subject.CreateLocalCopy();
+                    Numeric::Units areaUnit = (this.subject as Numeric::Units) ?? this.subject.CreateLocalCopy();
                     return Numeric::Length.Format(systemValue, areaUnit.Squared, Numeric::Length.FormatOptions.DefaultAllowNegative, false, true, null, true, true, false);
                 case UnitType.Volume:
-                    OblaLio.Units volumeUnit = (this.subject as OblaLio.Units) ?? this.subject.CreateLocalCopy();
+                    Numeric::Units volumeUnit = (this.subject as Numeric::Units) ?? this.subject.CreateLocalCopy();
                     return Numeric::Length.Format(systemValue, volumeUnit.Cubed, Numeric::Length.FormatOptions.DefaultAllowNegative, false, true, null, true, true, false);
                 case UnitType.Angle:
                     return Numeric::Angle.Format(systemValue, this.subject);
@@ -159,7 +159,7 @@ namespace OblaLio.Api.V261
 
         #region Private Fields
 
-        readonly OblaLio.IUnits subject = null;
+        readonly Numeric::IUnits subject = null;
         readonly UnitType type = UnitType.System;
 
         #endregion

@@ -1,5 +1,6 @@
 using System;
 using OblaLio.Api.V4;
+using OblaLio.Numeric;
 
 namespace OblaLio.Api.V261
 {
@@ -27,11 +28,17 @@ namespace OblaLio.Api.V261
     /// </summary>
     public class Units : RemoteObject
     {
-        readonly OblaLio.IUnits subject;
+        readonly IUnits subject;
 
-        internal Units(OblaLio.IUnits subject)
+        internal Units(IUnits subject)
         {
             this.subject = subject;
+        }
+
+        internal static IUnits Unwrap(string argName, Units wrapper)
+        {
+            Argument.ObjectIsNotNull(argName, wrapper);
+            return wrapper.subject;
         }
 
         /// <summary>

@@ -154,6 +154,15 @@ namespace OblaLio.Api.V4
 					return Wrap(subject);
 				});
 			}
+
+			/// <summary>
+			/// The application keeps a body as it is given it, manifold or not (edges with more than
+			/// two faces, sheets meeting at a vertex), so this makes the design body as Create does.
+			/// </summary>
+			public DesignBody CreateNonManifold(Part parent, string name, Body modelerBody)
+			{
+				return Create(parent, name, modelerBody);
+			}
 		}
 
 		/// <summary>
@@ -172,6 +181,20 @@ namespace OblaLio.Api.V4
 		public static DesignBody Create(Part parent, string name, Body modelerBody)
 		{
 			return SingleCall.Create(parent, name, modelerBody);
+		}
+
+		/// <summary>
+		/// Execute anytime.
+		/// Creates a new design body with the specified parent, name, and shape, which may be
+		/// non-manifold.
+		/// </summary>
+		/// <param name="parent">The parent.</param>
+		/// <param name="name">The name.</param>
+		/// <param name="modelerBody">The modeler body, manifold or not.</param>
+		/// <returns>DesignBody.</returns>
+		public static DesignBody CreateNonManifold(Part parent, string name, Body modelerBody)
+		{
+			return SingleCall.CreateNonManifold(parent, name, modelerBody);
 		}
 		#endregion
 

@@ -1,4 +1,5 @@
 using OblaLio.Api.V261;
+using Units = OblaLio.Numeric.Units;
 
 namespace OblaLio.Api.V4
 {
@@ -29,7 +30,7 @@ namespace OblaLio.Api.V4
                 IDocument docCapture = this.doc;
                 Execute(Access.Write, UseThread.Main, delegate
                 {
-                    SetUnits(docCapture, OblaLio.Units.Create(value.LengthType, value.MassType, value.AngularUnits));
+                    SetUnits(docCapture, Units.Create(value.LengthType, value.MassType, value.AngularUnits));
                 });
             }
         }
@@ -45,7 +46,7 @@ namespace OblaLio.Api.V4
                 IDocument docCapture = this.doc;
                 Execute(Access.Write, UseThread.Main, delegate
                 {
-                    SetUnits(docCapture, OblaLio.Units.Create(value.LengthType, value.MassType, value.AngularUnits));
+                    SetUnits(docCapture, Units.Create(value.LengthType, value.MassType, value.AngularUnits));
                 });
             }
         }

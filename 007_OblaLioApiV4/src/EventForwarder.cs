@@ -64,6 +64,23 @@ namespace OblaLio.Api.V4 {
                 RemoveHandler();
         }
 
+        /// <summary>
+        /// A shim of the V15 kind, called with the arguments alone (cancelable events).
+        /// </summary>
+        public void AddShim(OblaLio.Api.V15.HandlerShim<TEventArgs> shim) {
+            if (IsEmpty)
+                AddHandler();
+            carriers.Add(new KeyValuePair<object, Action<TEventArgs>>(shim, shim.ForwardEvent));
+        }
+
+        public void RemoveShim(OblaLio.Api.V15.HandlerShim<TEventArgs> shim) {
+            int index = carriers.FindIndex(carrier => shim.Equals(carrier.Key));
+            if (index < 0) return;
+            carriers.RemoveAt(index);
+            if (IsEmpty)
+                RemoveHandler();
+        }
+
         protected abstract void AddHandler();
         protected abstract void RemoveHandler();
 

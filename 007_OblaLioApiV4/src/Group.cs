@@ -202,6 +202,14 @@ namespace OblaLio.Api.V4
             return DimensionType.Linear;
         }
 
+        /// <summary>
+        /// Set while a group's value is to be read with a dummy window rather than a window the
+        /// application might have to create (see MelmedexMethods.TryGetDimensionValueWithDummyWindow).
+        /// The application reads a group's value without any window, so the flag is kept on the
+        /// wrapper and changes nothing in <see cref="TryGetDimensionValue"/>.
+        /// </summary>
+        internal bool UseDummyWindowOverride { get; set; }
+
         public void SetDimensionValue(double value)
         {
             Execute(Access.Write, UseThread.Main,

@@ -672,6 +672,48 @@ namespace OblaLio.Api.V4
             }
         }
 
+        /// <summary>
+        /// The add-in tools set in windows through the API, by the application's side of each; the
+        /// application knows only that side, so this gives the add-in's tool back.
+        /// </summary>
+        private static readonly System.Runtime.CompilerServices.ConditionalWeakTable<IAddInTool, OblaLio.Api.V261.Tool> addInTools = new System.Runtime.CompilerServices.ConditionalWeakTable<IAddInTool, OblaLio.Api.V261.Tool>();
+
+        public OblaLio.Api.V261.Tool ActiveTool
+        {
+            get
+            {
+                return Result<OblaLio.Api.V261.Tool>(Access.Read, UseThread.Any, delegate
+                {
+                    // Null while the application's own tool is active, or a tool that did not come
+                    // through SetTool.
+                    IAddInTool interactionTool = this.Subject.ActiveTool;
+                    OblaLio.Api.V261.Tool tool;
+                    if (interactionTool == null || !addInTools.TryGetValue(interactionTool, out tool))
+                        return null;
+                    return tool;
+                });
+            }
+        }
+
+        public void SetTool(OblaLio.Api.V261.Tool tool)
+        {
+            Argument.ObjectIsNotNull("tool", tool);
+            // Changes what the window does with the mouse, not the document, like a change of view.
+            Execute(Access.PermittedWrite, UseThread.Main, delegate
+            {
+                IInteractionWindow subject = this.Subject;
+                Window window = Window.Wrap(subject);
+                // A tool already set up in this window keeps its interaction tool; otherwise it is
+                // set up for this window.
+                if (tool.InnerTool == null || tool.InnerTool.Window != window)
+                    tool.Initialize(window);
+                IAddInTool interactionTool = tool.InnerTool.InteractionTool;
+                addInTools.Remove(interactionTool);
+                addInTools.Add(interactionTool, tool);
+                subject.SetTool(interactionTool);
+            });
+        }
+
         #region IDeletable Members
 
         public void Delete()

@@ -83,7 +83,7 @@ namespace OblaLio.Api.V4
             }
         }
 
-        private static Exception LicenseViolation
+        internal static Exception LicenseViolation
         {
             get
             {

@@ -282,6 +282,21 @@ namespace OblaLio.Api.V4
 		{
 			get	{ return InnerWrapper.Groups; }
 		}
+		/// <summary>
+		/// Gets the add-in tool active in the window, or null when the window's tool is the
+		/// application's own or one not set through <see cref="SetTool"/>.
+		/// </summary>
+		public OblaLio.Api.V261.Tool ActiveTool
+		{
+			get	{ return InnerWrapper.ActiveTool; }
+		}
+		/// <summary>
+		/// Makes the add-in tool the window's active tool, so the window's mouse events go to it.
+		/// </summary>
+		public void SetTool(OblaLio.Api.V261.Tool tool)
+		{
+			InnerWrapper.SetTool(tool);
+		}
 		public void Delete()
 		{
 			InnerWrapper.Delete();

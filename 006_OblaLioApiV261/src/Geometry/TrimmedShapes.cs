@@ -32,6 +32,26 @@ namespace OblaLio.Api.V261.Geometry
     {
         public OblaLio.Geometry.Matrix Transform;
         public T Data;
+
+        public static bool operator ==(TransformedData<T> a, TransformedData<T> b)
+        {
+            return a.Transform == b.Transform && Equals(a.Data, b.Data);
+        }
+
+        public static bool operator !=(TransformedData<T> a, TransformedData<T> b)
+        {
+            return !(a == b);
+        }
+
+        public override bool Equals(object obj)
+        {
+            return obj is TransformedData<T> && this == (TransformedData<T>)obj;
+        }
+
+        public override int GetHashCode()
+        {
+            return Transform.GetHashCode() ^ (Data == null ? 0 : Data.GetHashCode());
+        }
     }
 
     /// <summary>
@@ -64,7 +84,8 @@ namespace OblaLio.Api.V261.Geometry
             {
                 case OblaLio.Modeler.CollisionType.None: return Collision.None;
                 case OblaLio.Modeler.CollisionType.Intersect: return Collision.Intersect;
-                case OblaLio.Modeler.CollisionType.AInsideB: return Collision.AInsideB;
+                case OblaLio.Modeler.CollisionType.AInsideB:
+                case OblaLio.Modeler.CollisionType.Same: return Collision.AInsideB;
                 case OblaLio.Modeler.CollisionType.BInsideA: return Collision.BInsideA;
             }
             throw Error.UnexpectedCase("Unknown collision.");

@@ -14,8 +14,16 @@ namespace OblaLio.Api.V4.Modeler
     /// Public wrapper over an internal solid body. Every read goes through Result with read access,
     /// and the creation helpers take write access.
     /// </summary>
-    public class Body : Topology, ITrimmedRegion, IBounded, ISpatial, IWrapper_IBounded, IWrapper_ISpatial
+    public class Body : Topology, ITrimmedRegion, IBounded, ISpatial, IWrapper_IBounded, IWrapper_ISpatial, OblaLio.Api.V261.Geometry.IHasCollisionData
     {
+        /// <summary>
+        /// The body as it stands, for collisions.
+        /// </summary>
+        OblaLio.Api.V261.Geometry.TransformedData<ISolidBody> OblaLio.Api.V261.Geometry.IHasCollisionData.TransformedData
+        {
+            get { return new OblaLio.Api.V261.Geometry.TransformedData<ISolidBody> { Transform = OblaLio.Geometry.Matrix.Identity, Data = Subject }; }
+        }
+
         #region Wrapping/Unwrapping
 
         internal Body(ISolidBody subject)
@@ -151,6 +159,28 @@ namespace OblaLio.Api.V4.Modeler
                     }
                 }
             }
+            return Wrap(subject);
+        }
+
+        /// <summary>
+        /// Creates a body from copies of some of this body's faces.
+        /// </summary>
+        /// <param name="faces">The faces of this body to copy.</param>
+        /// <param name="faceMap">Filled with the mappings from the given faces to their copies.</param>
+        /// <param name="edgeMap">Filled with the mappings from this body's edges to their copies.</param>
+        /// <returns>A new body holding copies of the faces.</returns>
+        public Body CopyFaces(ICollection<Face> faces, out IDictionary<Face, Face> faceMap, out IDictionary<Edge, Edge> edgeMap)
+        {
+            Argument.ObjectIsNotNull("faces", faces);
+            var internalFaces = Face.Unwrap("faces", faces);
+            var tracker = new CopyTracker(TrackerOptions.OldToNewFaces | TrackerOptions.OldToNewEdges);
+            var subject = Subject.CopyFaces(internalFaces, tracker);
+            faceMap = new Dictionary<Face, Face>();
+            edgeMap = new Dictionary<Edge, Edge>();
+            foreach (var newFace in subject.Faces)
+                faceMap[Face.Wrap(tracker.GetOldFace(newFace))] = Face.Wrap(newFace);
+            foreach (var newEdge in subject.Edges)
+                edgeMap[Edge.Wrap(tracker.GetOldEdge(newEdge))] = Edge.Wrap(newEdge);
             return Wrap(subject);
         }
 

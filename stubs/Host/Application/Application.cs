@@ -9,7 +9,7 @@ using OblaLio.UserInterface;
 
 namespace OblaLio
 {
-    public interface IApplication
+    public partial interface IApplication
     {
         IntPtr MainWindow { get; }
         void BringToFront();

@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using OblaLio.Geometry;
+using OblaLio.Numeric;
 using OblaLio.UserInterface;
 
 namespace OblaLio.Commands
@@ -148,19 +149,46 @@ namespace OblaLio.Commands
         }
 
         // Sets the units of the document, or of a drawing sheet, which then has units of its own
-        // or follows the document's. A null alternate keeps the current alternate units. As a
-        // session command the change is a command of its own; otherwise it joins the running one.
+        // or follows the document's. A null alternate keeps the current alternate units.
         public static void Execute(IEvaluation subject, Units units, Units alternateUnits, bool asSessionCommand, bool updateDisplays, bool overridesDocumentUnits)
         {
             if (subject == null)
                 throw new ArgumentNullException("subject");
             if (units == null)
                 throw new ArgumentNullException("units");
+            Run(asSessionCommand, updateDisplays, delegate
+            {
+                DocumentUnitHelper.SetUnits(subject, units, alternateUnits, overridesDocumentUnits);
+            });
+        }
+
+        // Sets the units new documents get, from the units the user set them in: the user's
+        // settings keep them as the default and alternate units (a null alternate keeps the
+        // current one). They override no document's units, so overridesDocumentUnits is null.
+        public static void Execute(IObjectUnits objectUnits, Units units, Units alternateUnits, bool asSessionCommand, bool updateDisplays, bool? overridesDocumentUnits)
+        {
+            if (objectUnits == null)
+                throw new ArgumentNullException("objectUnits");
+            if (units == null)
+                throw new ArgumentNullException("units");
+            if (overridesDocumentUnits.HasValue)
+                throw new ArgumentException("The default units override no document's units.", "overridesDocumentUnits");
+            Run(asSessionCommand, updateDisplays, delegate
+            {
+                UserSettings.Default.DefaultUnits = units;
+                if (alternateUnits != null)
+                    UserSettings.Default.DefaultAlternateUnits = alternateUnits;
+            });
+        }
+
+        // As a session command the change is a command of its own; otherwise it joins the running one.
+        static void Run(bool asSessionCommand, bool updateDisplays, Action change)
+        {
             if (asSessionCommand)
                 Session.Current.StartCommand("Units");
             try
             {
-                DocumentUnitHelper.SetUnits(subject, units, alternateUnits, overridesDocumentUnits);
+                change();
             }
             finally
             {

@@ -3,7 +3,7 @@ using System;
 
 namespace OblaLio
 {
-    public static class FileName
+    public static partial class FileName
     {
         public const string OblaLioFileExtension = ".oblalio";
 

@@ -10,7 +10,7 @@ namespace OblaLio.UserInterface
         InteractionContext RootContext { get; }
     }
 
-    public interface IInteractionWindow : IHasRootContext
+    public partial interface IInteractionWindow : IHasRootContext
     {
         int Id { get; }
         IDocument Document { get; }
@@ -362,7 +362,7 @@ namespace OblaLio.UserInterface
     }
 
     // A window showing one object of a document, such as its main part.
-    public class GraphicsWindow : IInteractionWindow, IHostWindow
+    public partial class GraphicsWindow : IInteractionWindow, IHostWindow
     {
         static readonly List<GraphicsWindow> windows = new List<GraphicsWindow>();
         static int lastId;

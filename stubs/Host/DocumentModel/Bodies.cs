@@ -29,7 +29,7 @@ namespace OblaLio
         ISolidBody Body { get; }
     }
 
-    public interface INominalBody : IHasLayer, IBounded
+    public partial interface INominalBody : IHasLayer, IBounded
     {
         new IPart Parent { get; }
         ICollection<INominalFace> Faces { get; }
@@ -38,7 +38,7 @@ namespace OblaLio
         FillStyle FillStyle { get; set; }
     }
 
-    public interface IDesignFace : IEvaluation
+    public interface IDesignFace : IBoundedGeometric
     {
         IFace ModelerFace { get; }
     }
@@ -50,7 +50,7 @@ namespace OblaLio
         ICollection<INominalFace> AdjacentFaces { get; }
     }
 
-    public interface IDesignEdge : IEvaluation
+    public interface IDesignEdge : IBoundedGeometric
     {
         IEdge ModelerEdge { get; }
         ICollection<IEdgePoint> GetEndPoints();
@@ -63,16 +63,16 @@ namespace OblaLio
     }
 
     // An end of a design edge; its parent is the edge.
-    public interface IEdgePoint : IEvaluation
+    public interface IEdgePoint : IBoundedGeometric
     {
         Point3D Point { get; }
     }
 
     // A design body: a modeler body placed in a part, with its layer, colour, visibility,
     // material and fill style.
-    public class NominalBody : LayeredEvaluation, INominalBody, IHasMaterial, ITransformable, IScalable, INominalBodyOcc, OblaLio.Geometry.IHasModificationLock
+    public partial class NominalBody : LayeredEvaluation, INominalBody, IHasMaterial, ITransformable, IScalable, INominalBodyOcc, OblaLio.Geometry.IHasModificationLock
     {
-        readonly BodyForm form;
+        BodyForm form;
         FillStyle fillStyle;
         IMaterial overrideMaterial;
 

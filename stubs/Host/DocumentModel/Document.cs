@@ -5,7 +5,7 @@ using System.IO;
 
 namespace OblaLio
 {
-    public interface IDocument
+    public partial interface IDocument
     {
         bool IsModified { get; }
         bool IsComplete { get; }
@@ -14,7 +14,7 @@ namespace OblaLio
         DocumentImportData ImportData { get; }
     }
 
-    public class Document : IDocument
+    public partial class Document : IDocument
     {
         readonly EvalContext context;
         readonly Design design;
@@ -94,7 +94,7 @@ namespace OblaLio
     }
 
     // Keeps the open documents and their paths; raises events when documents come and go.
-    public sealed class DocManager
+    public sealed partial class DocManager
     {
         static readonly DocManager instance = new DocManager();
         readonly List<Document> documents = new List<Document>();

@@ -136,7 +136,7 @@ namespace OblaLio
 
         public IMoniker Moniker
         {
-            get { return new EvaluationMoniker(this); }
+            get { return new BasicMoniker(this); }
         }
 
         internal string Name

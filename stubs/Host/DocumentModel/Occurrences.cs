@@ -360,6 +360,11 @@ namespace OblaLio
             get { return (INominalBody)OriginalObject; }
         }
 
+        public bool IsLightweight
+        {
+            get { return ((INominalBody)OriginalObject).IsLightweight; }
+        }
+
         public ICollection<INominalFace> Faces
         {
             get { return MapAll(Body.Faces); }

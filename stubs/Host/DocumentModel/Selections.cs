@@ -8,7 +8,7 @@ namespace OblaLio
         ICollection<IEvaluation> PrimarySelection { get; }
     }
 
-    public interface INamedSelection : IStoredSelection
+    public partial interface INamedSelection : IStoredSelection
     {
     }
 
@@ -31,7 +31,7 @@ namespace OblaLio
         }
     }
 
-    public class NamedSelection : Evaluation, INamedSelection
+    public partial class NamedSelection : Evaluation, INamedSelection
     {
         readonly List<IEvaluation> members;
 

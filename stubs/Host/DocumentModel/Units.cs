@@ -1,9 +1,10 @@
 // Stand-in for the CAD application (host): plain units of a document (lengths in metres, angles in radians inside; factors give the display units).
 using System;
+using OblaLio.Numeric;
 
-namespace OblaLio
+namespace OblaLio.Numeric
 {
-    public interface IUnits
+    public partial interface IUnits
     {
         bool IsMetric { get; }
         double LengthFactor { get; }
@@ -11,20 +12,21 @@ namespace OblaLio
         LengthProperties LengthProperties { get; }
         double MassFactor { get; }
         string MassSymbol { get; }
-        Numeric.AngularUnits? AngularUnits { get; }
+        ExtensibleEnum<Numeric.AngularUnits> AngularUnits { get; }
         Units CreateLocalCopy();
     }
 
-    public class LengthProperties
+    public partial class LengthProperties
     {
-        public LengthProperties(string symbol, double minorTickInterval, int minorsInMajor)
+        public LengthProperties(LengthType type, string symbol, double minorTickInterval, int minorsInMajor)
         {
+            Type = type;
             Symbol = symbol;
             MinorTickInterval = minorTickInterval;
             MinorsInMajor = minorsInMajor;
         }
 
-        public string Symbol { get; private set; }
+        public string Symbol { get; set; }
 
         // The grid: the minor tick interval (metres) and the number of minor ticks in a major one.
         public double MinorTickInterval { get; set; }
@@ -45,97 +47,79 @@ namespace OblaLio
 
         public LengthProperties CreateLocalCopy()
         {
-            return new LengthProperties(Symbol, MinorTickInterval, MinorsInMajor);
+            return new LengthProperties(Type, Symbol, MinorTickInterval, MinorsInMajor);
         }
     }
 
-    public class Units : IUnits
+    public partial class Units : IUnits
     {
-        readonly bool isMetric;
-        readonly double lengthFactor;
-        readonly double angleFactor;
         readonly LengthProperties lengthProperties;
+        readonly int power;
 
-        public Units(bool isMetric, double lengthFactor, double angleFactor, LengthProperties lengthProperties)
+        Units(LengthProperties lengthProperties, ExtensibleEnum<Numeric.MassType> massType, ExtensibleEnum<Numeric.AngularUnits> angularUnits, double angleFactor, int power)
         {
-            this.isMetric = isMetric;
-            this.lengthFactor = lengthFactor;
-            this.angleFactor = angleFactor;
             this.lengthProperties = lengthProperties;
+            this.power = power;
+            MassType = massType;
+            AngularUnits = angularUnits;
+            AngleFactor = angleFactor;
         }
 
-        // Millimetres and degrees, with a 1 mm grid of 10 minors to a major.
+        // Millimetres, kilograms and degrees, with a 1 mm grid of 10 minors to a major.
         public static Units CreateMetric()
         {
-            return new Units(true, 1000.0, 180.0 / Math.PI, new LengthProperties("mm", 0.001, 10));
+            return Create(Numeric.LengthType.Millimeters, Numeric.MassType.Kilograms, Numeric.AngularUnits.Degrees);
         }
 
-        // Inches and degrees, with a 1/8 in grid of 8 minors to a major.
+        // Inches, pounds and degrees, with a 1/8 in grid of 8 minors to a major.
         public static Units CreateImperial()
         {
-            return new Units(false, 1.0 / 0.0254, 180.0 / Math.PI, new LengthProperties("in", 0.0254 / 8.0, 8));
+            return Create(Numeric.LengthType.Inches, Numeric.MassType.Pounds, Numeric.AngularUnits.Degrees);
         }
 
         // Units of the given kinds: metric lengths with a grid of one unit and 10 minors to a
         // major, imperial ones with a grid of 1/8 unit and 8 minors.
         public static Units Create(Numeric.LengthType length, Numeric.MassType mass, Numeric.AngularUnits angle)
         {
-            double metres;
-            string symbol;
-            switch (length)
-            {
-                case Numeric.LengthType.Meters: metres = 1.0; symbol = "m"; break;
-                case Numeric.LengthType.Centimeters: metres = 0.01; symbol = "cm"; break;
-                case Numeric.LengthType.Millimeters: metres = 0.001; symbol = "mm"; break;
-                case Numeric.LengthType.Micrometers: metres = 1e-6; symbol = "µm"; break;
-                case Numeric.LengthType.Nanometers: metres = 1e-9; symbol = "nm"; break;
-                case Numeric.LengthType.Kilometers: metres = 1000.0; symbol = "km"; break;
-                case Numeric.LengthType.Inches: metres = 0.0254; symbol = "in"; break;
-                case Numeric.LengthType.Feet: case Numeric.LengthType.FeetAndInches: metres = 0.3048; symbol = "ft"; break;
-                case Numeric.LengthType.Miles: metres = 1609.344; symbol = "mi"; break;
-                case Numeric.LengthType.Mils: metres = 0.0000254; symbol = "mil"; break;
-                default: throw new ArgumentOutOfRangeException("length");
-            }
-            bool isMetric = length <= Numeric.LengthType.Kilometers;
-            double angleFactor = angle == Numeric.AngularUnits.Radians ? 1.0 : 180.0 / Math.PI;
-            LengthProperties grid = isMetric ? new LengthProperties(symbol, metres, 10) : new LengthProperties(symbol, metres / 8.0, 8);
-            return new Units(isMetric, 1.0 / metres, angleFactor, grid) { LengthType = length, MassType = mass, AngularUnits = angle };
+            double metres = LengthProperties.GetMetres(length);
+            string symbol = LengthProperties.GetSymbol(length);
+            LengthProperties grid = IsMetricLength(length) ? new LengthProperties(length, symbol, metres, 10) : new LengthProperties(length, symbol, metres / 8.0, 8);
+            double angleFactor = angle == Numeric.AngularUnits.Radians ? Numeric.AngleFactor.Radians : Numeric.AngleFactor.Degrees;
+            return new Units(grid, (ExtensibleEnum<Numeric.MassType>)mass, (ExtensibleEnum<Numeric.AngularUnits>)angle, angleFactor, 1);
         }
 
-        // The kinds of unit, for units made from them; null for units made from factors.
-        public Numeric.LengthType? LengthType { get; private set; }
+        static bool IsMetricLength(Numeric.LengthType length)
+        {
+            return length <= Numeric.LengthType.Kilometers;
+        }
 
-        public Numeric.MassType? MassType { get; private set; }
+        public ExtensibleEnum<Numeric.MassType> MassType { get; set; }
 
-        public Numeric.AngularUnits? AngularUnits { get; private set; }
+        public ExtensibleEnum<Numeric.AngularUnits> AngularUnits { get; set; }
 
+        // Metric or not, and the length factor, follow the length unit's kind.
         public bool IsMetric
         {
-            get { return isMetric; }
+            get { return IsMetricLength(lengthProperties.Type); }
         }
 
         public double LengthFactor
         {
-            get { return lengthFactor; }
+            get { return Math.Pow(1.0 / LengthProperties.GetMetres(lengthProperties.Type), power); }
         }
 
-        public double AngleFactor
-        {
-            get { return angleFactor; }
-        }
+        public double AngleFactor { get; set; }
 
         public LengthProperties LengthProperties
         {
             get { return lengthProperties; }
         }
 
-        // Masses in the mass kind given, or, for units made from factors, in kilograms when metric
-        // and pounds otherwise.
         public double MassFactor
         {
             get
             {
-                switch (MassType ?? (isMetric ? Numeric.MassType.Kilograms : Numeric.MassType.Pounds))
+                switch (MassType.Value)
                 {
                     case Numeric.MassType.Grams: return 1000.0;
                     case Numeric.MassType.Pounds: return 1.0 / 0.45359237;
@@ -149,7 +133,7 @@ namespace OblaLio
         {
             get
             {
-                switch (MassType ?? (isMetric ? Numeric.MassType.Kilograms : Numeric.MassType.Pounds))
+                switch (MassType.Value)
                 {
                     case Numeric.MassType.Grams: return "g";
                     case Numeric.MassType.Pounds: return "lb";
@@ -157,12 +141,6 @@ namespace OblaLio
                     default: return "kg";
                 }
             }
-        }
-
-        // The angle kind given, or, for units made from factors, the one their angle factor shows.
-        Numeric.AngularUnits? IUnits.AngularUnits
-        {
-            get { return AngularUnits ?? (angleFactor == 1.0 ? Numeric.AngularUnits.Radians : Numeric.AngularUnits.Degrees); }
         }
 
         // Units for areas and volumes: the length factor and symbol raised to the power.
@@ -178,19 +156,20 @@ namespace OblaLio
 
         Units Raised(int power)
         {
-            return new Units(isMetric, Math.Pow(lengthFactor, power), angleFactor,
-                new LengthProperties(lengthProperties.FormatSymbol(power), Math.Pow(lengthProperties.MinorTickInterval, power), lengthProperties.MinorsInMajor))
-                { LengthType = LengthType, MassType = MassType, AngularUnits = AngularUnits };
+            return new Units(
+                new LengthProperties(lengthProperties.Type, lengthProperties.FormatSymbol(power), Math.Pow(lengthProperties.MinorTickInterval, power), lengthProperties.MinorsInMajor),
+                MassType, AngularUnits, AngleFactor, this.power * power);
         }
 
         public Units CreateLocalCopy()
         {
-            return new Units(isMetric, lengthFactor, angleFactor,
-                new LengthProperties(lengthProperties.Symbol, lengthProperties.MinorTickInterval, lengthProperties.MinorsInMajor))
-                { LengthType = LengthType, MassType = MassType, AngularUnits = AngularUnits };
+            return new Units(lengthProperties.CreateLocalCopy(), MassType, AngularUnits, AngleFactor, power);
         }
     }
+}
 
+namespace OblaLio
+{
     public interface IDocumentUnits
     {
         Units Units { get; set; }

@@ -18,7 +18,7 @@ namespace OblaLio.Modeler
         ISolidBody ExtrudeSketch(ICollection<ITrimmedCurve> path, ISolidBody profile, CopyTracker tracker, bool capped);
     }
 
-    public static class DefaultModeler
+    public static partial class DefaultModeler
     {
         private static readonly IModeler modeler = new PlainModeler();
 

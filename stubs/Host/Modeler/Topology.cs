@@ -12,7 +12,7 @@ namespace OblaLio.Modeler
         TopologyKey Key { get; }
     }
 
-    public interface ISolidBody : ITopology, IBounded, ISpatial, ITransformable, IScalable, IDisposable, IBody, IBodyWithFaces
+    public partial interface ISolidBody : ITopology, IBounded, ISpatial, ITransformable, IScalable, IDisposable, IBody, IBodyWithFaces
     {
         ICollection<IShell> Shells { get; }
         ICollection<IFace> Faces { get; }

@@ -8,7 +8,7 @@ using OblaLio.Geometry;
 
 namespace OblaLio.SessionCore
 {
-    public static class ScriptHelper
+    public static partial class ScriptHelper
     {
         public static string ScriptErrorMessage { get; private set; }
 

@@ -34,7 +34,7 @@ namespace OblaLio.SessionCore
     using OblaLio.Commands;
 
     // The session that runs commands: the user interface's session.
-    public sealed class SessionCore
+    public sealed partial class SessionCore
     {
         static readonly SessionCore current = new SessionCore();
 
@@ -197,7 +197,7 @@ namespace OblaLio.Modeler
     }
 
     // Reports, to the design body, the faces and edges a replacement of its modeler body made.
-    public class BodyReplacementModificationAndCreationTracker : ITracker
+    public partial class BodyReplacementModificationAndCreationTracker : ITracker
     {
         readonly List<string> events = new List<string>();
 
@@ -228,7 +228,7 @@ namespace OblaLio.Modeler
     }
 
     // What is shown of a body: its facets, per face.
-    public class BodyDisplay
+    public partial class BodyDisplay
     {
         readonly INominalBody body;
         Dictionary<IFace, IFaceInfo> perFaceInfo;

@@ -69,7 +69,7 @@ namespace OblaLio.Commands
     using System;
     using OblaLio.Modeler;
 
-    public static class PatchHelper
+    public static partial class PatchHelper
     {
         public class PatchErrorInfo
         {
@@ -532,7 +532,7 @@ namespace OblaLio.Modeler
     using System;
     using System.Linq;
 
-    public static class IncubatorOptions
+    public static partial class IncubatorOptions
     {
         // Projected curves are handed back in the modeler's order, unchecked against the faces.
         public static bool SortProjection { get; set; }

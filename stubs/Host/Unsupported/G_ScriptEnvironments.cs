@@ -48,7 +48,7 @@ namespace OblaLio.UserInterface
         public IDictionary<string, IEvaluation> SelectionSwap { get; set; }
     }
 
-    public class ScriptEnvironment : IFeatureTrackEnvironment
+    public partial class ScriptEnvironment : IFeatureTrackEnvironment
     {
         readonly FeatureTrackManager featureTrackManager = new FeatureTrackManager();
 
@@ -125,7 +125,7 @@ namespace OblaLio.UserInterface
         }
     }
 
-    public class ScriptFileManager
+    public partial class ScriptFileManager
     {
         readonly ScriptingContext context;
 

@@ -26,6 +26,7 @@ namespace OblaLio
             Title = title;
             StepCount = stepCount;
             TrackerOptions = options;
+            ProgressTracker.Instance.running++;
         }
 
         public Options TrackerOptions { get; private set; }
@@ -63,7 +64,22 @@ namespace OblaLio
 
         public void Dispose()
         {
+            if (!disposed)
+                ProgressTracker.Instance.running--;
             disposed = true;
+        }
+    }
+
+    // Runs while any progress-tracker task is open.
+    public sealed class ProgressTracker
+    {
+        internal int running;
+
+        public static ProgressTracker Instance { get; } = new ProgressTracker();
+
+        public bool IsRunning
+        {
+            get { return running > 0; }
         }
     }
 }

@@ -5,14 +5,14 @@ using System.Collections.Generic;
 
 namespace OblaLio
 {
-    public interface IMainForm
+    public partial interface IMainForm
     {
         ICollection<string> GetRibbonTabs();
         ICollection<Tuple<string, ICollection<string>>> GetRibbonControls(string tabName);
         IDictionary<string, string> GetAllCommandsInRibbon();
     }
 
-    public class MainFormRibbon : IMainForm
+    public partial class MainFormRibbon : IMainForm
     {
         readonly List<string> tabs = new List<string>();
         readonly Dictionary<string, List<Tuple<string, ICollection<string>>>> groups = new Dictionary<string, List<Tuple<string, ICollection<string>>>>();
@@ -52,7 +52,7 @@ namespace OblaLio
 
 namespace OblaLio.Commands.Scripting.Helpers
 {
-    public static class APIHelper
+    public static partial class APIHelper
     {
         public enum FeatureTrackMessageType
         {

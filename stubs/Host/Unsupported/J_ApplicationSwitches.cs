@@ -166,7 +166,7 @@ namespace OblaLio.UserInterface
         public static bool ShowDebugOptions { get; set; }
 
         // Runs the action as one command; it fails if the session is interrupted meanwhile.
-        public void ExecuteCommand(string commandName, Action action)
+        public bool ExecuteCommand(string commandName, Action action)
         {
             interrupted = false;
             StartCommand(commandName);
@@ -180,6 +180,7 @@ namespace OblaLio.UserInterface
             {
                 EndCommand(succeeded);
             }
+            return succeeded;
         }
 
         public void Interrupt()

@@ -127,7 +127,8 @@ namespace OblaLio.Modeler
         None,
         Intersect,
         AInsideB,
-        BInsideA
+        BInsideA,
+        Same
     }
 
     public static class BodyCollision
@@ -140,6 +141,8 @@ namespace OblaLio.Modeler
             bool allAInB, anyAInB, allBInA, anyBInA;
             Count(a, transformA, b, transformB, out allAInB, out anyAInB);
             Count(b, transformB, a, transformA, out allBInA, out anyBInA);
+            if (allAInB && allBInA)
+                return CollisionType.Same;
             if (allAInB)
                 return CollisionType.AInsideB;
             if (allBInA)

@@ -7,8 +7,14 @@ namespace OblaLio.Api.V261.Unsupported.Internal
   using OblaLio.Api.V261.Modeler;
   using OblaLio.Api.V261.Extensibility;
   using OblaLio.SessionCore;
-  using Line = OblaLio.Api.V261.Geometry.Line;
-  using Plane = OblaLio.Api.V261.Geometry.Plane;
+  using OblaLio.Api.V4;
+  using OblaLio.Api.V4.Geometry;
+  using OblaLio.Api.V4.Modeler;
+  using OblaLio.Api.V15;
+  using OblaLio.Api.V4.Extensibility;
+  using Line = OblaLio.Api.V4.Geometry.Line;
+  using Plane = OblaLio.Api.V4.Geometry.Plane;
+  using IncubatorOptions = OblaLio.Modeler.IncubatorOptions;
   using InteropServices = System.Runtime.InteropServices;
 
   /// <summary>
@@ -163,7 +169,7 @@ namespace OblaLio.Api.V261.Unsupported.Internal
     {
       if (group.TryGetDimensionValue(out double num, out DimensionType _))
       {
-        if (Geometry.Accuracy.EqualLengths(num, value))
+        if (Accuracy.EqualLengths(num, value))
           return false;
         bool mainThreadLocked = false;
         bool threadReleaseSignal = false;
@@ -196,7 +202,7 @@ namespace OblaLio.Api.V261.Unsupported.Internal
         {
           return false;
         }
-        return group.TryGetDimensionValue(out num, out DimensionType _) && Geometry.Accuracy.EqualLengths(num, value);
+        return group.TryGetDimensionValue(out num, out DimensionType _) && Accuracy.EqualLengths(num, value);
       }
       return false;
     }
@@ -625,7 +631,7 @@ namespace OblaLio.Api.V261.Unsupported.Internal
 
     public static bool IsProgressTrackerEnabled => Static.IsProgressTrackerEnabled;
 
-    public static AddIn GetAddInInstance(string typeName)
+    public static AddInBase GetAddInInstance(string typeName)
     {
       return Static.GetAddInInstance(typeName);
     }

@@ -10,17 +10,26 @@ namespace OblaLio.Api.V261.Unsupported.Internal
 
   using OblaLio.Api.V261.Geometry;
   using OblaLio.Collections;
-  using OblaLio.Commands.Geometry.Line;
   using OblaLio.Commands.Simplification.ReplaceFace;
   using OblaLio.Commands.StrongSegmentation;
   using OblaLio.Commands.TranslatorPlugIns;
   using OblaLio.Commands.TranslatorPlugIns.NonUi;
-  using OblaLio.Customization;
   using OblaLio.Modeler;
 
   using OblaLio.SessionCore;
   using OblaLio.UserInterface;
-  using Interop = OblaLio.Api.V261;
+  using Interop = OblaLio.Api.V4;
+  using OblaLio.Api.V4;
+  using OblaLio.Api.V4.Modeler;
+  using OblaLio.Api.V15;
+  using OblaLio.Api.V261.Extensibility;
+  using License = OblaLio.Api.V4.License;
+  using Group = OblaLio.Api.V4.Group;
+  using FaceEvaluation = OblaLio.Api.V261.Unsupported.FaceEvaluation;
+  using ITrimmedCurve = OblaLio.Api.V4.Geometry.ITrimmedCurve;
+  using TrimmedCurve = OblaLio.Api.V4.Geometry.TrimmedCurve;
+  using CurveSegment = OblaLio.Api.V4.Geometry.CurveSegment;
+  using Accuracy = OblaLio.Api.V4.Geometry.Accuracy;
 
   /// <summary>
   /// General entry point for calls that do not map to a specific document.
@@ -770,7 +779,7 @@ namespace OblaLio.Api.V261.Unsupported.Internal
     /// <param name="spaceA">Body A with transform data.</param>
     /// <param name="spaceB">Body B with transform data.</param>
     /// <returns>Geometric collision.</returns>
-    private static OblaLio.Modeler.CollisionType GetCollision(Geometry.ITrimmedSpace spaceA, Geometry.ITrimmedSpace spaceB)
+    private static OblaLio.Modeler.CollisionType GetCollision(OblaLio.Api.V4.Geometry.ITrimmedRegion spaceA, OblaLio.Api.V4.Geometry.ITrimmedRegion spaceB)
     {
       if (!(spaceA is Geometry.IHasCollisionData scA) || !(spaceB is Geometry.IHasCollisionData scB))
       {
@@ -933,15 +942,15 @@ namespace OblaLio.Api.V261.Unsupported.Internal
       return totalUpdateState;
     }
 
-    public Interop.RenderQuality RenderQuality
+    public RenderQuality RenderQuality
     {
       get
       {
-        return new Interop.RenderQuality(UserSettings.Default) ;
+        return new RenderQuality(UserSettings.Default) ;
       }
     }
 
-    public Interop.RenderQuality GetRenderQuality(DesignBody desBody)
+    public RenderQuality GetRenderQuality(DesignBody desBody)
     {
       IBodyDisplay bodyDisplay = OblaLio.UserInterface.GraphicsSceneContext.GetBodyDisplay(DesignBody.Unwrap("desBody", desBody));
       if (bodyDisplay == null)
@@ -950,10 +959,10 @@ namespace OblaLio.Api.V261.Unsupported.Internal
       }
       int tessellationQuality = bodyDisplay.TessellationQuality;
       CustomTessQuality customTessQuality = bodyDisplay.CustomTessQuality;
-      return new Interop.RenderQuality(tessellationQuality, customTessQuality);
+      return new RenderQuality(tessellationQuality, customTessQuality);
     }
 
-    public void SetRenderQuality(DesignBody desBody, Interop.RenderQuality renderQuality)
+    public void SetRenderQuality(DesignBody desBody, RenderQuality renderQuality)
     {
       IBodyDisplay bodyDisplay = OblaLio.UserInterface.GraphicsSceneContext.GetBodyDisplay(DesignBody.Unwrap("desBody", desBody));
       if (bodyDisplay == null)
@@ -1371,7 +1380,7 @@ namespace OblaLio.Api.V261.Unsupported.Internal
     /// </summary>
     public void DeAttachWorkbenchToDocument(Document doc)
     {
-      Session.Current.ScriptingContext?.AttachWorkbenchDocument(Document.Unwrap("doc", doc));
+      Session.Current.ScriptingContext?.DetachWorkbenchDocument(Document.Unwrap("doc", doc));
     }
 
     /// <summary>
@@ -1641,9 +1650,9 @@ namespace OblaLio.Api.V261.Unsupported.Internal
     /// <summary>
     /// Retrieves a particular instance of an addin, using the provided type name/identifier to that addin.
     /// </summary>
-    public Extensibility.AddIn GetAddInInstance(string typeName)
+    public OblaLio.Api.V4.Extensibility.AddInBase GetAddInInstance(string typeName)
     {
-      return ApplicationManager.Application.GetAddIn(typeName) as Extensibility.AddIn;
+      return ApplicationManager.Application.GetAddIn(typeName) as OblaLio.Api.V4.Extensibility.AddInBase;
     }
 
     /// <summary>
