@@ -115,7 +115,6 @@ namespace OblaLio
     {
         Guid Id { get; }
         long RuntimeKey { get; }
-        IDictionary<IMoniker, IMoniker> Replacements { get; }
         OblaLio.Modeler.ObjectId GetObjectId(Guid id);
         void AddReplacement(IMoniker original, IMoniker replacement);
     }
@@ -131,8 +130,6 @@ namespace OblaLio
         public Guid Id { get { return id; } }
 
         public long RuntimeKey { get { return runtimeKey; } }
-
-        public IDictionary<IMoniker, IMoniker> Replacements { get { return replacements; } }
 
         // Each object id of the document gets the next number, the first time it is asked for.
         public OblaLio.Modeler.ObjectId GetObjectId(Guid objectId)
@@ -1036,11 +1033,6 @@ namespace OblaLio.UserInterface
         public ICollection<KeyValuePair<ICollection<IEvaluation>, ICollection<IEvaluation>>> ReplacedItems
         {
             get { return replacedItems; }
-        }
-
-        public IDictionary<ObjectId, ObjectId> ReplacementIds
-        {
-            get { return replacementIds; }
         }
 
         public ICollection<IDocument> WorkbenchDocuments
