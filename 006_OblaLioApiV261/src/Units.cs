@@ -37,8 +37,7 @@ namespace OblaLio.Api.V261
 
         internal static IUnits Unwrap(string argName, Units wrapper)
         {
-            Argument.ObjectIsNotNull(argName, wrapper);
-            return wrapper.subject;
+            return wrapper == null ? null : wrapper.subject;
         }
 
         /// <summary>

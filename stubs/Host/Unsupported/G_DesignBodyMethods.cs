@@ -306,9 +306,7 @@ namespace OblaLio.UserInterface
                 info.TessellationQuality = quality.Quality;
                 if (quality.Quality != TessellationInfo.CustomTessellationQuality)
                     TessellationInfo.GetTessellationParameters(info, ModelerType.Plain, info.BodyDiameter);
-                tessellations.Remove(body);
-                tessellations.Add(body, info);
-                displays.Remove(body);
+                SetBodyTessellation(body, info);
             }
         }
 

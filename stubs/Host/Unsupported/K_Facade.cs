@@ -29,12 +29,6 @@ namespace OblaLio.UserInterface
 
     public sealed partial class Session : OblaLio.SessionCore.ISessionCore
     {
-        // Runs the action as one command; true when it ran to the end without the session being interrupted.
-        bool OblaLio.SessionCore.ISessionCore.ExecuteCommand(string commandName, Action action)
-        {
-            ExecuteCommand(commandName, action);
-            return !interrupted;
-        }
     }
 }
 
@@ -80,15 +74,11 @@ namespace OblaLio
 
         public void SetModifyScript(string script)
         {
-            if (!IsValidNewModifyScript(script))
-                throw new ArgumentException("The modify script is blank.", "script");
             ModifyScript = script;
         }
 
         public void SetMeasureScript(string script)
         {
-            if (!IsValidNewMeasureScript(script))
-                throw new ArgumentException("The measure script is blank.", "script");
             MeasureScript = script;
         }
     }

@@ -798,16 +798,16 @@ namespace OblaLio.Commands.StrongSegmentation
     // A mesh handed to segmentation: its vertices, polygons and edges as given.
     public class MelmedexMeshProxy
     {
+        readonly Point3D[] vertices;
+        readonly int[] polygons;
+        readonly int[] edges;
+
         public MelmedexMeshProxy(Point3D[] vertices, int[] polygons, int[] edges, object owner)
         {
-            Vertices = vertices;
-            Polygons = polygons;
-            Edges = edges;
+            this.vertices = vertices;
+            this.polygons = polygons;
+            this.edges = edges;
         }
-
-        public Point3D[] Vertices { get; private set; }
-        public int[] Polygons { get; private set; }
-        public int[] Edges { get; private set; }
     }
 }
 
@@ -816,16 +816,16 @@ namespace OblaLio.Modeler
     // Keeps the attributes of the items while they are changed; the items are held until disposed.
     public sealed class MergeAttributeModifier<T> : IDisposable
     {
+        ICollection<T> items;
+
         public MergeAttributeModifier(ICollection<T> items)
         {
-            Items = items;
+            this.items = items;
         }
-
-        public ICollection<T> Items { get; private set; }
 
         public void Dispose()
         {
-            Items = null;
+            items = null;
         }
     }
 }
