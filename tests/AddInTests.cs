@@ -143,6 +143,31 @@ namespace OblaLio.Tests
         }
 
         [Fact]
+        public void ExportWritesTheBodiesFacetsAsBinaryStlInTheActiveLengthUnit()
+        {
+            // The unit block of the model lies in a component moved 10 along X.
+            var model = new DesignModel();
+            IDocumentUnits units = DocumentUnitHelper.GetDocumentUnits(DocManager.Instance.GetContext(model.Doc));
+            string path = Path.Combine(Path.GetTempPath(), "AddInTests.STL");
+            foreach (var unit in new[] { Tuple.Create(LengthType.Meters, 1.0), Tuple.Create(LengthType.Inches, 0.0254) })
+            {
+                units.Units = OblaLio.Numeric.Units.Create(unit.Item1, MassType.Kilograms, AngularUnits.Degrees);
+                OblaLio.ApplicationManager.Application.Export(model.Doc, path, null);
+                byte[] stl = File.ReadAllBytes(path);
+                Assert.Equal(84 + 50 * 12, stl.Length);
+                Assert.Equal(12u, BitConverter.ToUInt32(stl, 80));
+                double[] low = { 10, 0, 0 }, high = { 11, 1, 1 };
+                for (int axis = 0; axis < 3; axis++)
+                {
+                    float[] values = Enumerable.Range(0, 36).Select(i => BitConverter.ToSingle(stl, 84 + 50 * (i / 3) + 12 * (i % 3 + 1) + 4 * axis)).ToArray();
+                    Assert.Equal(low[axis] / unit.Item2, values.Min(), 3);
+                    Assert.Equal(high[axis] / unit.Item2, values.Max(), 3);
+                }
+            }
+            File.Delete(path);
+        }
+
+        [Fact]
         public void CancelledEventSkipsTheLaterHandlers()
         {
             var called = new System.Collections.Generic.List<string>();

@@ -1,8 +1,10 @@
-// Stand-in for the CAD application (host): the application object - it holds its windows and add-ins, opens windows on documents and answers the licence as unlicensed.
+// Stand-in for the CAD application (host): the application object - it holds its windows and add-ins, opens windows on documents, writes binary STL from the bodies' facets (no other format) and answers the licence as unlicensed.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.IO;
 using OblaLio.Geometry;
+using OblaLio.Modeler;
 using OblaLio.TranslatorUtilities;
 using OblaLio.UICommands;
 using OblaLio.UserInterface;
@@ -152,7 +154,54 @@ namespace OblaLio
         {
             if (document == null)
                 throw new ArgumentNullException("document");
-            throw new NotSupportedException("The stand-in application has no translator, so it cannot write " + path + ".");
+            if (path == null || !path.EndsWith(".stl", StringComparison.OrdinalIgnoreCase))
+                throw new NotSupportedException("The stand-in application has no translator, so it cannot write " + path + ".");
+            IEvalContext context = DocManager.Instance.GetContext(document);
+            var triangles = new List<Point3D[]>();
+            AddFacets(Design.GetDesign(context).RootPart, Matrix.Identity, triangles);
+            double factor = DocumentUnitHelper.GetDocumentUnits(context).Units.LengthFactor;
+            using (var writer = new BinaryWriter(File.Create(path)))
+            {
+                writer.Write(new byte[80]);
+                writer.Write((uint)triangles.Count);
+                foreach (Point3D[] t in triangles)
+                {
+                    Vector normal = Vector.Cross(t[1] - t[0], t[2] - t[0]).Direction.UnitVector;
+                    writer.Write((float)normal.X);
+                    writer.Write((float)normal.Y);
+                    writer.Write((float)normal.Z);
+                    foreach (Point3D p in t)
+                    {
+                        writer.Write((float)(p.X * factor));
+                        writer.Write((float)(p.Y * factor));
+                        writer.Write((float)(p.Z * factor));
+                    }
+                    writer.Write((ushort)0);
+                }
+            }
+        }
+
+        // The facets of a part's design bodies, at the user's STL tessellation, and those of its
+        // components' parts placed by the components' transforms.
+        static void AddFacets(IPart part, Matrix trans, List<Point3D[]> triangles)
+        {
+            foreach (INominalBody body in part.Bodies)
+            {
+                foreach (IFaceRendering rendering in body.Form.Body.GetFacetRendering(null, UserSettings.Default.StlTessellation).FaceRendering.Values)
+                {
+                    foreach (IFacetStrip strip in rendering.FacetStrips)
+                    {
+                        foreach (Facet facet in strip.GetFacets(FacetStripType.RightHanded))
+                            triangles.Add(new[] { trans * rendering.Vertices[facet.Vertex0].Position, trans * rendering.Vertices[facet.Vertex1].Position, trans * rendering.Vertices[facet.Vertex2].Position });
+                    }
+                }
+            }
+            foreach (IComponent component in part.Components)
+            {
+                var placed = component as ITransformInstance;
+                if (placed != null && component.Source != null)
+                    AddFacets(component.Source, trans * placed.Transform, triangles);
+            }
         }
 
         public IPart ImportPart(string path)
