@@ -400,6 +400,15 @@ namespace OblaLio.Tests
                 return (s, e) => Equals(s, typeof(Application)) && e.Name == "ta.Changed" && e.UndoStepAdded;
             });
             Assert.False(changed.Saw((s, e) => e.Name == "ta.Failed"));
+            // An add-in in another domain or process gets the arguments serialized, as remoting sends them.
+            var formatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+            Assert.True(changed.Saw((s, e) =>
+            {
+                var stream = new System.IO.MemoryStream();
+                formatter.Serialize(stream, e);
+                stream.Position = 0;
+                return ((SessionChangedEventArgs)formatter.Deserialize(stream)).Name == "ta.Changed";
+            }));
         }
 
         [Fact]

@@ -132,6 +132,12 @@ namespace OblaLio.Tests
             AssertPoint(3, 4, 2, onPlane.Point);
             AssertPoint(3, 4, 2, plane.Evaluate(onPlane.Param).Point);
             Assert.Equal(5, plane.GetLength(PointUV.Create(0, 0), PointUV.Create(3, 4)), 9);
+
+            // An arch z = 2u(1 - u) over the unit square; the closest point to (0.3, 0.2, 3) lies at u = 0.481823.
+            var arch = NurbsSurface.Wrap((Host.INurbsSurface)OblaLio.Modeler.DefaultModeler.Modeler.CreateBSplineSurface(3, 2, 3, 2, false, false, false, false,
+                new double[] { 0, 0, 0, 1, 1, 1 }, new double[] { 0, 0, 1, 1 }, new double[] { 0, 0, 0, 0, 1, 0, 0.5, 0, 1, 0.5, 1, 1, 1, 0, 0, 1, 1, 0 }, new double[] { 1, 1, 1, 1, 1, 1 }));
+            Point off = Point.Create(0.3, 0.2, 3);
+            Assert.Equal(2.507262, (arch.ProjectPoint(off).Point - off).Magnitude, 6);
         }
     }
 }

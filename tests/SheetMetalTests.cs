@@ -244,6 +244,7 @@ namespace OblaLio.Tests
             Assert.IsAssignableFrom<IKnockoutForm>(occurrence(K.KnockoutForm));
             Assert.IsAssignableFrom<IExtrusionForm>(occurrence(K.ExtrusionForm));
             Assert.IsAssignableFrom<ICustomForm>(occurrence(K.CustomForm));
+            Assert.IsAssignableFrom<ICardGuideForm>(occurrence(K.CardGuideForm));
             Assert.Equal(typeof(SheetMetalFormGeneral), occurrence(K.CutoutForm).GetType());
             Assert.IsType<SpotWeldJoint>(A4.DocObject.Wrap(HM.SpotWeld.Create(plate.Model.Template, new[] { plate.Top }, new[] { plate.Bottom })));
         }

@@ -265,6 +265,7 @@ namespace OblaLio.Tests
             var mass = new MeasurementUnit(units, UnitType.Mass);
             Assert.Equal("500g", mass.Format(0.5));
             Assert.Equal("rad", new MeasurementUnit(units, UnitType.Angle).Symbol);
+            Assert.Equal("1.570796rad", new MeasurementUnit(units, UnitType.Angle).Format(Math.PI / 2));
             Assert.Equal("ConversionFactor: 1, Symbol: ", MeasurementUnit.System.ToString());
             Assert.True(MeasurementUnit.System.TryParse("2*(1+2)", out value));
             Assert.Equal(6, value);
@@ -295,11 +296,16 @@ namespace OblaLio.Tests
             options.HealBodies = true;
             options.StitchTolerance = 0;
             int changes = 0;
-            EventHandler<EventArgs> counter = (sender, e) => changes++;
-            ImportOptions.CompletenessChanged += counter;
+            var fired = new HashSet<string>();
+            System.Reflection.EventInfo[] events = typeof(ImportOptions).GetEvents();
+            var counters = events.ToDictionary(ev => ev, ev => (EventHandler<EventArgs>)((sender, e) => { changes++; fired.Add(ev.Name); }));
+            foreach (var ev in events)
+                ev.AddEventHandler(null, counters[ev]);
             ((IOptions)options).Apply(settings);
-            ImportOptions.CompletenessChanged -= counter;
-            Assert.True(changes > 0);
+            foreach (var ev in events)
+                ev.RemoveEventHandler(null, counters[ev]);
+            Assert.Equal(22, events.Length);
+            Assert.Equal(events.Select(ev => ev.Name).OrderBy(name => name), fired.OrderBy(name => name));
             Assert.True(settings.FileSettings.LightWeight.ImportLightWeightAssembliesAndGeometry);
             Assert.True(settings.FileSettings.ImportProcessing.ImproveImportedBodies);
             Assert.Equal(1, settings.FileSettings.ImportProcessing.BodyHealingLevel);

@@ -15,6 +15,87 @@ namespace OblaLio.Api.V10
 {
     using OblaLio.Api.V4;
 
+    internal class CardGuideFormGeneral : SheetMetalFormGeneral, ICardGuideForm
+    {
+        internal CardGuideFormGeneral(OblaLio.SheetMetal.ISheetMetalFormOcc subject) : base(subject)
+        {
+        }
+
+        new OblaLio.SheetMetal.ISheetMetalFormOcc Subject
+        {
+            get { return (OblaLio.SheetMetal.ISheetMetalFormOcc)Unwrap("this", this); }
+        }
+
+        public Moniker<ICardGuideForm> Moniker
+        {
+            get { return OblaLio.Api.V4.Moniker<ICardGuideForm>.GetMoniker(Subject); }
+        }
+
+        public new ICardGuideForm Original
+        {
+            get { return (ICardGuideForm)base.Original; }
+        }
+
+        public new CardGuideForm Master
+        {
+            get { return (CardGuideForm)base.Master; }
+        }
+
+        public new ICardGuideForm GetOccurrence(IList<Instance> instancePath)
+        {
+            return (ICardGuideForm)base.GetOccurrence(instancePath);
+        }
+
+        public new ICardGuideForm GetOccurrence(Instance instance)
+        {
+            return (ICardGuideForm)base.GetOccurrence(instance);
+        }
+
+        public new ICardGuideForm GetOccurrence(IDocObject companionOcc)
+        {
+            return (ICardGuideForm)base.GetOccurrence(companionOcc);
+        }
+
+        public double Height
+        {
+            get { return Master.Height; }
+        }
+
+        public double Length
+        {
+            get { return Master.Length; }
+        }
+
+        public double Width
+        {
+            get { return Master.Width; }
+        }
+
+        public double Spacing
+        {
+            get { return Master.Spacing; }
+        }
+
+        public double TopRadius
+        {
+            get { return Master.TopRadius; }
+        }
+
+        public double BottomRadius
+        {
+            get { return Master.BottomRadius; }
+        }
+
+        [Extension(typeof(OblaLio.SheetMetal.ISheetMetalFormOcc))]
+        internal class Creator : WrapperCreator<IEvaluation, IDocObject>
+        {
+            public override IDocObject CreateWrapper(IEvaluation subject)
+            {
+                return new CardGuideFormGeneral((OblaLio.SheetMetal.ISheetMetalFormOcc)subject);
+            }
+        }
+    }
+
     public class CardGuideForm : SheetMetalForm, ICardGuideForm
     {
         static CardGuideFormStatic factory;

@@ -114,6 +114,8 @@ namespace OblaLio.Api.V10
 
             static readonly WrapperCreator<IEvaluation, IDocObject> customFormCreator = new CustomFormGeneral.Creator();
 
+            static readonly WrapperCreator<IEvaluation, IDocObject> cardGuideFormCreator = new CardGuideFormGeneral.Creator();
+
             public override IDocObject CreateWrapper(IEvaluation subject)
             {
                 OblaLio.SheetMetal.ISheetMetalFormOcc form = (OblaLio.SheetMetal.ISheetMetalFormOcc)subject;
@@ -133,6 +135,8 @@ namespace OblaLio.Api.V10
                         return extrusionFormCreator.CreateWrapper(form);
                     case OblaLio.SheetMetal.SheetMetalFormType.CustomForm:
                         return customFormCreator.CreateWrapper(form);
+                    case OblaLio.SheetMetal.SheetMetalFormType.CardGuideForm:
+                        return cardGuideFormCreator.CreateWrapper(form);
                 }
 
                 // The kinds without an occurrence wrapper of their own

@@ -6,6 +6,7 @@ namespace OblaLio.Api.V4 {
     /// Provides data for the <see cref="Application.SessionChanged">Application.SessionChanged</see> event.
     /// This event is raised when a command that changes the session has completed successfully.
     /// </summary>
+    [Serializable]
     public class SessionChangedEventArgs : EventArgs{
         /// <summary>
         /// Keeps the host's committed-command arguments and reads them on demand, so the properties

@@ -21,6 +21,7 @@ namespace OblaLio
         }
     }
 
+    [Serializable]
     public class CommandCommittedEventArgs : EventArgs
     {
         readonly string name;

@@ -171,12 +171,12 @@ namespace OblaLio.Numeric
             return units == AngularUnits.Radians ? "rad" : "°";
         }
 
-        // The angle in the display units (degrees), followed by the degree sign.
+        // The angle in the display units, followed by their symbol.
         public static string Format(double systemAngle, IUnits units)
         {
             if (units == null)
                 throw new ArgumentNullException("units");
-            return (systemAngle * units.AngleFactor).ToString("0.######", CultureInfo.InvariantCulture) + "°";
+            return (systemAngle * units.AngleFactor).ToString("0.######", CultureInfo.InvariantCulture) + GetSymbol(units.AngularUnits.Value);
         }
 
         // A number in degrees, optionally followed by "°" or "deg"; "rad" marks radians.

@@ -285,7 +285,7 @@ namespace OblaLio.Geometry
             return Vector.Cross(du, dv).Direction;
         }
 
-        // The best of a sampling of the domain, refined by Gauss-Newton steps.
+        // The best of a sampling of the domain, refined by Gauss-Newton steps, shortened where needed.
         internal override ParamUV ProjectParam(Point3D point)
         {
             ParameterRange rangeU = RangeU, rangeV = RangeV;
@@ -316,9 +316,19 @@ namespace OblaLio.Geometry
                 double det = a11 * a22 - a12 * a12;
                 if (Math.Abs(det) < 1e-30)
                     break;
-                double nextU = rangeU.Fit(bestU + (b1 * a22 - a12 * b2) / det);
-                double nextV = rangeV.Fit(bestV + (a11 * b2 - a12 * b1) / det);
-                double distance = (PointAt(nextU, nextV) - point).Magnitude;
+                double stepU = (b1 * a22 - a12 * b2) / det, stepV = (a11 * b2 - a12 * b1) / det;
+                double nextU, nextV, distance;
+                // A step that moves away is halved until it comes closer or is too short to matter.
+                while (true)
+                {
+                    nextU = rangeU.Fit(bestU + stepU);
+                    nextV = rangeV.Fit(bestV + stepV);
+                    distance = (PointAt(nextU, nextV) - point).Magnitude;
+                    if (distance <= bestDistance + Accuracy.DoubleAccuracy || Math.Abs(stepU) + Math.Abs(stepV) < 1e-14)
+                        break;
+                    stepU /= 2;
+                    stepV /= 2;
+                }
                 if (distance > bestDistance + Accuracy.DoubleAccuracy)
                     break;
                 bool done = Math.Abs(nextU - bestU) + Math.Abs(nextV - bestV) < 1e-14;

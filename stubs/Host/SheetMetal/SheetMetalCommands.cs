@@ -1,4 +1,4 @@
-// Stand-in for the CAD application (host): the sheet-metal form commands. Shapes are drawn and placed with real math; no sheet-metal modeler is rebuilt, so embossing and punching change nothing and report so.
+// Stand-in for the CAD application (host): the sheet-metal form commands. Shapes are drawn and placed with real math; no sheet-metal modeler is rebuilt, so embossing and punching leave the geometry unchanged and answer the substrate face as the face they made or changed.
 using System;
 using System.Collections.Generic;
 using OblaLio.Geometry;
@@ -85,35 +85,34 @@ namespace OblaLio.Commands.SheetMetal
             public double Thickness { get; set; }
         }
 
-        // No sheet-metal modeler here: nothing is embossed, no face is made.
+        // No sheet-metal modeler here: the geometry is unchanged and the substrate stands as the
+        // embossed face, given a substrate and at least one curve.
         public static bool Emboss(IInteractionWindow window, IDesignContext context, INominalFace substrate,
             IDictionary<ITrimmedCurve, TrimmedCurveType> curves, EmbossOptions options, out ICollection<INominalFace> embossedFaces)
         {
-            if (substrate == null)
-                throw new ArgumentNullException("substrate");
-            embossedFaces = new INominalFace[0];
-            return false;
+            return SubstrateAsFace(substrate, curves == null ? 0 : curves.Count, out embossedFaces);
         }
 
         public static bool CreateSingleCardGuide(IDesignContext context, INominalFace substrate,
             IDictionary<ITrimmedCurve, TrimmedCurveType> curves, EmbossOptions options, out ICollection<INominalFace> embossedFaces)
         {
-            if (substrate == null)
-                throw new ArgumentNullException("substrate");
-            embossedFaces = new INominalFace[0];
-            return false;
+            return SubstrateAsFace(substrate, curves == null ? 0 : curves.Count, out embossedFaces);
+        }
+
+        internal static bool SubstrateAsFace(INominalFace substrate, int curveCount, out ICollection<INominalFace> faces)
+        {
+            faces = substrate != null && curveCount > 0 ? new[] { substrate } : new INominalFace[0];
+            return faces.Count > 0;
         }
     }
 
     public static class PunchSheetMetalCommand
     {
-        // No sheet-metal modeler here: nothing is punched, no face is made.
+        // No sheet-metal modeler here: the geometry is unchanged and the substrate stands as the
+        // affected face, given a substrate and at least one curve.
         public static bool Punch(INominalFace substrate, IList<ITrimmedCurve> outline, bool countersink, double offset, double angle, double innerRadius, out ICollection<INominalFace> affectedFaces)
         {
-            if (substrate == null)
-                throw new ArgumentNullException("substrate");
-            affectedFaces = new INominalFace[0];
-            return false;
+            return EmbossSheetMetalCommand.SubstrateAsFace(substrate, outline == null ? 0 : outline.Count, out affectedFaces);
         }
     }
 

@@ -34,11 +34,15 @@ namespace OblaLio
             return values.TryGetValue(name, out value) ? (T)value : defaultValue;
         }
 
-        protected void Set<T>(string name, T value)
+        // The change is reported under the setting's path, and under the full names given too.
+        protected void Set<T>(string name, T value, params string[] alsoReportedAs)
         {
             values[name] = value;
-            if (owner != null)
-                owner.OnSettingChanged(path + "." + name);
+            if (owner == null)
+                return;
+            owner.OnSettingChanged(path + "." + name);
+            foreach (string reported in alsoReportedAs)
+                owner.OnSettingChanged(reported);
         }
 
         internal UserSettings Owner
@@ -109,7 +113,7 @@ namespace OblaLio
         internal ImportProcessingSettings(UserSettings owner) : base(owner, "FileSettings.ImportProcessing") { }
 
         public bool CleanAndSimplifyGeometry { get { return Get("CleanAndSimplifyGeometry", false); } set { Set("CleanAndSimplifyGeometry", value); } }
-        public bool ImproveImportedBodies { get { return Get("ImproveImportedBodies", false); } set { Set("ImproveImportedBodies", value); } }
+        public bool ImproveImportedBodies { get { return Get("ImproveImportedBodies", false); } set { Set("ImproveImportedBodies", value, "FileSettings.ImportProcessing.ImproveImportedData"); } }
         public bool StitchNearbySurfacesTogether { get { return Get("StitchNearbySurfacesTogether", false); } set { Set("StitchNearbySurfacesTogether", value); } }
         public double StitchTolerance { get { return Get("StitchTolerance", OblaLio.Geometry.Accuracy.LengthAccuracy); } set { Set("StitchTolerance", value); } }
         public bool ImportFreeCurves { get { return Get("ImportFreeCurves", false); } set { Set("ImportFreeCurves", value); } }
@@ -119,19 +123,19 @@ namespace OblaLio
         public bool ImportAxes { get { return Get("ImportAxes", false); } set { Set("ImportAxes", value); } }
         public bool ImportCoordinateSystems { get { return Get("ImportCoordinateSystems", false); } set { Set("ImportCoordinateSystems", value); } }
         public bool ImportComponentProperties { get { return Get("ImportComponentProperties", false); } set { Set("ImportComponentProperties", value); } }
-        public int BodyHealingLevel { get { return Get("BodyHealingLevel", 0); } set { Set("BodyHealingLevel", value); } }
+        public int BodyHealingLevel { get { return Get("BodyHealing", 0); } set { Set("BodyHealing", value); } }
         public bool ImportMaterials { get { return Get("ImportMaterials", false); } set { Set("ImportMaterials", value); } }
         public bool ImportEmptyParts { get { return Get("ImportEmptyParts", false); } set { Set("ImportEmptyParts", value); } }
         public double LargeImportFileSize { get { return Get("LargeImportFileSize", 1.0); } set { Set("LargeImportFileSize", value); } }
-        public bool LargeImportEmptyParts { get { return Get("LargeImportEmptyParts", false); } set { Set("LargeImportEmptyParts", value); } }
-        public double? LargeImportMinimumSize { get { return Get<double?>("LargeImportMinimumSize", null); } set { Set("LargeImportMinimumSize", value); } }
+        public bool LargeImportEmptyParts { get { return Get("LargeImportEmptyComponents", false); } set { Set("LargeImportEmptyComponents", value); } }
+        public double? LargeImportMinimumSize { get { return Get<double?>("LargeImportMinimumSizeSetting", null); } set { Set("LargeImportMinimumSizeSetting", value); } }
     }
 
     public class ComponentFileSettings : SettingsGroup
     {
         internal ComponentFileSettings(UserSettings owner) : base(owner, "FileSettings.ComponentSettings") { }
 
-        public bool AllowHiddenImport { get { return Get("AllowHiddenImport", false); } set { Set("AllowHiddenImport", value); } }
+        public bool AllowHiddenImport { get { return Get("AllowHiddenImport", false); } set { Set("AllowHiddenImport", value, "FileSettings.ImportProcessing.ImportHiddenComponentsAndGeometry"); } }
     }
 
     public class AcisFileSettings : SettingsGroup
