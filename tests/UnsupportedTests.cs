@@ -299,6 +299,19 @@ namespace OblaLio.Tests
             var e = Assert.Throws<InvalidOperationException>(() => BodyMethods.ComputeVolume(sheet, 1e-5, out volume, out center));
             Assert.Equal("This copy of OblaLio is not licensed for the specified operation.", e.Message);
         }
+
+        [Fact]
+        public void PlanarLinesLandInsideTheFacesTurnedTowardsThemWithinTheDistance()
+        {
+            // A line at z = 2 across the unit block, projected down: only the top face faces it.
+            HostModeler.ISolidBody block = DesignModel.Block(0);
+            var line = new Host.ITrimmedCurve[] { new Host.LineSegment(new Host.Point3D(-0.5, 0.5, 2), new Host.Point3D(2, 0.5, 2)) };
+            var plane = Plane.Wrap(new Host.Plane(new Host.Point3D(0, 0, 2), Host.Direction.DirX, Host.Direction.DirY));
+            Host.ITrimmedCurve piece = Assert.Single(BodyMethodsHelper.ProjectPlanarLines(block.Faces, line, -Host.Direction.DirZ, 5, plane));
+            Assert.Equal(new Host.Point3D(0, 0.5, 1), piece.StartPoint);
+            Assert.Equal(new Host.Point3D(1, 0.5, 1), piece.EndPoint);
+            Assert.Empty(BodyMethodsHelper.ProjectPlanarLines(block.Faces, line, -Host.Direction.DirZ, 0.5, plane));
+        }
     }
 
     /// <summary>

@@ -1,4 +1,4 @@
-// Stand-in for the CAD application (host): what the V261 body methods and modeler operations call - the modeler's interrupt and its events, trackers, option and outcome types, and the modeler requests (answered from what the bodies hold where the plain topology allows: extrusion of a planar face, mergeable edges, face copies, volumes, sheet holes, bolt holes, gaps, missing faces; otherwise with the plain failure each reports). The solid modeler is not rebuilt.
+// Stand-in for the CAD application (host): what the V261 body methods and modeler operations call - the modeler's interrupt and its events, trackers, option and outcome types, and the modeler requests (answered from what the bodies hold where the plain topology allows: extrusion of a planar face, mergeable edges, face copies, straight lines projected onto planar faces, volumes, sheet holes, bolt holes, gaps, missing faces; otherwise with the plain failure each reports). The solid modeler is not rebuilt.
 using System.Collections.Generic;
 using OblaLio.Geometry;
 
@@ -520,9 +520,86 @@ namespace OblaLio.Modeler
             return !body.IsDeleted;
         }
 
+        // Each straight segment moved along the direction onto the plane of each planar face, as far
+        // as the distance reaches; the parts that land inside the face become edges of one new wire
+        // body, which the caller disposes, each paired with its face. Faces that are not planar are not hit.
         public ICollection<Pair<IEdge, IFace>> ProjectLinesOnBody(ICollection<ITrimmedCurve> curves, Direction direction, double distance, ISolidBody body)
         {
-            return new List<Pair<IEdge, IFace>>();
+            if (curves == null) throw new ArgumentNullException("curves");
+            if (body == null) throw new ArgumentNullException("body");
+            var wire = new Body();
+            var result = new List<Pair<IEdge, IFace>>();
+            Vector along = direction.UnitVector;
+            foreach (ITrimmedCurve curve in curves)
+            {
+                if (!(curve.Curve is ILine))
+                    continue;
+                foreach (Face face in ((Body)body).FaceList)
+                {
+                    var plane = face.surface as IPlane;
+                    double facing = plane == null ? 0 : Vector.Dot(along, plane.Frame.DirZ);
+                    if (Math.Abs(facing) < 1e-12)
+                        continue;
+                    double ta = Vector.Dot(plane.Frame.Origin - curve.StartPoint, plane.Frame.DirZ) / facing;
+                    double tb = Vector.Dot(plane.Frame.Origin - curve.EndPoint, plane.Frame.DirZ) / facing;
+                    Point3D a = curve.StartPoint + along * ta, b = curve.EndPoint + along * tb;
+                    // The part of the segment, from s0 to s1, whose travel lies within 0 and the distance.
+                    double s0 = 0, s1 = 1;
+                    if (Math.Abs(tb - ta) > 1e-15)
+                    {
+                        double sLow = (-Accuracy.LengthAccuracy - ta) / (tb - ta), sHigh = (distance + Accuracy.LengthAccuracy - ta) / (tb - ta);
+                        s0 = Math.Max(0, Math.Min(sLow, sHigh));
+                        s1 = Math.Min(1, Math.Max(sLow, sHigh));
+                    }
+                    else if (ta < -Accuracy.LengthAccuracy || ta > distance + Accuracy.LengthAccuracy)
+                        continue;
+                    if (s1 <= s0)
+                        continue;
+                    // Cut where the moved segment crosses the face's loops; keep the runs whose middles lie inside.
+                    var cuts = new List<double> { s0, s1 };
+                    ParamUV pa = plane.ProjectPoint(a).Param, pb = plane.ProjectPoint(b).Param;
+                    foreach (Loop loop in face.loops)
+                    {
+                        if (loop.HasBoundaryAtInfinity)
+                            continue;
+                        List<ParamUV> polygon = face.ParamPolygon(loop);
+                        for (int i = 0; i < polygon.Count; i++)
+                        {
+                            double s = Crossing(pa, pb, polygon[i], polygon[(i + 1) % polygon.Count]);
+                            if (s > s0 && s < s1)
+                                cuts.Add(s);
+                        }
+                    }
+                    cuts.Sort();
+                    double? start = null;
+                    for (int i = 0; i + 1 < cuts.Count; i++)
+                    {
+                        bool inside = face.ContainsParam(plane.ProjectPoint(a + (b - a) * ((cuts[i] + cuts[i + 1]) / 2)).Param);
+                        if (inside && start == null)
+                            start = cuts[i];
+                        if (start != null && (!inside || i + 2 == cuts.Count))
+                        {
+                            Point3D p = a + (b - a) * start.Value, q = a + (b - a) * (inside ? cuts[i + 1] : cuts[i]);
+                            double length = (q - p).Magnitude;
+                            if (length > Accuracy.LengthAccuracy)
+                                result.Add(new Pair<IEdge, IFace>(new Edge(wire, new Line(p, (q - p).Direction), new Interval(0, length), new Vertex(wire, p), new Vertex(wire, q)), face));
+                            start = null;
+                        }
+                    }
+                }
+            }
+            return result;
+        }
+
+        // The parameter along p-q where it crosses the segment c-d, or -1 where it does not.
+        static double Crossing(ParamUV p, ParamUV q, ParamUV c, ParamUV d)
+        {
+            double ru = q.U - p.U, rv = q.V - p.V, eu = d.U - c.U, ev = d.V - c.V, wu = c.U - p.U, wv = c.V - p.V;
+            double denominator = ru * ev - rv * eu;
+            if (Math.Abs(denominator) < 1e-15)
+                return -1;
+            double k = (wu * rv - wv * ru) / denominator;
+            return k < 0 || k > 1 ? -1 : (wu * ev - wv * eu) / denominator;
         }
     }
 }
