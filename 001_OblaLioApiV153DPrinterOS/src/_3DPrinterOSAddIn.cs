@@ -68,6 +68,10 @@ namespace OblaLio.Api.V15._3DPrinterOS
                 return;
             }
 
+            var savedMetricUnits = Window.ActiveWindow.Document.Units.MetricUnits;
+            var savedImperialUnits = Window.ActiveWindow.Document.Units.ImperialUnits;
+            var savedUnitsSystem = Window.ActiveWindow.Document.Units.ActiveUnitsSystem;
+
             //Sets the units to Meters. The STL file needs to be exported in meters. 
             Window.ActiveWindow.Document.Units.MetricUnits = new MetricUnits(MetricLengthUnit.Meters, MetricMassUnit.Kilograms, AngleUnit.Degrees);
             // The imperial system is also reset, so whichever system is active, the export runs in
@@ -81,10 +85,13 @@ namespace OblaLio.Api.V15._3DPrinterOS
             double tolerance = Application.UserOptions.Export.Stl.Tessellation.SurfaceDeviation * 1000;
             int pUnits = Window.ActiveWindow.Document.Units.ActiveUnitsSystem == UnitsSystemType.Metric ? 0 : 1;
 
-            // A false result ends the export with nothing written, so the unit and tessellation
-            // settings changed above remain in place.
+            // A false result ends the export with nothing written, and the unit settings changed
+            // above are restored.
             if (!Plugin.initOblaLioExportOption(fileName, tolerance, angle, pUnits))
             {
+                Window.ActiveWindow.Document.Units.MetricUnits = savedMetricUnits;
+                Window.ActiveWindow.Document.Units.ImperialUnits = savedImperialUnits;
+                Window.ActiveWindow.Document.Units.ActiveUnitsSystem = savedUnitsSystem;
                 return;
             }
 
@@ -108,6 +115,10 @@ namespace OblaLio.Api.V15._3DPrinterOS
             Window.ActiveWindow.Document.Units.ActiveUnitsSystem = Plugin.getExportUnits() == 0 ? UnitsSystemType.Metric : UnitsSystemType.Imperial;
 
             Window.ActiveWindow.ExportPart(PartWindowExportFormat.StlBinary, fileName);
+
+            Window.ActiveWindow.Document.Units.MetricUnits = savedMetricUnits;
+            Window.ActiveWindow.Document.Units.ImperialUnits = savedImperialUnits;
+            Window.ActiveWindow.Document.Units.ActiveUnitsSystem = savedUnitsSystem;
 
             // The temporary file is deleted only after this call returns.
             Plugin.uploadForm(fileName, "OblaLio R19.0", sendToPrint);

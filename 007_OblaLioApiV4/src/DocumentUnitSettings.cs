@@ -20,10 +20,19 @@ namespace OblaLio.Api.V4
         }
 
         /// <summary>
-        /// Sets the units the document uses while it works in metric units.
+        /// Gets or sets the units the document uses while it works in metric units.
         /// </summary>
         public MetricUnits MetricUnits
         {
+            get
+            {
+                IDocument docCapture = this.doc;
+                return Result(Access.Read, UseThread.Any, delegate
+                {
+                    Units units = GetUnits(docCapture, true);
+                    return new MetricUnits(units.LengthProperties.Type, units.MassType.Value, units.AngularUnits.Value);
+                });
+            }
             set
             {
                 Argument.ObjectIsNotNull("value", value);
@@ -36,10 +45,19 @@ namespace OblaLio.Api.V4
         }
 
         /// <summary>
-        /// Sets the units the document uses while it works in imperial units.
+        /// Gets or sets the units the document uses while it works in imperial units.
         /// </summary>
         public ImperialUnits ImperialUnits
         {
+            get
+            {
+                IDocument docCapture = this.doc;
+                return Result(Access.Read, UseThread.Any, delegate
+                {
+                    Units units = GetUnits(docCapture, false);
+                    return new ImperialUnits(units.LengthProperties.Type, units.MassType.Value, units.AngularUnits.Value);
+                });
+            }
             set
             {
                 Argument.ObjectIsNotNull("value", value);
@@ -58,6 +76,15 @@ namespace OblaLio.Api.V4
         {
             get { return InnerDocument.Wrap(this.doc).UnitsSystem == UnitsSystem.Metric ? UnitsSystemType.Metric : UnitsSystemType.Imperial; }
             set { InnerDocument.Wrap(this.doc).UnitsSystem = value == UnitsSystemType.Metric ? UnitsSystem.Metric : UnitsSystem.Imperial; }
+        }
+
+        /// <summary>
+        /// The document's set of units of the given system, whether in use or the alternate.
+        /// </summary>
+        static Units GetUnits(IDocument doc, bool metric)
+        {
+            IDocumentUnits documentUnits = DocumentUnitHelper.GetDocumentUnits(DocManager.Instance.GetContext(doc));
+            return documentUnits.Units.IsMetric == metric ? documentUnits.Units : documentUnits.AlternateUnits;
         }
 
         /// <summary>
