@@ -325,7 +325,7 @@ namespace OblaLio.Api.V10
             }
             set
             {
-                RemoteObject.Execute(RemoteObject.Access.Read, RemoteObject.UseThread.Any,
+                RemoteObject.Execute(RemoteObject.Access.Write, RemoteObject.UseThread.Any,
                                       () =>
                                           {
                                               var form = Subject;
