@@ -155,7 +155,7 @@ namespace OblaLio.Tests
 
             HG.ITrimmedCurve copy = Shape(SketchCircle.Create(Circle.Wrap(new HG.Circle(At(0, 0, 3), HG.Direction.DirZ, 1))));
             Assert.Equal(At(0, 0, 3), ((HG.ICircle)copy.Curve).Origin);
-            Assert.Equal(SectionMode.Site, m.Window.SectionMode);
+            Assert.Equal(SectionMode.Section, m.Window.SectionMode);
         }
 
         [Fact]

@@ -8,6 +8,11 @@ namespace OblaLio.Api.V19.Scripting.Commands
         /// <summary>
         /// The three-dimensional view of the solids.
         /// </summary>
-        Solid
+        Solid,
+
+        /// <summary>
+        /// The sketch plane, on which curves are sketched.
+        /// </summary>
+        Sketch
     }
 }

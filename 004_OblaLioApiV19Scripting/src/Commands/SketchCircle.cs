@@ -377,7 +377,7 @@ namespace OblaLio.Api.V19.Scripting.Commands
 		public static OblaLio.Api.V19.Scripting.Commands.CommandResults.SketchCurveResult Create(
 			OblaLio.Api.V4.Geometry.Circle circle, Plane sketchPlane = null)
 		{
-			ViewHelper.SetViewMode(InteractionMode.Solid, sketchPlane ?? circle.Plane);
+			ViewHelper.SetViewMode(InteractionMode.Sketch, sketchPlane ?? circle.Plane);
 			
 			var createCurveData = new ModifiedCurveTable();
 			createCurveData.Add(null, OblaLio.Geometry.TrimmedCurve.Create(

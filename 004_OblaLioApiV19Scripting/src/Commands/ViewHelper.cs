@@ -36,6 +36,7 @@ namespace OblaLio.Api.V19.Scripting.Commands
             switch (mode)
             {
                 case InteractionMode.Solid: return SectionMode.Site;
+                case InteractionMode.Sketch: return SectionMode.Section;
                 default:                    throw new ArgumentOutOfRangeException(nameof(mode), mode, null);
             }
         }
