@@ -198,7 +198,7 @@ namespace OblaLio.Tests
             Assert.Equal(2.0, mass.Value);
             mass.Value = "3.5";
             Assert.Equal(3.5, mass.Value);
-            mass.Value = "heavy";
+            Assert.Throws<FormatException>(() => mass.Value = "heavy");
             Assert.Equal(3.5, mass.Value);
             due.Value = "2026-03-04";
             Assert.Equal(new DateTime(2026, 3, 4), due.Value);

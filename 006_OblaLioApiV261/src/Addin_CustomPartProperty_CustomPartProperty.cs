@@ -106,6 +106,7 @@ namespace OblaLio.Api.V261
                 }
                 catch (Exception)
                 {
+                    throw;
                 }
             }
         }
