@@ -528,7 +528,7 @@ namespace OblaLio.Tests
 
             var implicitSystem = (CoordinateSystemGeneral)DocObjectGeneral.Wrap(ImplicitCoordinateSystem.Create(m.Template));
             Assert.True(implicitSystem.IsReadOnly);
-            foreach (Action change in new Action[] { () => implicitSystem.IsLeftHanded = true,
+            foreach (Action change in new Action[] { () => implicitSystem.IsLeftHanded = true, () => implicitSystem.IsSuppressed = true,
                 () => implicitSystem.SetVisibility(null, false), () => implicitSystem.Transform(OblaLio.Api.V4.Geometry.Matrix.Identity) })
                 Assert.Equal("The object is read-only.", Assert.Throws<InvalidOperationException>(change).Message);
             Assert.Equal(OblaLio.CoordinateType.Cylindrical, OblaLio.Api.V261.CoordinateType.Cylindrical.ToInternal());

@@ -164,7 +164,12 @@ namespace OblaLio.Api.V261
         {
             return RemoteObject.Result<ICoordinateAxis>(RemoteObject.Access.Read, RemoteObject.UseThread.Any, () =>
             {
-                foreach (ICoordinateSystemAxis axis in ((IEvaluation)Subject).GetChildren<ICoordinateSystemAxis>())
+                ICollection<ICoordinateSystemAxis> axes = ((IEvaluation)Subject).GetChildren<ICoordinateSystemAxis>();
+                var implicitSystem = Subject as ImplicitCoordinateSystem;
+                if (axes.Count == 0 && implicitSystem != null)
+                    axes = new Collection<ICoordinateSystemAxis> { implicitSystem.GetAxis(AxisId.X), implicitSystem.GetAxis(AxisId.Y), implicitSystem.GetAxis(AxisId.Z) };
+
+                foreach (ICoordinateSystemAxis axis in axes)
                 {
                     if (CoordinateAxis.GetAxisType(axis.AxisId) == axisType)
                         return CoordinateAxisGeneral.Wrap(axis);
@@ -218,8 +223,11 @@ namespace OblaLio.Api.V261
         {
             get
             {
-                OblaLio.Api.V261.Geometry.PointCurve pointCurve = OblaLio.Api.V261.Geometry.PointCurve.Wrap(new OblaLio.Geometry.PointGeometryCurve(((OblaLio.ICoordinateSystem)Subject).Origin));
-                return RemoteObject.Result<OblaLio.Api.V261.Geometry.CurveShape<OblaLio.Api.V261.Geometry.PointCurve>>(RemoteObject.Access.Read, RemoteObject.UseThread.Any, () => new OblaLio.Api.V261.Geometry.CurveShape<OblaLio.Api.V261.Geometry.PointCurve>(pointCurve, false));
+                return RemoteObject.Result<OblaLio.Api.V261.Geometry.CurveShape<OblaLio.Api.V261.Geometry.PointCurve>>(RemoteObject.Access.Read, RemoteObject.UseThread.Any, () =>
+                {
+                    OblaLio.Api.V261.Geometry.PointCurve pointCurve = OblaLio.Api.V261.Geometry.PointCurve.Wrap(new OblaLio.Geometry.PointGeometryCurve(((OblaLio.ICoordinateSystem)Subject).Origin));
+                    return new OblaLio.Api.V261.Geometry.CurveShape<OblaLio.Api.V261.Geometry.PointCurve>(pointCurve, false);
+                });
             }
         }
 
@@ -249,7 +257,8 @@ namespace OblaLio.Api.V261
             }
             set
             {
-                RemoteObject.Execute(RemoteObject.Access.Read, RemoteObject.UseThread.Any, () => SuppressHelper.SetIsSuppressed(Subject, value));
+                CheckReadOnly();
+                RemoteObject.Execute(RemoteObject.Access.Write, RemoteObject.UseThread.Any, () => SuppressHelper.SetIsSuppressed(Subject, value));
             }
         }
 
