@@ -202,6 +202,7 @@ namespace OblaLio.Tests
             Assert.Equal(3.5, mass.Value);
             due.Value = "2026-03-04";
             Assert.Equal(new DateTime(2026, 3, 4), due.Value);
+            Assert.Throws<FormatException>(() => due.Value = "soon");
             DesignModel.Refused(() => mass.Delete(), () => { var n = due.Name; }, () => { var c = new CustomPartPropertyDictionary(m.Template).Count; });
         }
 

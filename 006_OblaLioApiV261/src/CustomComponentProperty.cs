@@ -105,7 +105,7 @@ namespace OblaLio.Api.V261
                 else
                 if (textAttribute != null)
                     textAttribute.Value = value.ToString();
-                }catch(Exception){}
+                }catch(Exception){ throw; }
             }
         }
 
