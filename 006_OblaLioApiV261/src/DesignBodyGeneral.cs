@@ -269,7 +269,7 @@ namespace OblaLio.Api.V261
             }
             set
             {
-                RemoteObject.Execute(RemoteObject.Access.Read, RemoteObject.UseThread.Any, (Task)(() => SuppressHelper.SetIsSuppressed(this.Subject, new bool?(value))));
+                RemoteObject.Execute(RemoteObject.Access.Write, RemoteObject.UseThread.Any, (Task)(() => SuppressHelper.SetIsSuppressed(this.Subject, new bool?(value))));
             }
         }
 
