@@ -126,6 +126,7 @@ namespace OblaLio.Tests
             var mixed = new ImperialUnits(LengthType.Inches, MassType.Kilograms, AngularUnits.Radians);
             Assert.Equal(AngleUnit.Radians, mixed.Angle);
             Assert.Throws<NotSupportedException>(() => mixed.Mass);
+            Assert.Contains("Mass: , MassType:  , Angle: Radians", mixed.ToString());
         }
 
         [Fact]
