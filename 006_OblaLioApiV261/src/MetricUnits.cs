@@ -143,7 +143,7 @@ namespace OblaLio.Api.V261
         {
             return string.Format("Type: {0}, Length: {1}, LengthType: {2}, Mass: {3}, MassType:  {4}, Angle: {5}, AngularUnits: {6}", this.Type,
                                  this.Length,
-                                 this.LengthType, this.Mass, this.MassType, this.Angle, this.AngularUnits);
+                                 this.LengthType, this.mass, this.mass.HasValue ? (object)this.MassType : null, this.Angle, this.AngularUnits);
         }
     }
 }
