@@ -65,7 +65,8 @@ namespace OblaLio.Api.V261.Unsupported
 
             foreach (var boxPoint in boundingBox.Corners)
             {
-                var pointDistance = (plane.Frame.Origin - boxPoint).Magnitude;
+                var origin = plane != null ? plane.Frame.Origin : trimmedCurves.First().StartPoint;
+                var pointDistance = (origin - boxPoint).Magnitude;
                 if (pointDistance > distance)
                 {
                     distance = pointDistance;
@@ -1307,7 +1308,7 @@ namespace OblaLio.Api.V261.Unsupported
                         ret = new List<BodyTessellation>();
                         for (int i = 0; i < retMod.Count; i++)
                         {
-                            var targetBody = bodies.ElementAt(i).Value.TargetBody;
+                            var targetBody = bodies.ElementAt(i).Value.TargetBody ?? Body.Wrap(bodies.ElementAt(i).Key);
                             var faceTess = new Dictionary<Face, FaceTessellation>();
                             var modRet = retMod.ElementAt(i);
                             if (modRet != null)
@@ -2267,10 +2268,10 @@ namespace OblaLio.Api.V261.Unsupported
 
                 foreach (var defectSelection in defects)
                 {
-                    List<OblaLio.Modeler.ITopology> toPassIn = new List<OblaLio.Modeler.ITopology>();
-
                     foreach (var entity in defectSelection.ModelerEntities)
                     {
+                        List<OblaLio.Modeler.ITopology> toPassIn = new List<OblaLio.Modeler.ITopology>();
+
                         INominalBody bodyThatOwnsEntity = null;
                         if (entity is OblaLio.Api.V4.Modeler.Body)
                         {
