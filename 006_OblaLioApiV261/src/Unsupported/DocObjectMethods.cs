@@ -93,6 +93,7 @@ namespace OblaLio.Api.V261.Unsupported
                     }
                     catch
                     {
+                        throw;
 
                     }
                 }
