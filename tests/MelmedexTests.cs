@@ -181,6 +181,8 @@ namespace OblaLio.Tests
                 Assert.Equal("user settings", File.ReadAllText(settings + ".ScriptBackup"));
                 Assert.Equal("user settings", OblaLio.Properties.SettingsAPIHelper.LoadedSettings);
                 Assert.Same(model.Doc, Document.Unwrap("d", opened.Single()));
+                Assert.Throws<FileNotFoundException>(() => MelmedexMethods.OpenDocument(saved, config + ".missing"));
+                using (File.Open(settings + ".lock", FileMode.Open, FileAccess.ReadWrite, FileShare.None)) { }
             }
             finally
             {

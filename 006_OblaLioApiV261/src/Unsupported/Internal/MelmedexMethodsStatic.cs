@@ -801,7 +801,7 @@ namespace OblaLio.Api.V261.Unsupported.Internal
     {
       if (spaceA == spaceB)
       {
-        return OblaLio.Modeler.CollisionType.Intersect;
+        return OblaLio.Modeler.CollisionType.Same;
       }
       return spaceA.Data.GetCollisionType(spaceB.Data, spaceA.Transform, spaceB.Transform);
     }
@@ -1228,11 +1228,19 @@ namespace OblaLio.Api.V261.Unsupported.Internal
           var stream = WaitForFile(SessionCore.ApplicationContext.ConfigurationFilePath + ".lock",
                                   FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.None);
 
-          // Saving a back up of current configuration
-          File.Copy(settingsPath,settingsPath + ".ScriptBackup", true);
-          
-          // Override the current configuration
-          File.Copy(configFilePath, settingsPath, true);
+          try
+          {
+            // Saving a back up of current configuration
+            File.Copy(settingsPath,settingsPath + ".ScriptBackup", true);
+
+            // Override the current configuration
+            File.Copy(configFilePath, settingsPath, true);
+          }
+          catch
+          {
+            stream.Dispose();
+            throw;
+          }
 
           try
           {
@@ -1246,6 +1254,7 @@ namespace OblaLio.Api.V261.Unsupported.Internal
           }
           finally
           {
+            stream.Dispose();
             // Acquire a lock on the settings file
             stream = WaitForFile(SessionCore.ApplicationContext.ConfigurationFilePath + ".lock",
                                 FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.None);
@@ -1273,6 +1282,7 @@ namespace OblaLio.Api.V261.Unsupported.Internal
         {
           throw ex.InnerException;
         }
+        throw;
       }
     }
 
@@ -1292,11 +1302,19 @@ namespace OblaLio.Api.V261.Unsupported.Internal
           var stream = WaitForFile(SessionCore.ApplicationContext.ConfigurationFilePath + ".lock",
                                   FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.None);
 
-          // Saving a back up of current configuration
-          File.Copy(settingsPath,settingsPath + ".ScriptBackup", true);
-          
-          // Override the current configuration
-          File.Copy(configFilePath, settingsPath, true);
+          try
+          {
+            // Saving a back up of current configuration
+            File.Copy(settingsPath,settingsPath + ".ScriptBackup", true);
+
+            // Override the current configuration
+            File.Copy(configFilePath, settingsPath, true);
+          }
+          catch
+          {
+            stream.Dispose();
+            throw;
+          }
 
           try
           {
@@ -1310,6 +1328,7 @@ namespace OblaLio.Api.V261.Unsupported.Internal
           }
           finally
           {
+            stream.Dispose();
             // Acquire a lock on the settings file
             stream = WaitForFile(SessionCore.ApplicationContext.ConfigurationFilePath + ".lock",
                                 FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.None);
@@ -1337,6 +1356,7 @@ namespace OblaLio.Api.V261.Unsupported.Internal
         {
           throw ex.InnerException;
         }
+        throw;
       }
     }
 
@@ -1435,13 +1455,19 @@ namespace OblaLio.Api.V261.Unsupported.Internal
       // Record the post update.
       Session.Current.StartCommand("Custom Update", false, false, false, false, false);
       _postUpdating = new HashSet<ICustomWrapperPostUpdate>(_postUpdateSet);
-      foreach (var currentObject in _postUpdating)
+      try
       {
-        currentObject.PostUpdate();
+        foreach (var currentObject in _postUpdating)
+        {
+          currentObject.PostUpdate();
+        }
       }
-      Session.Current.EndCommand(true, false);
-      _postUpdating = null;
-      _postUpdateSet = null;
+      finally
+      {
+        Session.Current.EndCommand(true, false);
+        _postUpdating = null;
+        _postUpdateSet = null;
+      }
     }
 
     /// <summary>
@@ -1475,12 +1501,20 @@ namespace OblaLio.Api.V261.Unsupported.Internal
           // Get a lock on the session settings until the operation is complete
           var stream = WaitForFile(SessionCore.ApplicationContext.ConfigurationFilePath + ".lock",
                                   FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.None);
-          
-          // Saving a back up of current configuration
-          File.Copy(settingsPath,settingsPath + ".ScriptBackup", true);
 
-          // Override the current configuration
-          File.Copy(configFilePath, settingsPath, true);
+          try
+          {
+            // Saving a back up of current configuration
+            File.Copy(settingsPath,settingsPath + ".ScriptBackup", true);
+
+            // Override the current configuration
+            File.Copy(configFilePath, settingsPath, true);
+          }
+          catch
+          {
+            stream.Dispose();
+            throw;
+          }
 
           try
           {
@@ -1500,6 +1534,7 @@ namespace OblaLio.Api.V261.Unsupported.Internal
           }
           finally
           {
+            stream.Dispose();
             // Acquire a lock on the settings file
             stream = WaitForFile(SessionCore.ApplicationContext.ConfigurationFilePath + ".lock",
                                 FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.None);
@@ -1527,6 +1562,7 @@ namespace OblaLio.Api.V261.Unsupported.Internal
         {
           throw ex.InnerException;
         }
+        throw;
       }
     }
 
