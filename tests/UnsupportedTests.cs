@@ -44,7 +44,9 @@ namespace OblaLio.Tests
         {
             var merge = MergeBodiesOptions.Create();
             merge.Tolerance = 0.002;
+            merge.Merge = true;
             Assert.Equal(0.002, MergeBodiesOptions.UnWrap(merge).Tolerance);
+            Assert.True(MergeBodiesOptions.UnWrap(merge).Merge);
             var tess = new TessellationOptions2(null, 0.001, 0.2, 2, 0.05);
             TessellationOptions body = tess.BodyOptions();
             Assert.Equal(0.001, body.SurfaceDeviation);

@@ -76,6 +76,7 @@ namespace OblaLio.Api.V261.Unsupported
         {
             return new OblaLio.Modeler.MergeBodiesOptions()
             {
+                Merge = opts.Merge,
                 Tolerance = opts.Tolerance,
             };
         }

@@ -57,6 +57,7 @@ namespace OblaLio.Modeler
 
     public class MergeBodiesOptions
     {
+        public bool Merge { get; set; }
         public double Tolerance { get; set; }
     }
 
