@@ -74,6 +74,7 @@ namespace OblaLio.Tests
             Assert.Equal(4, Assert.Single(outcome.ProblemPoints).X);
             Assert.Equal("path", outcome.Notes);
             Assert.Null(outcome.ResultBody);
+            Assert.Equal(SweepOutcome.ErrorType.Failure, SweepOutcome.Wrap(new HostModeler.SweepOutcome(null, null, false)).ErrorCode);
         }
 
         [Fact]

@@ -29,7 +29,7 @@ namespace OblaLio.Api.V261.Unsupported
         public static SweepOutcome Wrap(OblaLio.Modeler.SweepOutcome outcome)
         {
             var result = new SweepOutcome();
-            switch ((outcome.FailInfo as OblaLio.Modeler.SweepFailureInfo).ErrorCode)
+            switch ((outcome.FailInfo as OblaLio.Modeler.SweepFailureInfo)?.ErrorCode)
             {
                 case OblaLio.Modeler.SweepError.NoFailure:
                     result.ErrorCode = ErrorType.NoFailure;
