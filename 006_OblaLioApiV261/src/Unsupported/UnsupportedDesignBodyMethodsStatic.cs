@@ -99,8 +99,10 @@ class UnsupportedDesignBodyMethodsStatic : RemoteStatic {
         using (var tracker = (nomBody != null ? new BufferedTrackerBlock() : null) ) { // no need for tracker if temp body
 
           if (DefaultModeler.Modeler.SimplifyEdges(modelerEdges, ref newEdges, tolerance)) {
-            foreach (var modifEdge in newEdges) {
-              modifEdges.Add(DesignEdge.Wrap(nomBody.Form.GetDesignEdge(modifEdge)));
+            if (nomBody != null) {
+              foreach (var modifEdge in newEdges) {
+                modifEdges.Add(DesignEdge.Wrap(nomBody.Form.GetDesignEdge(modifEdge)));
+              }
             }
           }
         }
@@ -283,7 +285,7 @@ class UnsupportedDesignBodyMethodsStatic : RemoteStatic {
     }
 
     public bool UnstitchNonmanifoldEdge(DesignEdge desEdge) {
-      return RemoteObject.Result(RemoteObject.Access.Read, RemoteObject.UseThread.Any, new GetValue<bool>
+      return RemoteObject.Result(RemoteObject.Access.Write, RemoteObject.UseThread.Any, new GetValue<bool>
       (() => {
         var nomEdge = DesignEdge.Unwrap(nameof(desEdge), desEdge);
         var modelerEdge = nomEdge.ModelerEdge;
