@@ -70,6 +70,8 @@ namespace OblaLio.Api.V4 {
         [System.Runtime.InteropServices.DllImport("kernel32.dll", EntryPoint = "CreateProcess")]
         [System.Security.SuppressUnmanagedCodeSecurity]
         static extern bool CreateProcess(string lpApplicationName, string lpCommandLine, IntPtr lpProcessAttributes, IntPtr lpThreadAttributes, bool bInheritHandles, uint dwCreationFlags, IntPtr lpEnvironment, string lpCurrentDirectory, ref STARTUPINFO lpStartupInfo, out PROCESS_INFORMATION lpProcessInformation);
+        [System.Runtime.InteropServices.DllImport("kernel32.dll")]
+        static extern bool CloseHandle(IntPtr hObject);
         [System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Sequential)]
         struct STARTUPINFO
         {
@@ -118,10 +120,12 @@ namespace OblaLio.Api.V4 {
                     STARTUPINFO startupInfo = new STARTUPINFO();
                     PROCESS_INFORMATION processInfo = new PROCESS_INFORMATION();
                     // Starts the application without its splash screen.
-                    string commandLine = "/splash=false";
+                    string commandLine = "\"" + processPath + "\" /splash=false";
                     bool success = CreateProcess(processPath, commandLine, IntPtr.Zero, IntPtr.Zero, false, 0, IntPtr.Zero, null, ref startupInfo, out processInfo);
                     if (success == false)
                         return null;
+                    CloseHandle(processInfo.hThread);
+                    CloseHandle(processInfo.hProcess);
                     process = System.Diagnostics.Process.GetProcessById((int)processInfo.dwProcessId);
                     if (process == null)
                         return null;
