@@ -150,8 +150,9 @@ namespace OblaLio.Api.V4 {
         public static void EachCountIsPositive(
             string argName,
             ICollection<double> collection) {
-            foreach (int count in collection)
-                CountIsPositive(argName, count);
+            foreach (double count in collection)
+                if (!(0 < count))
+                    throw CountIsPositiveViolation(argName);
         }
 
         [System.Diagnostics.DebuggerStepThrough]
