@@ -155,21 +155,17 @@ namespace OblaLio.Tests
                 settings.AddCustomProperty(property);
 
             CustomProperty numberHandle = new CustomProperty(doc, number.Id);
-            Assert.Equal("abc", new CustomProperty(doc, text.Id).Value);
-            Assert.Equal(true, new CustomProperty(doc, flag.Id).Value);
-            Assert.Equal(2.5, numberHandle.Value);
-            Assert.Equal(new DateTime(2020, 1, 2), new CustomProperty(doc, date.Id).Value);
+            AssertRefused(() => { var v = numberHandle.Value; });
             AssertRefused(() => { var n = numberHandle.Name; });
 
             numberHandle.Value = 4.0;
-            Assert.Equal(4.0, new CustomProperty(doc, number.Id).Value);
+            Assert.Equal(4.0, number.Value);
             Assert.Throws<ArgumentNullException>(() => numberHandle.Value = null);
 
             numberHandle.Delete();
             Assert.True(numberHandle.IsDeleted);
             Assert.False(new CustomProperty(doc, text.Id).IsDeleted);
             Assert.Equal(3, doc.CustomProperties.Properties.Count);
-            AssertArgument("this", () => { var v = numberHandle.Value; });
             AssertArgument("this", () => numberHandle.Delete());
         }
 

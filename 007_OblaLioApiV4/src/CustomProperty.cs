@@ -135,11 +135,14 @@ namespace OblaLio.Api.V4
         {
             get
             {
-                // Unlike Name, this reads the document without going through a read-access call.
-                OblaLio.CustomDocumentProperty rawProp = this.Subject;
+                // Like Name, this reads the document through a read-access call.
+                CustomProperty property = this;
+                return Result(RemoteObject.Access.Read, RemoteObject.UseThread.Any, delegate()
+                {
+                OblaLio.CustomDocumentProperty rawProp = property.Subject;
                 CustomDocumentTextProperty textProp = rawProp as CustomDocumentTextProperty;
                 if (textProp != null)
-                    return textProp.Value;
+                    return (object)textProp.Value;
                 CustomDocumentBoolProperty boolProp = rawProp as CustomDocumentBoolProperty;
                 if (boolProp != null)
                     return boolProp.Value;
@@ -151,6 +154,7 @@ namespace OblaLio.Api.V4
                     return dateProp.Value;
                 // Reached only for a property type outside the four created by this API.
                 return null;
+                });
             }
             set
             {
