@@ -178,6 +178,7 @@ namespace OblaLio.Tests
             Assert.Equal(doc.GetHashCode(), Document.Wrap(hostDoc).GetHashCode());
             Assert.False(doc.Equals(Document.Wrap(NewDocument())));
             Assert.Null(Document.Wrap((HostDocument)null));
+            Assert.Null(Document.Unwrap("doc", (Document)null));
             Assert.Same(hostDoc, Document.Unwrap("doc", doc));
 
             IMaterial steel = CustomProperty.GetDocumentSettings(hostDoc).DefaultMaterial;
@@ -186,7 +187,8 @@ namespace OblaLio.Tests
             Assert.Null(Material.Unwrap("m", (Material)null));
 
             // The read-only dictionaries refuse changes without reaching the gate.
-            ICollection<KeyValuePair<string, Material>> materials = doc.Materials;
+            AssertRefused(() => { var m = doc.Materials; });
+            ICollection<KeyValuePair<string, Material>> materials = new MaterialDictionary(CustomProperty.GetDocumentSettings(hostDoc));
             Assert.True(materials.IsReadOnly);
             Assert.Equal("Collection is read-only.", Assert.Throws<InvalidOperationException>(() => materials.Clear()).Message);
             IDictionary<string, CustomProperty> properties = doc.CustomProperties;

@@ -57,13 +57,11 @@ namespace OblaLio.Api.V4
         }
 
         /// <summary>
-        /// The wrapper argument is dereferenced before the null check in InnerDocument.Unwrap is
-        /// reached, so a null Document here throws NullReferenceException rather than returning
-        /// null.
+        /// A null Document maps to a null inner wrapper, so InnerDocument.Unwrap returns null.
         /// </summary>
         internal static IDocument Unwrap(string argName, Document wrapper)
         {
-            return InnerDocument.Unwrap(argName, wrapper.InnerWrapper);
+            return InnerDocument.Unwrap(argName, ReferenceEquals(wrapper, null) ? null : wrapper.InnerWrapper);
         }
 
         internal static ICollection<IDocument> Unwrap(string argName, ICollection<Document> wrappers)
@@ -1030,9 +1028,12 @@ namespace OblaLio.Api.V4
         {
             get
             {
-                // Reads settings outside any Result or Execute block, unlike the other getters.
-                IDocumentSettings settings = DocumentSettings.GetDocumentSettings(Context);
-                return new MaterialDictionary(settings);
+                // Reads settings under read access, like the other getters.
+                return Result(Access.Read, UseThread.Any, () =>
+                {
+                    IDocumentSettings settings = DocumentSettings.GetDocumentSettings(Context);
+                    return new MaterialDictionary(settings);
+                });
             }
         }
 
