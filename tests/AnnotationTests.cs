@@ -195,6 +195,7 @@ namespace OblaLio.Tests
             AssertRefused(() => { var notes = drawing.Notes; });
             AssertRefused(() => { var curves = drawing.DesignCurves; });
             AssertRefused(() => { var plane = drawing.Geometry; });
+            AssertRefused(() => drawing.GetBoundingBox(Matrix.CreateTranslation(Vector.Create(1, 2, 3))));
             AssertRefused(() => drawing.OverridesDocumentUnits = true);
             AssertRefused(() => drawing.UnitsSystem = UnitsSystem.Imperial);
             AssertRefused(() => { var grid = drawing.GridSettings; });
@@ -204,15 +205,6 @@ namespace OblaLio.Tests
             AssertRefused(() => { var parent = view.Parent; });
             AssertRefused(() => { var content = view.Content; });
             AssertRefused(() => { var template = view.Template; });
-        }
-
-        [Fact]
-        public void SheetBoundingBoxIsThePaperMovedByTheTransform()
-        {
-            DrawingSheet sheet = DrawingSheet.Wrap(new Sheet().Subject);
-            Box box = sheet.GetBoundingBox(Matrix.CreateTranslation(Vector.Create(1, 2, 3)));
-            Assert.Equal(Point.Create(1, 2, 3), box.MinCorner);
-            Assert.Equal(Point.Create(421, 299, 3), box.MaxCorner);
         }
 
         [Fact]

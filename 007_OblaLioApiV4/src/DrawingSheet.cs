@@ -264,7 +264,7 @@ namespace OblaLio.Api.V4
         {
             var drawing = Subject;
 
-            var box = new OblaLio.Geometry.Box(OblaLio.Geometry.Point3D.Origin, new OblaLio.Geometry.Point3D(drawing.Width, drawing.Height, 0));
+            var box = RemoteObject.Result(RemoteObject.Access.Read, RemoteObject.UseThread.Any, delegate () { return new OblaLio.Geometry.Box(OblaLio.Geometry.Point3D.Origin, new OblaLio.Geometry.Point3D(drawing.Width, drawing.Height, 0)); });
 
             return Box.Wrap(Matrix.Unwrap("trans", trans) * box);
         }
