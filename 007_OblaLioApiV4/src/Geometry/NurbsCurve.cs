@@ -134,9 +134,18 @@ namespace OblaLio.Api.V4.Geometry
 			}
 
 			var vertexArray = data.VertexArray;
-			// Counts points by the given dimension. GetControlPoints, though, always reads a
-			// stride of 3.
-			var nControlPoints = vertexArray.Length / data.VertexDimension;
+			// Counts points by the given dimension. GetControlPoints reads a stride of 3, so other
+			// dimensions are repacked into xyz triples first.
+			var dim = data.VertexDimension;
+			var nControlPoints = vertexArray.Length / dim;
+			if (dim != 3)
+			{
+				var packed = new double[3 * nControlPoints];
+				for (int i = 0; i < nControlPoints; i++)
+					for (int k = 0; k < 3 && k < dim; k++)
+						packed[3 * i + k] = vertexArray[dim * i + k];
+				vertexArray = packed;
+			}
 			controlPoints = GetControlPoints(nControlPoints, vertexArray, weightsArray);
 
 			// One more than the degree, e.g. degree 3 gives 4.
