@@ -436,11 +436,11 @@ namespace OblaLio.Api.V4
 
                     foreach (System.Windows.Forms.Keys key in value)
                     {
-                        // If a key is already bound to a command, including this same command, it
+                        // If a key is already bound to another command, it
                         // is skipped. The skip is only written to the trace, and no exception is
                         // thrown.
                         UICommand command = UICommandManager.Instance.GetUICommand(key);
-                        if (command == null)
+                        if (command == null || command == Subject)
                             newShortcuts.Add(key);
                         else
                         {
