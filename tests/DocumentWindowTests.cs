@@ -288,6 +288,7 @@ namespace OblaLio.Tests
 
             hostWindow.Close();
             Assert.True(window == Window.Wrap(hostWindow));
+            Assert.Equal(window.GetHashCode(), Window.Wrap(hostWindow).GetHashCode());
             AssertArgument("window", () => Window.Unwrap("window", window));
         }
 

@@ -202,9 +202,8 @@ namespace OblaLio.Api.V4
 
         public override int GetHashCode()
         {
-            // Goes through Subject, so hashing a wrapper of a closed window throws even though ==
-            // still works on it.
-            return this.Subject.GetHashCode();
+            // Uses the id, like ==, so it still works on a wrapper of a closed window.
+            return this.subjectId.GetHashCode();
         }
 
         public Window Copy()
