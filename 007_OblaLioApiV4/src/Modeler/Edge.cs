@@ -159,9 +159,9 @@ namespace OblaLio.Api.V4.Modeler
         /// </summary>
         public CurveEvaluation ProjectPoint(Point point)
         {
-            // Unlike the other members, this call is not routed through RemoteObject.Result with
-            // Access.Read, so it runs on the calling thread directly against the subject.
-            return new CurveEvaluation(((OblaLio.Geometry.IHasCurve)Subject).ProjectPoint(Point.Unwrap("point", point)));
+            // Like the other members, this call is routed through RemoteObject.Result with
+            // Access.Read, so the subject is read under the same access guard.
+            return RemoteObject.Result(Access.Read, UseThread.Any, () => new CurveEvaluation(((OblaLio.Geometry.IHasCurve)Subject).ProjectPoint(Point.Unwrap("point", point))));
         }
 
         /// <summary>
