@@ -140,9 +140,9 @@ namespace OblaLio.Api.V4.Modeler
         /// </summary>
         public SurfaceEvaluation ProjectPoint(Point point)
         {
-            // Reading Geometry goes through its own remote read, while the projection runs
-            // directly on the subject outside RemoteObject.Result.
-            return new SurfaceEvaluation(Geometry, ((OblaLio.Geometry.IHasSurface) Subject).ProjectPoint(Point.Unwrap("point", point)));
+            // Reading Geometry goes through its own remote read, and the projection runs on the
+            // subject inside RemoteObject.Result.
+            return RemoteObject.Result(Access.Read, UseThread.Any, () => new SurfaceEvaluation(Geometry, ((OblaLio.Geometry.IHasSurface) Subject).ProjectPoint(Point.Unwrap("point", point))));
         }
 
         /// <summary>
@@ -166,9 +166,9 @@ namespace OblaLio.Api.V4.Modeler
         /// </summary>
         public bool ContainsParam(PointUV param)
         {
-            // This runs directly against the subject without RemoteObject.Result, so it does not
-            // take the read access that the other members use.
-            return ((OblaLio.Geometry.ITrimmedSurface) Subject).ContainsParam(PointUV.Unwrap("param", param));
+            // This runs against the subject inside RemoteObject.Result, so it takes the same read
+            // access that the other members use.
+            return RemoteObject.Result(Access.Read, UseThread.Any, () => ((OblaLio.Geometry.ITrimmedSurface) Subject).ContainsParam(PointUV.Unwrap("param", param)));
         }
 
         /// <summary>
