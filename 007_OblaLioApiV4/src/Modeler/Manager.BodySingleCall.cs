@@ -108,7 +108,10 @@ namespace OblaLio.Api.V4.Modeler
             // If no curve split the sheet, nothing enclosed a region, so the profile counts as
             // open.
             if(body.Faces.Count == 1)
+            {
+                    body.Dispose();
                     throw new ArgumentException("The profile is not closed.");
+            }
 
             // The faces on the sheet's original boundary edge are removed, so only regions
             // enclosed by the profile remain.
