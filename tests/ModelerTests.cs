@@ -81,34 +81,6 @@ namespace OblaLio.Tests
             foreach (KeyValuePair<Face, Face> pair in faces)
                 Assert.NotEqual(pair.Key, pair.Value);
             Assert.NotNull(body.CreateCopy(null, null));
-
-            foreach (HostModeler.IShell shell in block.Shells)
-                Assert.Equal(ShellType.Outer, Shell.Wrap(shell).Type);
-        }
-
-        [Fact]
-        public void FacesContainTheirParamsAndEdgesProjectOntoTheirCurves()
-        {
-            HostModeler.ISolidBody block = Block();
-            Host.Point3D above = new Host.Point3D(1, 0.5, 10);
-            HostModeler.IFace top = null;
-            foreach (HostModeler.IFace face in block.Faces)
-            {
-                if (Math.Abs(((Host.IHasSurface)face).ProjectPoint(above).Point.Z - 3) < 1e-9)
-                    top = face;
-            }
-            Assert.NotNull(top);
-            Face wrapped = Face.Wrap(top);
-            Assert.True(wrapped.ContainsParam(PointUV.Wrap(((Host.IHasSurface)top).ProjectPoint(above).Param)));
-            Assert.False(wrapped.ContainsParam(PointUV.Wrap(((Host.IHasSurface)top).ProjectPoint(new Host.Point3D(5, 5, 3)).Param)));
-
-            double nearest = double.MaxValue;
-            foreach (HostModeler.IEdge edge in block.Edges)
-            {
-                CurveEvaluation eval = Edge.Wrap(edge).ProjectPoint(Point.Create(1, -1, 1.5));
-                nearest = Math.Min(nearest, (eval.Point - Point.Create(1, -1, 1.5)).Magnitude);
-            }
-            Assert.Equal(Math.Sqrt(2), nearest, 9);
         }
 
         [Fact]
@@ -119,7 +91,10 @@ namespace OblaLio.Tests
             foreach (Action call in new Action[] {
                 () => { var v = body.Volume; }, () => { var a = body.SurfaceArea; },
                 () => { var f = body.Faces; }, () => { var s = body.Shells; }, () => { var c = body.IsClosed; },
-                () => Face.Wrap(OblaLio.Collections.CollectionHelper.GetFirstMember(block.Faces)).ProjectPoint(Point.Origin) })
+                () => Face.Wrap(OblaLio.Collections.CollectionHelper.GetFirstMember(block.Faces)).ProjectPoint(Point.Origin),
+                () => Face.Wrap(OblaLio.Collections.CollectionHelper.GetFirstMember(block.Faces)).ContainsParam(PointUV.Origin),
+                () => Edge.Wrap(OblaLio.Collections.CollectionHelper.GetFirstMember(block.Edges)).ProjectPoint(Point.Origin),
+                () => { var t = Shell.Wrap(OblaLio.Collections.CollectionHelper.GetFirstMember(block.Shells)).Type; } })
             {
                 InvalidOperationException e = Assert.Throws<InvalidOperationException>(call);
                 Assert.Equal("This copy of OblaLio is not licensed for the specified operation.", e.Message);

@@ -128,6 +128,8 @@ namespace OblaLio.Api.V4.Modeler
             {
                 // Any modeler shell type other than Inner or Outer is reported as Outer, so
                 // callers never see a third value.
+                return RemoteObject.Result<ShellType>(RemoteObject.Access.Read, RemoteObject.UseThread.Any, delegate
+                {
                 switch (Subject.Type)
                 {
                     case ModelerApi.ShellType.Inner:
@@ -143,6 +145,7 @@ namespace OblaLio.Api.V4.Modeler
                         return ShellType.Outer;
                     }
                 }
+                });
             }
         }
         
