@@ -258,6 +258,7 @@ namespace OblaLio.Tests
             Assert.True(back != Moniker<IDocObject>.Null);
             Assert.True(Moniker<IDocObject>.FromString("") == Moniker<IDocObject>.Null);
             Assert.True(Moniker<IDocObject>.FromString(null) == Moniker<IDocObject>.Null);
+            Assert.Contains(Moniker<IDocObject>.Null, new HashSet<Moniker<IDocObject>> { Moniker<IDocObject>.Null });
             foreach (string bad in new[] { "<SnippetV1", "<SnippetV1 type=\"System.String\" />" })
                 Assert.Equal("Invalid moniker string.", Assert.Throws<ArgumentException>(() => Moniker<IDocObject>.FromString(bad)).Message);
 

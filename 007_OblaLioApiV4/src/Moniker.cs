@@ -108,9 +108,10 @@ namespace OblaLio.Api.V4
         /// <summary>Returns the hash code of this object.</summary>
         public override int GetHashCode()
         {
-            // On Null the subject is null and GetHashCode throws NullReferenceException, so Null
-            // cannot be used as a key in hash-based collections.
-            return Subject.GetHashCode();
+            // On Null the subject is null and the hash code is zero, so Null can be used as a
+            // key in hash-based collections.
+            IMoniker subject = Subject;
+            return object.ReferenceEquals(subject, null) ? 0 : subject.GetHashCode();
         }
         
         internal static Moniker<TDocObject> GetMoniker(IEvaluation subject)
