@@ -29,14 +29,18 @@ namespace OblaLio.Api.V4
         internal delegate T GetValue<T>();
 
         /// <summary>
-        /// Only queried by IsLocked; Execute tracks write ownership through taskWithWriterLock
-        /// instead.
+        /// Taken by Execute for reads and writes; taskWithWriterLock lets nested calls from the
+        /// owning task through.
         /// </summary>
         private static readonly ReaderWriterLock readerWriterLock = new ReaderWriterLock();
         /// <summary>
         /// Holds the TaskId that currently owns a write, or -1 when no write is running.
         /// </summary>
         private static int taskWithWriterLock = -1;
+        /// <summary>
+        /// Last id handed out by ExecuteReleasingMainThread.
+        /// </summary>
+        private static int lastTaskId;
         /// <summary>
         /// Per-thread id; ExecuteOnMainThread and ExecuteReleasingMainThread copy it onto the
         /// thread that actually runs the task.
@@ -54,6 +58,7 @@ namespace OblaLio.Api.V4
             License.CheckLicenseForApi();
 
             bool writerLockAcquired = false;
+            bool readerLockAcquired = false;
             bool unlockWriteLockOnExit = false;
             TraversalLock traverseThread = null;
             try
@@ -69,8 +74,8 @@ namespace OblaLio.Api.V4
                         // it with the ID of the currently running task.
                         if (taskWithWriterLock != TaskId)
                         {
-                            // Set but never read afterwards; reads do not block on the writer.
-                            writerLockAcquired = true;
+                            readerWriterLock.AcquireReaderLock(Timeout.Infinite);
+                            readerLockAcquired = true;
                         }
                         break;
 
@@ -102,6 +107,8 @@ namespace OblaLio.Api.V4
                 // so only the outermost call clears it.
                 if (access != Access.Read && taskWithWriterLock != TaskId)
                 {
+                    readerWriterLock.AcquireWriterLock(Timeout.Infinite);
+                    writerLockAcquired = true;
                     taskWithWriterLock = TaskId;
                     unlockWriteLockOnExit = true;
                 }
@@ -129,6 +136,14 @@ namespace OblaLio.Api.V4
                     // Cleared in finally so an exception inside the task cannot leave writes
                     // marked as owned.
                     taskWithWriterLock = -1;
+                }
+                if (writerLockAcquired)
+                {
+                    readerWriterLock.ReleaseWriterLock();
+                }
+                if (readerLockAcquired)
+                {
+                    readerWriterLock.ReleaseReaderLock();
                 }
             }
         }
@@ -188,9 +203,9 @@ namespace OblaLio.Api.V4
             }
             else
             {
-                // Assign a new task id for the current thread,
+                // Assign a new task id for the background thread,
                 // returning control to the main thread
-                int id = ++TaskId;
+                int id = Interlocked.Increment(ref lastTaskId);
                 // Does not wait; the caller returns before the task has run.
                 ThreadHelper.StartBackgroundThread(delegate
                     {
