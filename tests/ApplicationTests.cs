@@ -146,7 +146,14 @@ namespace OblaLio.Tests
 
         static void InitializeInThisDomain()
         {
-            Api.Initialize();
+            try
+            {
+                Api.Initialize();
+            }
+            catch (Exception)
+            {
+                AppDomain.CurrentDomain.SetData("failed", true);
+            }
             AppDomain.CurrentDomain.SetData("initialized", Api.IsInitialized);
         }
 
@@ -162,6 +169,7 @@ namespace OblaLio.Tests
             try
             {
                 domain.DoCallBack(InitializeInThisDomain);
+                Assert.Equal(true, domain.GetData("failed"));
                 Assert.Equal(false, domain.GetData("initialized"));
             }
             finally

@@ -127,7 +127,7 @@ namespace OblaLio.Api.V4
                 catch (Exception)
                 {
                     // A failed client setup leaves initialized false, so a later call tries again.
-                    return;
+                    throw;
                 }
             }
 
