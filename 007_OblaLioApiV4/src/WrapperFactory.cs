@@ -91,7 +91,10 @@ namespace OblaLio.Api.V4
         {
             // Registers an existing wrapper so that later calls for this subject return it instead
             // of creating a new one.
-            this.subjectToWrapper.Add(subject, wrapper);
+            lock (this.subjectToWrapper)
+            {
+                this.subjectToWrapper.Add(subject, wrapper);
+            }
         }
         #endregion
     }
