@@ -1,5 +1,5 @@
 // Stand-in for the printing service's plug-in library, the outside library that the 3D-printing
-// add-in (folder 001) calls through its static class Plugin. It is not the service: the export
+// add-in (AddIn/) calls through its static class Plugin. It is not the service: the export
 // settings it is given are kept and accepted as they are, an upload copies the STL file into a
 // local outbox folder, and the account form only says that it is a stand-in.
 using System;

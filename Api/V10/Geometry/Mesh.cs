@@ -107,7 +107,7 @@ namespace OblaLio.Api.V10.Modeler
 {
     using Geometry = OblaLio.Api.V4.Geometry;
 
-#if V10_TESSELLATION_OPTIONS // repeated copy: 006_OblaLioApiV261/src/Modeler/TessellationOptions.cs stands for it
+#if V10_TESSELLATION_OPTIONS // repeated copy: Api/V261/Modeler/TessellationOptions.cs stands for it
     /// <summary>
     /// Specifies how to polygonize facet geometry.
     /// </summary>
