@@ -93,21 +93,14 @@ namespace OblaLio.Api.V261
                 var numProp = attribute as ICustomUserNumberAttribute;
                 var dateProp = attribute as ICustomUserDateAttribute;
                 var textProp = attribute as ICustomUserTextAttribute;
-                try
-                {
-                    if (numProp != null)
-                        numProp.Value = value is double ? (double)value : Double.Parse(value.ToString());
-                    else if (boolProp != null)
-                        boolProp.Value = value is bool ? (bool)value : Boolean.Parse(value.ToString());
-                    else if (dateProp != null)
-                        dateProp.Value = value is DateTime ? (DateTime)value : DateTime.Parse(value.ToString());
-                    else if (textProp != null)
-                        textProp.Value = value.ToString();
-                }
-                catch (Exception)
-                {
-                    throw;
-                }
+                if (numProp != null)
+                    numProp.Value = value is double ? (double)value : Double.Parse(value.ToString());
+                else if (boolProp != null)
+                    boolProp.Value = value is bool ? (bool)value : Boolean.Parse(value.ToString());
+                else if (dateProp != null)
+                    dateProp.Value = value is DateTime ? (DateTime)value : DateTime.Parse(value.ToString());
+                else if (textProp != null)
+                    textProp.Value = value.ToString();
             }
         }
 

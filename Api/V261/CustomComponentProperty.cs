@@ -93,7 +93,6 @@ namespace OblaLio.Api.V261
                 var numberAttribute = attribute as OblaLio.ICustomUserNumberAttribute;
                 var dateAttribute = attribute as OblaLio.ICustomUserDateAttribute;
                 var textAttribute = attribute as OblaLio.ICustomUserTextAttribute;
-                try{
                 if (numberAttribute != null)
                     numberAttribute.Value = value is double ? (double)value : double.Parse(value.ToString());
                 else
@@ -105,7 +104,6 @@ namespace OblaLio.Api.V261
                 else
                 if (textAttribute != null)
                     textAttribute.Value = value.ToString();
-                }catch(Exception){ throw; }
             }
         }
 

@@ -120,15 +120,8 @@ namespace OblaLio.Api.V4
 
             if (!IsMainDomain)
             {
-                try
-                {
-                    OblaLio.Api.V4.Internal.Remoting.InitializeClient();
-                }
-                catch (Exception)
-                {
-                    // A failed client setup leaves initialized false, so a later call tries again.
-                    throw;
-                }
+                // A failed client setup throws and leaves initialized false, so a later call tries again.
+                OblaLio.Api.V4.Internal.Remoting.InitializeClient();
             }
 
             initialized = true;

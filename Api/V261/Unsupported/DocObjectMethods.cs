@@ -82,20 +82,12 @@ namespace OblaLio.Api.V261.Unsupported
 
                 using (Transaction trans = new Transaction())
                 {
-                    try
+                    foreach (var nomEnt in nomentities)
                     {
-                        foreach (var nomEnt in nomentities)
-                        {
-                            nomEnt.ModificationLock = locked ? ModificationLockType.Lock : ModificationLockType.None;
-                        }
-
-                        trans.Commit();
+                        nomEnt.ModificationLock = locked ? ModificationLockType.Lock : ModificationLockType.None;
                     }
-                    catch
-                    {
-                        throw;
 
-                    }
+                    trans.Commit();
                 }
             }
         }
