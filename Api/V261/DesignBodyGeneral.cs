@@ -22,17 +22,17 @@ namespace OblaLio.Api.V261
 
         public bool? GetVisibility(IAppearanceContext context)
         {
-            return RemoteObject.Result<bool?>(RemoteObject.Access.Read, RemoteObject.UseThread.Any, ((GetValue<bool?>)(() => VisibilityHelper.GetVisible(this.Subject, context))));
+            return RemoteObject.Result<bool?>(RemoteObject.Access.Read, RemoteObject.UseThread.Any, () => VisibilityHelper.GetVisible(this.Subject, context));
         }
 
         public void SetVisibility(IAppearanceContext context, bool? visible)
         {
-            RemoteObject.Execute(RemoteObject.Access.Write, RemoteObject.UseThread.Any, (Task)(() => VisibilityHelper.SetVisible(this.Subject, context, visible)));
+            RemoteObject.Execute(RemoteObject.Access.Write, RemoteObject.UseThread.Any, () => VisibilityHelper.SetVisible(this.Subject, context, visible));
         }
 
         public bool IsVisible(IAppearanceContext context)
         {
-            return RemoteObject.Result<bool>(RemoteObject.Access.Read, RemoteObject.UseThread.Any, ((GetValue<bool>)(() => VisibilityHelper.IsVisible(this.Subject, context))));
+            return RemoteObject.Result<bool>(RemoteObject.Access.Read, RemoteObject.UseThread.Any, () => VisibilityHelper.IsVisible(this.Subject, context));
         }
 
         internal DesignBodyGeneral(OblaLio.Modeler.INominalBodyOcc subject)
@@ -147,7 +147,7 @@ namespace OblaLio.Api.V261
         {
             get
             {
-                return RemoteObject.Result<ICollection<IDesignFace>>(RemoteObject.Access.Read, RemoteObject.UseThread.Any, ((GetValue<ICollection<IDesignFace>>)(() => DesignFaceGeneral.Wrap(((OblaLio.INominalBody)this.Subject).Faces))));
+                return RemoteObject.Result<ICollection<IDesignFace>>(RemoteObject.Access.Read, RemoteObject.UseThread.Any, () => DesignFaceGeneral.Wrap(((OblaLio.INominalBody)this.Subject).Faces));
             }
         }
 
@@ -155,7 +155,7 @@ namespace OblaLio.Api.V261
         {
             get
             {
-                return RemoteObject.Result<ICollection<IDesignEdge>>(RemoteObject.Access.Read, RemoteObject.UseThread.Any, ((GetValue<ICollection<IDesignEdge>>)(() => DesignEdgeGeneral.Wrap(((OblaLio.INominalBody)this.Subject).Edges))));
+                return RemoteObject.Result<ICollection<IDesignEdge>>(RemoteObject.Access.Read, RemoteObject.UseThread.Any, () => DesignEdgeGeneral.Wrap(((OblaLio.INominalBody)this.Subject).Edges));
             }
         }
 
@@ -205,7 +205,7 @@ namespace OblaLio.Api.V261
 
         public void Transform(Matrix trans)
         {
-            RemoteObject.Execute(RemoteObject.Access.Write, RemoteObject.UseThread.Any, (Task)(() => ((OblaLio.Geometry.ITransformable)this.Subject).Transform(Matrix.Unwrap("trans", trans))));
+            RemoteObject.Execute(RemoteObject.Access.Write, RemoteObject.UseThread.Any, () => ((OblaLio.Geometry.ITransformable)this.Subject).Transform(Matrix.Unwrap("trans", trans)));
         }
 
         public void Scale(Frame frame, double scaleX, double scaleY, double scaleZ)
@@ -213,7 +213,7 @@ namespace OblaLio.Api.V261
             Argument.LengthIsPositive("scaleX", scaleX);
             Argument.LengthIsPositive("scaleY", scaleY);
             Argument.LengthIsPositive("scaleZ", scaleZ);
-            RemoteObject.Execute(RemoteObject.Access.Write, RemoteObject.UseThread.Any, (Task)(() => ((OblaLio.Geometry.IScalable)this.Subject).Scale(new OblaLio.Geometry.NonUniformScale(Frame.Unwrap("frame", frame), new OblaLio.Geometry.Vector(scaleX, scaleY, scaleZ)))));
+            RemoteObject.Execute(RemoteObject.Access.Write, RemoteObject.UseThread.Any, () => ((OblaLio.Geometry.IScalable)this.Subject).Scale(new OblaLio.Geometry.NonUniformScale(Frame.Unwrap("frame", frame), new OblaLio.Geometry.Vector(scaleX, scaleY, scaleZ))));
         }
 
         private DesignBodyGeneral.TrimmedSpace shape;
@@ -245,11 +245,11 @@ namespace OblaLio.Api.V261
         {
             get
             {
-                OblaLio.BodyMassProperties? nullable = NominalMassProperties.TryCreate((OblaLio.IEvaluation)this.Subject, true, new double?());
-                if (!nullable.HasValue)
-                    return (MassProperties)null;
+                OblaLio.BodyMassProperties? massProperties = NominalMassProperties.TryCreate((OblaLio.IEvaluation)this.Subject, true, null);
+                if (!massProperties.HasValue)
+                    return null;
                 else
-                    return MassProperties.Wrap(nullable.Value.VolumeOrAreaProperties);
+                    return MassProperties.Wrap(massProperties.Value.VolumeOrAreaProperties);
             }
         }
 
@@ -257,7 +257,7 @@ namespace OblaLio.Api.V261
         {
             get
             {
-                return RemoteObject.Result<bool>(RemoteObject.Access.Read, RemoteObject.UseThread.Any, ((GetValue<bool>)(() => SuppressHelper.CanSuppress(this.Subject))));
+                return RemoteObject.Result<bool>(RemoteObject.Access.Read, RemoteObject.UseThread.Any, () => SuppressHelper.CanSuppress(this.Subject));
             }
         }
 
@@ -265,11 +265,11 @@ namespace OblaLio.Api.V261
         {
             get
             {
-                return RemoteObject.Result<bool>(RemoteObject.Access.Read, RemoteObject.UseThread.Any, ((GetValue<bool>)(() => SuppressHelper.GetIsSuppressed(this.Subject))));
+                return RemoteObject.Result<bool>(RemoteObject.Access.Read, RemoteObject.UseThread.Any, () => SuppressHelper.GetIsSuppressed(this.Subject));
             }
             set
             {
-                RemoteObject.Execute(RemoteObject.Access.Write, RemoteObject.UseThread.Any, (Task)(() => SuppressHelper.SetIsSuppressed(this.Subject, new bool?(value))));
+                RemoteObject.Execute(RemoteObject.Access.Write, RemoteObject.UseThread.Any, () => SuppressHelper.SetIsSuppressed(this.Subject, value));
             }
         }
 
@@ -320,19 +320,19 @@ namespace OblaLio.Api.V261
 
             public Collision GetCollision(ITrimmedSpace other)
             {
-                return RemoteObject.Result<Collision>(RemoteObject.Access.Read, RemoteObject.UseThread.Any, ((GetValue<Collision>)(() => TrimmedSpaceHelper.GetCollision((ITrimmedSpace)this, other))));
+                return RemoteObject.Result<Collision>(RemoteObject.Access.Read, RemoteObject.UseThread.Any, () => TrimmedSpaceHelper.GetCollision((ITrimmedSpace)this, other));
             }
 
             public Separation GetClosestSeparation(ITrimmedGeometry other)
             {
-                return RemoteObject.Result<Separation>(RemoteObject.Access.Read, RemoteObject.UseThread.Any, ((GetValue<Separation>)(() => TrimmedGeometryHelper.GetClosestSeparation((ITrimmedGeometry)this, other))));
+                return RemoteObject.Result<Separation>(RemoteObject.Access.Read, RemoteObject.UseThread.Any, () => TrimmedGeometryHelper.GetClosestSeparation((ITrimmedGeometry)this, other));
             }
 
             private static Space Geometry
             {
                 get
                 {
-                    return RemoteObject.Result<Space>(RemoteObject.Access.Read, RemoteObject.UseThread.Any, ((GetValue<Space>)(() => new Space(new OblaLio.Geometry.Space()))));
+                    return RemoteObject.Result<Space>(RemoteObject.Access.Read, RemoteObject.UseThread.Any, () => new Space(new OblaLio.Geometry.Space()));
                 }
             }
 
@@ -372,7 +372,7 @@ namespace OblaLio.Api.V261
 
             public Box GetBoundingBox(Matrix trans, bool tight)
             {
-                return RemoteObject.Result<Box>(RemoteObject.Access.Read, RemoteObject.UseThread.Any, ((GetValue<Box>)(() => BoundedHelper.GetBoundingBox((OblaLio.Geometry.IBounded)this.Subject, trans, tight))));
+                return RemoteObject.Result<Box>(RemoteObject.Access.Read, RemoteObject.UseThread.Any, () => BoundedHelper.GetBoundingBox((OblaLio.Geometry.IBounded)this.Subject, trans, tight));
             }
 
             public Point GetExtremePoint(Direction dirA, Direction dirB, Direction dirC)
@@ -383,14 +383,14 @@ namespace OblaLio.Api.V261
                 Argument.DirectionsArePerpendicular("dirA", dirA, "dirB", dirB);
                 Argument.DirectionsArePerpendicular("dirA", dirA, "dirC", dirC);
                 Argument.DirectionsArePerpendicular("dirB", dirB, "dirC", dirC);
-                return RemoteObject.Result<Point>(RemoteObject.Access.Read, RemoteObject.UseThread.Any, ((GetValue<Point>)(() =>
+                return RemoteObject.Result<Point>(RemoteObject.Access.Read, RemoteObject.UseThread.Any, () =>
                 {
                     OblaLio.Geometry.Point3D pnt;
                     if (!((OblaLio.Geometry.IHasExtremePoints)this.Subject).TryGetExtremePoint(Direction.Unwrap("dirA", dirA), Direction.Unwrap("dirB", dirB), Direction.Unwrap("dirC", dirC), out pnt))
                         throw Error.OperationFailed;
                     else
                         return Point.Wrap(pnt);
-                })));
+                });
             }
 
             public Point ProjectPoint(Point point)

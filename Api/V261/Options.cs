@@ -138,7 +138,7 @@ namespace OblaLio.Api.V261
 
         public void ReportStatus(string message, StatusMessageType type, TaskShim shim)
         {
-            Execute(Access.PermittedWrite, UseThread.Main, (Task)(() => ApplicationManager.Application.ReportStatus(message, type, new OblaLio.Task(() => shim.Execute()))));
+            Execute(Access.PermittedWrite, UseThread.Main, () => ApplicationManager.Application.ReportStatus(message, type, new OblaLio.Task(() => shim.Execute())));
         }
     }
 }

@@ -159,7 +159,7 @@ namespace OblaLio.Api.V4 {
         public void ReportStatus(string message, StatusMessageType type, TaskShim shim) {
             // The client's task travels as a shim and is invoked back through it when the host
             // runs the status task.
-            Execute(Access.PermittedWrite, UseThread.Main, (Task)(() => Subject.ReportStatus(message, type, new OblaLio.Task(()=>shim.Execute()))));
+            Execute(Access.PermittedWrite, UseThread.Main, () => Subject.ReportStatus(message, type, new OblaLio.Task(()=>shim.Execute())));
         }
 
         public bool CheckLicense(string name) {
