@@ -23,11 +23,10 @@ namespace OblaLio.Api.V261
 
 		public ICollection<SelectionResultInternal> CreateSelectionResults(IEvaluation selectedObject)
 		{
-			TDocObject selectedObject2 = DocObjectGeneral.Wrap(selectedObject) as TDocObject;
-			ICollection<SelectionResult> selectionResults = handler.CreateSelectionResults(selectedObject2);
-			bool flag =  selectionResults == null;
+			TDocObject selectedDocObject = DocObjectGeneral.Wrap(selectedObject) as TDocObject;
+			ICollection<SelectionResult> selectionResults = handler.CreateSelectionResults(selectedDocObject);
 			ICollection<SelectionResultInternal> result;
-			if (flag)
+			if (selectionResults == null)
 			{
 				result = OblaLio.Collections.EmptyCollection<SelectionResultInternal>.Default;
 			}
@@ -41,8 +40,8 @@ namespace OblaLio.Api.V261
 		public string GetToolbarLayout(ICollection<IEvaluation> selectedObjects, out RibbonVersion ribbonVersion)
 		{
 			ribbonVersion = RibbonVersion.Current;
-			List<TDocObject> selectedObjects2 = DocObjectGeneral.Wrap(selectedObjects).OfType<TDocObject>().ToList<TDocObject>();
-			return this.handler.GetToolbarLayout(selectedObjects2);
+			List<TDocObject> selectedDocObjects = DocObjectGeneral.Wrap(selectedObjects).OfType<TDocObject>().ToList<TDocObject>();
+			return this.handler.GetToolbarLayout(selectedDocObjects);
 		}
 
 		public bool ActivateToolOnSelection(OblaLio.IEvaluation eval)
@@ -55,14 +54,12 @@ namespace OblaLio.Api.V261
 		{
 			TDocObject selectedObject = DocObjectGeneral.Wrap(eval) as TDocObject;
 			Tool tool  = this.handler.GetToolOnFullEdit(selectedObject);
-			bool flag2 = tool != null;
-			if (flag2)
+			if (tool != null)
 			{
 				tool.Initialize(Window.ActiveWindow);
 			}
-			bool flag3 = tool == null;
 			OblaLio.UserInterface.IAddInTool result;
-			if (flag3)
+			if (tool == null)
 			{
 				result = null;
 			}

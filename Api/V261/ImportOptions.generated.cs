@@ -121,9 +121,9 @@ namespace OblaLio.Api.V261
             {
                 FileSettings fileSettings = settings.FileSettings;
                 LightWeightFileSettings lightWeight = fileSettings.LightWeight;
-                bool flag = value != ImportCompleteness.Everything;
-                lightWeight.ImportLightWeightAssemblies = flag;
-                if (flag)
+                bool importLightWeight = value != ImportCompleteness.Everything;
+                lightWeight.ImportLightWeightAssemblies = importLightWeight;
+                if (importLightWeight)
                 {
                     lightWeight.ImportSaveHeavyLoadLight = (value == ImportCompleteness.StructureAndRenderingWithBackup);
                     lightWeight.ImportLightWeightAssembliesAndGeometry = (value == ImportCompleteness.StructureAndRendering);

@@ -7,9 +7,8 @@ namespace OblaLio.Api.V261
     {
         public static SelectionResult ToExternal(this SelectionResultInternal resultInternal)
         {
-            bool flag =  resultInternal == null;
             SelectionResult result_;
-            if (flag)
+            if (resultInternal == null)
             {
                 result_ = null;
             }
@@ -22,9 +21,8 @@ namespace OblaLio.Api.V261
 
         public static SelectionResultInternal ToInternal(this SelectionResult result)
         {
-            bool flag = result == null;
             SelectionResultInternal result_;
-            if (flag)
+            if (result == null)
             {
                 result_ = null;
             }

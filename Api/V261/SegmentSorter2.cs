@@ -28,26 +28,26 @@ namespace OblaLio.Api.V261
                 double t = curveEvaluation.Param;
                 if (parameterization.IsPeriodic)
                 {
-                    double num = 0.001;
-                    if (Math.Abs(t - interval.Low) < num)
+                    double tolerance = 0.001;
+                    if (Math.Abs(t - interval.Low) < tolerance)
                         t = interval.Low;
-                    else if (Math.Abs(t - interval.High) < num)
+                    else if (Math.Abs(t - interval.High) < tolerance)
                         t = interval.High;
                     else if (t < interval.Low)
                     {
-                        double num2 = t + parameterization.Period;
-                        if (num2 < interval.High)
-                            t = num2;
+                        double shifted = t + parameterization.Period;
+                        if (shifted < interval.High)
+                            t = shifted;
                     }
                     else if (t > interval.High)
                     {
-                        double num2 = t - parameterization.Period;
-                        if (num2 > interval.Low)
-                            t = num2;
+                        double shifted = t - parameterization.Period;
+                        if (shifted > interval.Low)
+                            t = shifted;
                     }
-                    if (Math.Abs(t - interval.Low) < num)
+                    if (Math.Abs(t - interval.Low) < tolerance)
                         t = interval.Low;
-                    if (Math.Abs(t - interval.High) < num)
+                    if (Math.Abs(t - interval.High) < tolerance)
                         t = interval.High;
                 }
                 sortedSet[t] = point;

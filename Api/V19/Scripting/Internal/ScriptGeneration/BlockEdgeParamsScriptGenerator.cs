@@ -10,7 +10,7 @@ namespace OblaLio.Api.V19.Scripting.Internal.ScriptGeneration
 		public override string GenerateScript(BlockEdgeMeshParamsCommandInitializer initializer)
 		{
 			StringBuilder stringBuilder = new StringBuilder();
-			bool flag = initializer.LinkSourceBlockEdge != 0;
+			bool linkSourceBlockEdge = initializer.LinkSourceBlockEdge != 0;
 			stringBuilder.AppendLine("options = BlockEdgeParamsOptions()");
 			stringBuilder.AppendLine("options.SizeMode = " + ScriptingHelper.GenerateCodeForParameter(initializer.SizeMode, null));
 			stringBuilder.AppendLine("options.NumberDivision = " + ScriptingHelper.GenerateCodeForParameter(initializer.NumberDivision, null));
@@ -24,7 +24,7 @@ namespace OblaLio.Api.V19.Scripting.Internal.ScriptGeneration
 			stringBuilder.AppendLine("options.LeftGrowthRate = " + ScriptingHelper.GenerateCodeForParameter(initializer.LeftGrowthRate, null));
 			stringBuilder.AppendLine("options.RightGrowthRate = " + ScriptingHelper.GenerateCodeForParameter(initializer.RightGrowthRate, null));
 			stringBuilder.AppendLine("options.CopyToParallelEdges = " + ScriptingHelper.GenerateCodeForParameter(initializer.CopytoParallelEdges, null));
-			stringBuilder.AppendLine("options.LinkSourceBlockEdge = " + ScriptingHelper.GenerateCodeForParameter(flag, null));
+			stringBuilder.AppendLine("options.LinkSourceBlockEdge = " + ScriptingHelper.GenerateCodeForParameter(linkSourceBlockEdge, null));
 			ICommandInfo commandInfo = initializer.CommandInfo;
 			string str = (commandInfo == null) ? string.Empty : (", " + commandInfo.Name);
 			stringBuilder.AppendLine("edgeSelection = " + initializer.EdgeSelection.GenerateSelection(false));

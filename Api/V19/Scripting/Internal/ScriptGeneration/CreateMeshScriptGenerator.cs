@@ -10,8 +10,8 @@ namespace OblaLio.Api.V19.Scripting.Internal.ScriptGeneration
 		public override string GenerateScript(AmiCreateEditMeshCommandInitializer initializer)
 		{
 			StringBuilder stringBuilder = new StringBuilder();
-			bool flag = initializer.BlockingType != null && initializer.BlockingType == BlockingDecompositionType.Cartesian;
-			bool flag2 = initializer.BlockingType != null && initializer.BlockingType == BlockingDecompositionType.BlockFile;
+			bool isCartesian = initializer.BlockingType != null && initializer.BlockingType == BlockingDecompositionType.Cartesian;
+			bool isBlockFile = initializer.BlockingType != null && initializer.BlockingType == BlockingDecompositionType.BlockFile;
 			stringBuilder.AppendLine("options = CreateMeshOptions()");
 			if (initializer.SolidElementShape != null)
 			{
@@ -29,7 +29,7 @@ namespace OblaLio.Api.V19.Scripting.Internal.ScriptGeneration
 			{
 				stringBuilder.AppendLine("options.ElementSize = " + ScriptingHelper.GenerateCodeForLength(initializer.ElementSize.Value));
 			}
-			if (!flag)
+			if (!isCartesian)
 			{
 				if (initializer.MeshBasedDefeaturing != null)
 				{
@@ -116,7 +116,7 @@ namespace OblaLio.Api.V19.Scripting.Internal.ScriptGeneration
 			{
 				stringBuilder.AppendLine("options.MidsideNodes = " + ScriptingHelper.GenerateCodeForParameter(initializer.MidsideNodes.Value, null));
 			}
-			if (flag2)
+			if (isBlockFile)
 			{
 				stringBuilder.AppendLine("options.BlockFileName = " + ScriptingHelper.GenerateCodeForParameter(initializer.BlockFileName, null));
 				if (initializer.ImproveAssociation != null)
