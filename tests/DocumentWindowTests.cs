@@ -143,7 +143,7 @@ namespace OblaLio.Tests
         }
 
         [Fact]
-        public void CustomPropertyHandlesReadWriteAndDeleteTheirDocumentProperty()
+        public void CustomPropertyHandlesEndAtTheLicenceGateAfterTheirArgumentChecks()
         {
             HostDocument doc = NewDocument();
             IDocumentSettings settings = CustomProperty.GetDocumentSettings(doc);
@@ -158,15 +158,11 @@ namespace OblaLio.Tests
             AssertRefused(() => { var v = numberHandle.Value; });
             AssertRefused(() => { var n = numberHandle.Name; });
 
-            numberHandle.Value = 4.0;
-            Assert.Equal(4.0, number.Value);
+            AssertRefused(() => numberHandle.Value = 4.0);
             Assert.Throws<ArgumentNullException>(() => numberHandle.Value = null);
-
-            numberHandle.Delete();
-            Assert.True(numberHandle.IsDeleted);
-            Assert.False(new CustomProperty(doc, text.Id).IsDeleted);
-            Assert.Equal(3, doc.CustomProperties.Properties.Count);
-            AssertArgument("this", () => numberHandle.Delete());
+            AssertRefused(() => numberHandle.Delete());
+            Assert.Equal(2.5, number.Value);
+            Assert.Equal(4, doc.CustomProperties.Properties.Count);
         }
 
         [Fact]

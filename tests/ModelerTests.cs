@@ -65,22 +65,11 @@ namespace OblaLio.Tests
         }
 
         [Fact]
-        public void ExtrudedBlockIsTraversedAndCopiedWithItsMaps()
+        public void ExtrudedBlockHasTheFacesAndEdgesOfABlock()
         {
             HostModeler.ISolidBody block = Block();
             Assert.Equal(6, block.Faces.Count);
             Assert.Equal(12, block.Edges.Count);
-
-            Body body = Body.Wrap(block);
-            var faces = new Dictionary<Face, Face>();
-            var edges = new Dictionary<Edge, Edge>();
-            Body copy = body.CreateCopy(faces, edges);
-            Assert.NotEqual(body, copy);
-            Assert.Equal(6, faces.Count);
-            Assert.Equal(12, edges.Count);
-            foreach (KeyValuePair<Face, Face> pair in faces)
-                Assert.NotEqual(pair.Key, pair.Value);
-            Assert.NotNull(body.CreateCopy(null, null));
         }
 
         [Fact]
@@ -94,7 +83,9 @@ namespace OblaLio.Tests
                 () => Face.Wrap(OblaLio.Collections.CollectionHelper.GetFirstMember(block.Faces)).ProjectPoint(Point.Origin),
                 () => Face.Wrap(OblaLio.Collections.CollectionHelper.GetFirstMember(block.Faces)).ContainsParam(PointUV.Origin),
                 () => Edge.Wrap(OblaLio.Collections.CollectionHelper.GetFirstMember(block.Edges)).ProjectPoint(Point.Origin),
-                () => { var t = Shell.Wrap(OblaLio.Collections.CollectionHelper.GetFirstMember(block.Shells)).Type; } })
+                () => { var t = Shell.Wrap(OblaLio.Collections.CollectionHelper.GetFirstMember(block.Shells)).Type; },
+                () => body.CreateCopy(new Dictionary<Face, Face>(), null),
+                () => { IDictionary<Face, Face> f; IDictionary<Edge, Edge> e; body.CopyFaces(new List<Face> { Face.Wrap(OblaLio.Collections.CollectionHelper.GetFirstMember(block.Faces)) }, out f, out e); } })
             {
                 InvalidOperationException e = Assert.Throws<InvalidOperationException>(call);
                 Assert.Equal("This copy of OblaLio is not licensed for the specified operation.", e.Message);

@@ -21,7 +21,7 @@ namespace OblaLio.Tests
         }
 
         [Fact]
-        public void CommandIntrospectionAndBeamSectionsEndAtTheLicenceGate()
+        public void CommandIntrospectionBeamSectionsAndHexaBlockingEndAtTheLicenceGate()
         {
             Command command = NewCommand("Internal.Introspect");
             string location;
@@ -29,7 +29,7 @@ namespace OblaLio.Tests
                 () => CommandMethods.IsJournaled(command), () => CommandMethods.GetComment(command),
                 () => CommandMethods.IsInRibbon(command, out location), () => CommandMethods.GetRibbonStructure(),
                 () => CommandMethods.ForceInitialize(command), () => CommandMethods.SetHelpId(command, "product:topic"),
-                () => BeamMethods.GetSectionBody(null) })
+                () => BeamMethods.GetSectionBody(null), () => IcemBlockingMethods.GetIcemHexaBlocking(null) })
             {
                 Assert.Equal(Refusal, Assert.Throws<InvalidOperationException>(call).Message);
             }
@@ -125,20 +125,6 @@ namespace OblaLio.Tests
             Assert.Contains("Internal.Locked.Message", OblaLio.UserInterface.Session.Current.StatusQueue.Messages);
             foreach (string name in new[] { "Internal.Block", "Internal.Locked", "Internal.Canceled", "Internal.Report" })
                 Assert.Contains(name, completed);
-        }
-
-        [Fact]
-        public void HexaBlockingGatewayComesFromThePartsBlockingWithItsPreMeshInfo()
-        {
-            OblaLio.IDocument doc = OblaLio.DocManager.Instance.CreateDocument();
-            OblaLio.IPart part = OblaLio.Design.GetDesign(OblaLio.DocManager.Instance.GetContext(doc)).RootPart;
-            Assert.Null(IcemBlockingMethods.GetIcemHexaBlocking(DocObjectGeneral.Wrap(part)));
-
-            OblaLio.Blocking blocking = OblaLio.Blocking.Create(part);
-            var gateway = Assert.IsType<OblaLio.Interop.Gateway.HexaBlockingGateway>(IcemBlockingMethods.GetIcemHexaBlocking(DocObjectGeneral.Wrap(part)));
-            Assert.Same(blocking.GetHexaBlocking(), gateway.HexaBlocking);
-            Assert.True(((OblaLio.BlockModeler.HexaBlocking)gateway.HexaBlocking).HasPreMeshInfo);
-            OblaLio.DocManager.Instance.CloseDocument(doc);
         }
 
         [Fact]

@@ -72,6 +72,21 @@ namespace OblaLio.Tests
             Assert.Throws<InvalidOperationException>(() => GridSettings.CreateFromMinorSize(0.001, 10).GetHashCode());
         }
 
+        class RegionCount : OblaLio.Api.V261.Analysis.RegionMeshInfoBase<int>
+        {
+            public RegionCount() : base(3) { }
+            public override int Id => 3;
+            public override int NodeCount => 8;
+            public override int NumNodes() => 8;
+        }
+
+        [Fact]
+        public void RegionMeshInfoReadsEachValueAsAnObject()
+        {
+            OblaLio.Api.V261.Analysis.IRegionMeshInfo info = new RegionCount();
+            Assert.Equal(new object[] { 3, 8, 8 }, new[] { info.Id, info.NodeCount, info.NumNodes() });
+        }
+
         [Fact]
         public void SelectionResultItemsAreReadOnly()
         {

@@ -160,9 +160,10 @@ namespace OblaLio.Api.V4
             {
                 // Null is rejected; the type is checked by the settings call, not here.
                 Argument.ObjectIsNotNull("value", value);
-                
-               GetDocumentSettings(this.Document).SetCustomPropertyValue(this.Subject, value);
-  
+                Execute(RemoteObject.Access.Write, RemoteObject.UseThread.Any, delegate()
+                {
+                    GetDocumentSettings(this.Document).SetCustomPropertyValue(this.Subject, value);
+                });
             }
         }
 
@@ -182,7 +183,10 @@ namespace OblaLio.Api.V4
         {
             // Throws if already deleted, because Subject checks that first; deleting twice is an
             // error.
-            GetDocumentSettings(this.Document).RemoveCustomProperty(this.Subject);
+            Execute(RemoteObject.Access.Write, RemoteObject.UseThread.Any, delegate()
+            {
+                GetDocumentSettings(this.Document).RemoveCustomProperty(this.Subject);
+            });
         }
         /// <summary>
         /// True if this property has been deleted.

@@ -17,21 +17,21 @@ namespace OblaLio.Api.V261.Analysis
     {
     }
 
-    public T Id => Id;
+    public abstract T Id { get; }
 
     /// <summary>
     /// Inherited from IRegionMeshInfo.
     /// </summary>
     object IRegionMeshInfo.Id => Id;
 
-    public T NodeCount => NodeCount;
+    public abstract T NodeCount { get; }
 
     /// <summary>
     /// Inherited from IRegionMeshInfo.
     /// </summary>
     object IRegionMeshInfo.NodeCount => NodeCount;
 
-    public T NumNodes() => NumNodes();
+    public abstract T NumNodes();
 
     /// <summary>
     /// Inherited from IRegionMeshInfo.

@@ -144,7 +144,7 @@ namespace OblaLio.Api.V4.Modeler
             if (oldFaceToNewFace != null) options |= TrackerOptions.OldToNewFaces;
             if (oldEdgeToNewEdge != null) options |= TrackerOptions.OldToNewEdges;
             var tracker = options == TrackerOptions.None ? null : new CopyTracker(options);
-            var subject = Subject.Copy(tracker);
+            var subject = Result(Access.Read, UseThread.Any, () => Subject.Copy(tracker));
             if (tracker != null) {
                 if (oldFaceToNewFace != null) {
                     // Walks the new body's faces and asks the tracker for each one's source.
@@ -174,7 +174,7 @@ namespace OblaLio.Api.V4.Modeler
             Argument.ObjectIsNotNull("faces", faces);
             var internalFaces = Face.Unwrap("faces", faces);
             var tracker = new CopyTracker(TrackerOptions.OldToNewFaces | TrackerOptions.OldToNewEdges);
-            var subject = Subject.CopyFaces(internalFaces, tracker);
+            var subject = Result(Access.Read, UseThread.Any, () => Subject.CopyFaces(internalFaces, tracker));
             faceMap = new Dictionary<Face, Face>();
             edgeMap = new Dictionary<Edge, Edge>();
             foreach (var newFace in subject.Faces)

@@ -31,14 +31,17 @@ namespace OblaLio.Api.V261.Unsupported.Internal
     {
         public IIcemHexaBlocking GetIcemHexaBlocking(IDocObject obj)
         {
-            IBlocking root = DocObjectGeneral.Unwrap("obj", obj).GetChildren<IBlocking>().FirstOrDefault();
-            if (root == null)
-                return null;
+            return Result(Access.Read, UseThread.Any, () =>
+            {
+                IBlocking root = DocObjectGeneral.Unwrap("obj", obj).GetChildren<IBlocking>().FirstOrDefault();
+                if (root == null)
+                    return null;
 
-            IHexaBlocking block = root.GetHexaBlocking();
+                IHexaBlocking block = root.GetHexaBlocking();
 
-            block.GetPreMeshInfo();
-            return block.GetIcemHexaBlocking();
+                block.GetPreMeshInfo();
+                return block.GetIcemHexaBlocking();
+            });
         }
     }
 }
